@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum Boss2TravelMode
+{
+    ChangingDirection,
+    GoingToTarget,
+    Idle,
+    Falling
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum InAppFeatureDisplayStatus
+{
+    None,
+    ShowingFeatureList,
+    Purchasing,
+    PurchaseComplete
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FlipperBuffer : MonoBehaviour 
+{
+    public Flipper flipper;
+    public Transform flipperTangent;
+}
