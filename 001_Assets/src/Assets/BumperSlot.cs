@@ -32,7 +32,7 @@ public class BumperSlot : MonoBehaviour {
 			lights[phase++].material.SetColor("_Emission", Color.white);
 		}
 		player.SendMessage("AddScoreFlat", points);
-		EarnedPointsTextDirector.DisplayEarnedPoints(t.position, new Vector3(1.5f, 1.5f, 1.0f), points);
+		EarnedPointsTextDirector.DisplayEarnedPoints(t.position, new Vector3(1.5f, 1.5f, 1.0f), points, Color.white, true);
 		SFXDirector.Play(slotSound, t.position * 0.02f);
 	}
 

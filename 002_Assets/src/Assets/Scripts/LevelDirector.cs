@@ -86,6 +86,9 @@ public class LevelDirector : MonoBehaviour
 
     float timeFirstBallLaunched = -1;
 
+    // Every fifth level is a planetary boss level
+    public const int PLANETARY_BOSS_INTERVAL = 5;
+
     [NonSerialized]
     static object levelDirectorInstance = null;
 

@@ -23,7 +23,7 @@ public class SFXDirector : MonoBehaviour
 		return theSFXDirector;
 	}
 
-	public static AudioSource Play(AudioClip clip, Vector3 position, float volume)
+	public static AudioSource Play(AudioClip clip, Vector3 position, float volume = 1.0f)
 	{
 		return Get().PlayWithPitchInternal(clip, position, volume, 1.0f);
 	}

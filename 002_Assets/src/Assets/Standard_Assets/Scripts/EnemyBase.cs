@@ -70,7 +70,7 @@ public class EnemyBase : MonoBehaviour {
 	 */
 	public virtual void Start (){
 
-		if (ConfigurationDirector.GetCurrentGameType() != ConfigurationDirector.GameType.NORMAL)
+		if (ConfigurationDirector.GetCurrentGameType() != GameType.NORMAL)
 			spawnPegFrequency = 0;
 
 		thisRigidbody = (Rigidbody)rigidbody;
