@@ -1,0 +1,179 @@
+// The host's input and output: typed commands become engine input and contacts; after each command the
+// scene loads, the GUI of the last pass (when it changed), the TextMesh texts that changed and the sounds started are printed.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class Commands
+{
+	readonly TextWriter output;
+	readonly List<string> heard = new List<string> ();
+	readonly List<string> loaded = new List<string> ();
+	readonly Dictionary<TextMesh, string> shownTexts = new Dictionary<TextMesh, string> ();
+	readonly List<TextMesh> changedTexts = new List<TextMesh> ();
+	string shownGui = "";
+
+	Commands (TextWriter output)
+	{
+		this.output = output;
+		Host.SoundStarted += source => heard.Add (null != source.clip ? source.clip.name : "(no clip)");
+		Host.TextChanged += text => { if (!changedTexts.Contains (text)) changedTexts.Add (text); };
+		Host.LevelLoaded += name => loaded.Add (name);
+	}
+
+	// Registers the scenes and prefabs, loads "Main" and shows it
+	public static Commands Start (TextWriter output)
+	{
+		Host.Reset ();
+		Scenes.Register ();
+		Commands commands = new Commands (output);
+		Host.LoadLevelNow ("Main");
+		Host.Run (0.1f);
+		commands.Show ();
+		return commands;
+	}
+
+	// Runs one typed command; false at "quit"
+	public bool Execute (string line)
+	{
+		line = line.Trim ();
+		if (line.Length == 0 || line.StartsWith ("#"))
+			return true;
+		int space = line.IndexOf (' ');
+		string verb = (space < 0 ? line : line.Substring (0, space)).ToLowerInvariant ();
+		string arg = space < 0 ? "" : line.Substring (space + 1).Trim ();
+		float seconds = 0.1f;
+		switch (verb) {
+		case "quit":
+			return false;
+		case "click":
+			Host.Click (arg);
+			break;
+		case "type":
+			Host.Type (arg);
+			break;
+		case "slide": {
+			string[] parts = arg.Split (' ');
+			Host.Slide (int.Parse (parts [0]), float.Parse (parts [1], System.Globalization.CultureInfo.InvariantCulture));
+			break;
+		}
+		case "press":
+			SetInput (arg, true);
+			Host.Step ();
+			SetInput (arg, false);
+			break;
+		case "hold":
+			SetInput (arg, true);
+			break;
+		case "release":
+			SetInput (arg, false);
+			break;
+		case "hit":
+		case "enter":
+		case "exit": {
+			GameObject ball = FindBall ();
+			GameObject other = FindNamed (arg);
+			if (null == other) {
+				output.WriteLine ("(nothing named " + arg + ")");
+				return true;
+			}
+			if (null == ball) {
+				output.WriteLine ("(no ball in play)");
+				return true;
+			}
+			if (verb == "hit")
+				Host.Collide (ball, other);
+			else if (verb == "enter")
+				Host.TriggerEnter (ball, other);
+			else
+				Host.TriggerExit (ball, other);
+			break;
+		}
+		case "wait":
+			seconds = float.Parse (arg, System.Globalization.CultureInfo.InvariantCulture);
+			break;
+		default:
+			output.WriteLine ("(commands: click <text>, type <text>, slide <n> <value>, press|hold|release <button or key>, hit|enter|exit <object>, wait <seconds>, quit)");
+			return true;
+		}
+		Host.Run (seconds);
+		if (null != Host.UnusedClick)
+			output.WriteLine ("(no button " + Host.UnusedClick + ")");
+		Show ();
+		return true;
+	}
+
+	static void SetInput (string name, bool down)
+	{
+		if (name.Length == 1 || name.ToLowerInvariant () == name)
+			Host.SetKey (name, down);
+		else
+			Host.SetButton (name, down);
+	}
+
+	// The first ball in play
+	public static GameObject FindBall ()
+	{
+		return GameObject.FindGameObjectsWithTag ("Ball").FirstOrDefault ();
+	}
+
+	// An active object by its name, or the first whose name starts with it (clones are named "X(Clone)")
+	public static GameObject FindNamed (string name)
+	{
+		GameObject exact = GameObject.Find (name);
+		if (null != exact)
+			return exact;
+		foreach (Object o in Object.FindObjectsOfType (typeof(Transform))) {
+			Transform t = (Transform)o;
+			if (t.name.StartsWith (name, StringComparison.OrdinalIgnoreCase))
+				return t.gameObject;
+		}
+		return null;
+	}
+
+	// Prints what changed since the last command
+	void Show ()
+	{
+		foreach (string name in loaded)
+			output.WriteLine ("== " + name);
+		loaded.Clear ();
+		string gui = string.Join ("\n", Host.Controls.Where (c => c.Kind != "texture" && c.Kind != "box" && !string.IsNullOrEmpty (c.Text) || c.Kind == "slider")
+			.Select (Describe));
+		if (gui != shownGui) {
+			if (gui.Length > 0)
+				output.WriteLine (gui);
+			shownGui = gui;
+		}
+		foreach (TextMesh text in changedTexts) {
+			string shown;
+			if (null == text || (shownTexts.TryGetValue (text, out shown) && shown == text.text))
+				continue;
+			shownTexts [text] = text.text;
+			output.WriteLine (text.name + ": " + text.text.Replace ("\n", " / "));
+		}
+		changedTexts.Clear ();
+		if (heard.Count > 0)
+			output.WriteLine ("sounds: " + string.Join (", ", heard));
+		heard.Clear ();
+	}
+
+	static string Describe (GuiControl c)
+	{
+		string text = (c.Text ?? "").Replace ("\n", " / ");
+		switch (c.Kind) {
+		case "button":
+			return "[" + text + "]";
+		case "toggle":
+			return "[" + (c.Value != 0 ? "x" : " ") + "] " + text;
+		case "textfield":
+			return "<" + text + ">";
+		case "slider":
+			return "slider " + c.Value.ToString ("0.##", System.Globalization.CultureInfo.InvariantCulture);
+		default:
+			return text;
+		}
+	}
+}

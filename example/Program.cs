@@ -1,0 +1,21 @@
+// The host program: what Unity's player did. It registers the scenes and prefabs built in code, loads "Main",
+// runs the frame loop and reads typed commands from standard input, one a line, printing what a player sees and hears.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main (string[] args)
+	{
+		Host.PrefsPath = Environment.GetEnvironmentVariable ("PINBALL_PREFS")
+			?? Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), ".hyperspace-pinball-prefs");
+		Commands commands = Commands.Start (Console.Out);
+		string line;
+		while (null != (line = Console.ReadLine ())) {
+			if (!commands.Execute (line))
+				break;
+		}
+		return 0;
+	}
+}
