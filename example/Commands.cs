@@ -16,12 +16,19 @@ public class Commands
 	readonly List<TextMesh> changedTexts = new List<TextMesh> ();
 	string shownGui = "";
 
+	// The commands being run: the engine's events go to it
+	static Commands current;
+
+	static Commands ()
+	{
+		Host.SoundStarted += source => current.heard.Add (null != source.clip ? source.clip.name : "(no clip)");
+		Host.TextChanged += text => { if (!current.changedTexts.Contains (text)) current.changedTexts.Add (text); };
+		Host.LevelLoaded += name => current.loaded.Add (name);
+	}
+
 	Commands (TextWriter output)
 	{
 		this.output = output;
-		Host.SoundStarted += source => heard.Add (null != source.clip ? source.clip.name : "(no clip)");
-		Host.TextChanged += text => { if (!changedTexts.Contains (text)) changedTexts.Add (text); };
-		Host.LevelLoaded += name => loaded.Add (name);
 	}
 
 	// Registers the scenes and prefabs, loads "Main" and shows it
@@ -29,7 +36,7 @@ public class Commands
 	{
 		Host.Reset ();
 		Scenes.Register ();
-		Commands commands = new Commands (output);
+		Commands commands = current = new Commands (output);
 		Host.LoadLevelNow ("Main");
 		Host.Run (0.1f);
 		commands.Show ();
