@@ -91,6 +91,9 @@ public class Commands
 				output.WriteLine ("(no ball in play)");
 				return true;
 			}
+			// The ball is where it touches the object
+			if (verb != "exit")
+				ball.transform.position = other.transform.position;
 			if (verb == "hit")
 				Host.Collide (ball, other);
 			else if (verb == "enter")
@@ -147,7 +150,7 @@ public class Commands
 		foreach (string name in loaded)
 			output.WriteLine ("== " + name);
 		loaded.Clear ();
-		string gui = string.Join ("\n", Host.Controls.Where (c => c.Kind != "texture" && c.Kind != "box" && !string.IsNullOrEmpty (c.Text) || c.Kind == "slider")
+		string gui = string.Join ("  ", Host.Controls.Where (c => c.Kind != "texture" && c.Kind != "box" && !string.IsNullOrEmpty (c.Text) || c.Kind == "slider")
 			.Select (Describe));
 		if (gui != shownGui) {
 			if (gui.Length > 0)

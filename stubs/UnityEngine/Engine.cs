@@ -300,6 +300,13 @@ namespace UnityEngine
         // ---- the frame ----
         static bool Ready(MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.m_enabled && mb.m_go.activeInHierarchy; }
 
+        // Start runs before a script's first frame and before any contact reaches it
+        internal static void RunStarts()
+        {
+            foreach (var mb in behaviours.ToArray())
+                if (!mb.started && Ready(mb)) { mb.started = true; Call(mb, mb.info.Start); }
+        }
+
         internal static void Step()
         {
             frame++;
@@ -307,8 +314,7 @@ namespace UnityEngine
             Time.m_time += dt;
             Time.m_deltaTime = dt;
 
-            foreach (var mb in behaviours.ToArray())
-                if (!mb.started && Ready(mb)) { mb.started = true; Call(mb, mb.info.Start); }
+            RunStarts();
             if (dt > 0)
             {
                 foreach (var mb in behaviours.ToArray())

@@ -70,6 +70,7 @@ namespace UnityEngine
         public static void Collide(GameObject a, GameObject b)
         {
             if (Object.IsNull(a) || Object.IsNull(b) || Physics.Ignored(a, b)) return;
+            Engine.RunStarts();
             Vector3 va = Velocity(a), vb = Velocity(b);
             var contact = new[] { new ContactPoint { m_point = (a.transform.position + b.transform.position) * 0.5f } };
             Engine.SendTo(a, "OnCollisionEnter", new Collision { m_gameObject = b, m_contacts = contact, m_relativeVelocity = vb - va });
@@ -81,6 +82,7 @@ namespace UnityEngine
         static void Trigger(GameObject a, GameObject b, string message)
         {
             if (Object.IsNull(a) || Object.IsNull(b)) return;
+            Engine.RunStarts();
             Collider ca = FirstCollider(a), cb = FirstCollider(b);
             Engine.SendTo(a, message, cb);
             Engine.SendTo(b, message, ca);

@@ -47,10 +47,21 @@ public static class VectorManager
 {
 	public static bool useDrawLine3D;
 
-	// Ties the line to the object: it follows it and goes with it
+	// Ties the line to the object, as Vectrosity does with a visibility-control script on it: the line goes with
+	// the object. The line's own object stays outside the object's hierarchy (children are the game's own).
 	public static void ObjectSetup (GameObject go, VectorLine line, Visibility visibility, Brightness brightness)
 	{
-		line.vectorObject.transform.parent = go.transform;
-		line.vectorObject.transform.localPosition = Vector3.zero;
+		go.AddComponent<VisibilityControlAlways> ().line = line;
+	}
+}
+
+public class VisibilityControlAlways : MonoBehaviour
+{
+	public VectorLine line;
+
+	void OnDestroy ()
+	{
+		if (null != line)
+			Object.Destroy (line.vectorObject);
 	}
 }

@@ -90,7 +90,7 @@ public class LevelDirector : MonoBehaviour
     public const int PLANETARY_BOSS_INTERVAL = 5;
 
     [NonSerialized]
-    static object levelDirectorInstance = null;
+    static UnityEngine.Object levelDirectorInstance = null;
 
     int lastScreenWidth;
 

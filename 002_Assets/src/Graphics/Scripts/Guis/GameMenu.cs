@@ -46,9 +46,14 @@ public class GameMenu : MonoBehaviour
 			menuButtonPressed = true;
 	}
 	
-	// Called from the HUD's OnGUI: the menu key pauses, steps back from a screen, or resumes
+	// Called from the HUD's OnGUI: the HUD's Menu button pauses (the top bar draws its own in first person play); the
+	// menu key pauses, steps back from a screen, or resumes
 	public virtual void QueryMenuButton()
 	{
+		Rect view = aspectRatioDirector.pixelRect;
+		if(!isMainMenuVisible && !AchievementDirector.IsFirstPersonPlayEnabled() &&
+			GUI.Button(new Rect(view.x + view.width * 0.8f, view.y, view.width * 0.2f, view.height * 0.06f), "Menu"))
+			PauseGame(true);
 		if(!menuButtonPressed)
 			return;
 		menuButtonPressed = false;
@@ -74,6 +79,11 @@ public class GameMenu : MonoBehaviour
 		if(!paused && applicationPaused && 0 != PlayerPrefs.GetInt("PauseOnRestore", 1))
 			PauseGame(true);
 		applicationPaused = paused;
+	}
+	
+	// UnlocksMenuGUI sends it when a feature code was taken; the Bravo Boss Run it may open is chosen in the main menu
+	public virtual void OnUpdateBravoRunMenu()
+	{
 	}
 	
 	private void Show(string componentName)

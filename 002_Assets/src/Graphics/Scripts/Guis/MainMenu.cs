@@ -1,11 +1,15 @@
 using System;
 using UnityEngine;
 
-// The Main scene's menu: starts a new game of the chosen type and difficulty, or resumes the saved one, and opens
-// the Options, Scores and Unlocks screens, which their *MenuGUI components draw while shown
+// The Main scene's menu: starts a new game of the chosen type and difficulty, resumes the saved one, or warps to a
+// boss-run level, and opens the Options, Scores and Unlocks screens, which their *MenuGUI components (on this
+// object) draw while shown
 [Serializable]
 public class MainMenu : MonoBehaviour
 {
+	// The Game scene's boss-run contents; the Bravo Boss Run is their second half
+	const int bossRunLevelCount = 10;
+	
 	public GUISkin guiSkin;
 	
 	public OptionsMenuGUI optionsMenuGUI;
@@ -14,11 +18,16 @@ public class MainMenu : MonoBehaviour
 	
 	public UnlocksMenuGUI unlocksMenuGUI;
 	
-	public AspectRatioDirector aspectRatioDirector;
+	[NonSerialized]
+	private AspectRatioDirector aspectRatioDirector;
 	
 	// The screen shown: the name of its *MenuGUI component, empty for the main buttons
 	[NonSerialized]
 	private string currentGUI = string.Empty;
+	
+	// Main, or the level warp: Warp picks the boss run, WarpDrillDown its level
+	[NonSerialized]
+	private MenuState menuState = MenuState.Main;
 	
 	[NonSerialized]
 	private string shownTree;
@@ -32,18 +41,12 @@ public class MainMenu : MonoBehaviour
 	[NonSerialized]
 	private bool bravoRunUnlocked;
 	
+	[NonSerialized]
+	private bool bravoRunBeaten;
+	
 	public virtual void Start()
 	{
-		if(null == guiSkin)
-			guiSkin = (GUISkin)Resources.Load("Skins/MainMenu");
-		if(null == aspectRatioDirector)
-			aspectRatioDirector = AspectRatioDirector.AddToGameObject(null != Camera.main ? Camera.main.gameObject : gameObject);
-		if(null == optionsMenuGUI)
-			optionsMenuGUI = (OptionsMenuGUI)FindObjectOfType(typeof(OptionsMenuGUI));
-		if(null == scoresMenuGUI)
-			scoresMenuGUI = (ScoresMenuGUI)FindObjectOfType(typeof(ScoresMenuGUI));
-		if(null == unlocksMenuGUI)
-			unlocksMenuGUI = (UnlocksMenuGUI)FindObjectOfType(typeof(UnlocksMenuGUI));
+		aspectRatioDirector = AspectRatioDirector.AddToGameObject(Camera.main.gameObject);
 		
 		OnUpdateBravoRunMenu();
 		gameType = ConfigurationDirector.GetCurrentGameType();
@@ -59,10 +62,13 @@ public class MainMenu : MonoBehaviour
 		}
 	}
 	
-	// Winning the Alpha Boss Run (its best time is kept) or a feature code unlocking every feature opens the Bravo Boss Run
+	// Winning the Alpha Boss Run (its best time is kept) or a feature code unlocking every feature opens the Bravo Boss
+	// Run and the warp to any Alpha level; winning the Bravo one opens the warp to its levels too
 	public virtual void OnUpdateBravoRunMenu()
 	{
-		bravoRunUnlocked = 0 != PlayerPrefs.GetInt("BossRunBestTime", 0) || FeatureUnlockDirector.AllFeaturesUnlocked();
+		bool allUnlocked = FeatureUnlockDirector.AllFeaturesUnlocked();
+		bravoRunUnlocked = 0 != PlayerPrefs.GetInt("BossRunBestTime", 0) || allUnlocked;
+		bravoRunBeaten = 0 != PlayerPrefs.GetInt("BossRunBravoBestTime", 0) || allUnlocked;
 	}
 	
 	// Shows the 3D tree under "Menu Trees" that belongs to the screen (IntroDirector hides them all at first)
@@ -72,12 +78,8 @@ public class MainMenu : MonoBehaviour
 		if(tree == shownTree)
 			return;
 		shownTree = tree;
-		GameObject trees = GameObject.Find("Menu Trees");
-		if(null != trees)
-		{
-			foreach(Transform child in trees.transform)
-				MeshDirector.ShowMeshRecurse(child.gameObject, tree == child.name, tree == child.name);
-		}
+		foreach(Transform child in GameObject.Find("Menu Trees").transform)
+			MeshDirector.ShowMeshRecurse(child.gameObject, tree == child.name, tree == child.name);
 	}
 	
 	private string GetTreeName()
@@ -94,15 +96,8 @@ public class MainMenu : MonoBehaviour
 	private void Show(string componentName)
 	{
 		currentGUI = componentName;
-		if(null != optionsMenuGUI)
-			optionsMenuGUI.OnShowGUI(componentName);
-		if(null != scoresMenuGUI)
-			scoresMenuGUI.OnShowGUI(componentName);
-		if(null != unlocksMenuGUI)
-		{
-			unlocksMenuGUI.OnUpdateGUIRegion(GetTreeName());
-			unlocksMenuGUI.OnShowGUI(componentName);
-		}
+		SendMessage("OnUpdateGUIRegion", GetTreeName());
+		SendMessage("OnShowGUI", componentName);
 	}
 	
 	public virtual void OnGUI()
@@ -121,11 +116,7 @@ public class MainMenu : MonoBehaviour
 		GUI.skin = guiSkin;
 		GUI.color = Color.white;
 		GUI.BeginGroup(view);
-		if(0 == currentGUI.Length)
-		{
-			RenderMainButtons(w, h);
-		}
-		else
+		if(0 != currentGUI.Length)
 		{
 			if("ScoresMenuGUI" == currentGUI)
 			{
@@ -141,6 +132,10 @@ public class MainMenu : MonoBehaviour
 			if(GUI.Button(new Rect(w * 0.3f, h * 0.9f, w * 0.4f, h * 0.07f), "Back"))
 				Show(string.Empty);
 		}
+		else if(MenuState.Main == menuState)
+			RenderMainButtons(w, h);
+		else
+			RenderWarp(w, h);
 		GUI.EndGroup();
 		
 		aspectRatioDirector.RenderGUI();
@@ -154,7 +149,7 @@ public class MainMenu : MonoBehaviour
 		if(SaveGameDirector.IsSavedGameValid())
 		{
 			if(GUI.Button(Cell(w, 0, 1, y, rowHeight), "Resume"))
-				StartGame(true);
+				StartGame(GameType.Normal, SaveGameDirector.GetDifficulty(), SaveGameDirector.GetLevelID(), true, 0);
 			y += rowHeight;
 		}
 		
@@ -177,16 +172,57 @@ public class MainMenu : MonoBehaviour
 			difficulty = MenuItemGameDifficulty.Hard;
 		y += rowHeight;
 		
-		if(GUI.Button(Cell(w, 0, 1, y, rowHeight), "Play"))
-			StartGame(false);
+		if(GUI.Button(Cell(w, 0, bravoRunUnlocked ? 2 : 1, y, rowHeight), "Play"))
+			StartGame(gameType, difficulty, FirstLevel(gameType), false, 0);
+		if(bravoRunUnlocked && GUI.Button(Cell(w, 1, 2, y, rowHeight), "Warp"))
+			menuState = MenuState.Warp;
 		y += rowHeight * 1.5f;
 		
-		if(null != optionsMenuGUI && GUI.Button(Cell(w, 0, 3, y, rowHeight), "Options"))
+		if(GUI.Button(Cell(w, 0, 3, y, rowHeight), "Options"))
 			Show("OptionsMenuGUI");
-		if(null != scoresMenuGUI && GUI.Button(Cell(w, 1, 3, y, rowHeight), "Scores"))
+		if(GUI.Button(Cell(w, 1, 3, y, rowHeight), "Scores"))
 			Show("ScoresMenuGUI");
-		if(null != unlocksMenuGUI && GUI.Button(Cell(w, 2, 3, y, rowHeight), "Unlocks"))
+		if(GUI.Button(Cell(w, 2, 3, y, rowHeight), "Unlocks"))
 			Show("UnlocksMenuGUI");
+	}
+	
+	// The level warp: a boss run, then any of its levels; no best time is kept for a run warped into
+	private void RenderWarp(float w, float h)
+	{
+		float y = h * 0.3f;
+		float rowHeight = h * 0.08f;
+		
+		if(MenuState.Warp == menuState)
+		{
+			if(GUI.Button(Cell(w, 0, 1, y, rowHeight), "Alpha Boss Run"))
+				WarpDrillDown(GameType.BossRun);
+			if(bravoRunBeaten && GUI.Button(Cell(w, 0, 1, y + rowHeight, rowHeight), "Bravo Boss Run"))
+				WarpDrillDown(GameType.BossRunWithBoost);
+		}
+		else
+		{
+			int first = FirstLevel(gameType);
+			for(int level = first; level <= bossRunLevelCount; level++)
+			{
+				if(GUI.Button(Cell(w, (level - first) % 2, 2, y + rowHeight * ((level - first) / 2), rowHeight), "Level " + level))
+					StartGame(gameType, difficulty, level, false, 1);
+			}
+		}
+		
+		if(GUI.Button(new Rect(w * 0.3f, h * 0.9f, w * 0.4f, h * 0.07f), "Back"))
+			menuState = (MenuState.WarpDrillDown == menuState) ? MenuState.Warp : MenuState.Main;
+	}
+	
+	private void WarpDrillDown(GameType bossRun)
+	{
+		gameType = bossRun;
+		menuState = MenuState.WarpDrillDown;
+	}
+	
+	// The Bravo Boss Run starts at its sixth level, as LevelDirector.FullRestartGame restarts it
+	private int FirstLevel(GameType type)
+	{
+		return (GameType.BossRunWithBoost == type) ? LevelDirector.PLANETARY_BOSS_INTERVAL + 1 : 1;
 	}
 	
 	// One of the columns of a row across the middle eight tenths of the view
@@ -205,32 +241,24 @@ public class MainMenu : MonoBehaviour
 		return pressed;
 	}
 	
-	// Sets up the PlayerPrefs that LevelDirector, Player and ConfigurationDirector read when the Game scene starts
-	private void StartGame(bool resume)
+	// Sets up the PlayerPrefs that LevelDirector, Player and ConfigurationDirector read when the Game scene starts;
+	// warped (1) marks a game that keeps no best time, no save and no Perfectionist for the level warped to
+	private void StartGame(GameType type, MenuItemGameDifficulty gameDifficulty, int level, bool resume, int warped)
 	{
-		Show(string.Empty);
-		LevelDirector.ResetLevelPlayerPrefs();
-		PlayerPrefs.SetInt("BallsLostInLevel", 0);
-		PlayerPrefs.SetInt("WarpedToThisLevel", 0);
-		if(resume)
-		{
-			// Only normal games are saved
-			PlayerPrefs.SetInt("GameType", (int)GameType.Normal);
-			PlayerPrefs.SetInt("Difficulty", (int)SaveGameDirector.GetDifficulty());
-			PlayerPrefs.SetInt("NextLevel", SaveGameDirector.GetLevelID());
-		}
-		else
-		{
-			// Player restores a valid saved game into whatever game starts
+		// Player restores a valid saved game into whatever game starts
+		if(!resume)
 			SaveGameDirector.DeleteSavedGame();
-			PlayerPrefs.SetInt("GameType", (int)gameType);
-			PlayerPrefs.SetInt("Difficulty", (int)difficulty);
-			PlayerPrefs.SetInt("NextLevel", (GameType.BossRunWithBoost == gameType) ? 6 : 1);
-		}
+		LevelDirector.ResetLevelPlayerPrefs();
+		PlayerPrefs.SetInt("GameType", (int)type);
+		PlayerPrefs.SetInt("Difficulty", (int)gameDifficulty);
+		PlayerPrefs.SetInt("NextLevel", level);
+		PlayerPrefs.SetInt("BallsLostInLevel", 0);
+		PlayerPrefs.SetInt("WarpOccurredSincePlay", warped);
+		PlayerPrefs.SetInt("WarpedToThisLevel", warped);
 		Application.LoadLevel("Game");
 	}
 	
-	// Destroys an enemy and the enemies under it; other objects go as they are
+	// Destroys the enemies in a hierarchy: each EnemyBase by its DestroyEnemy, another object tagged Enemy outright
 	public static void DestroyEnemyRecurse(Transform t)
 	{
 		foreach(Transform child in t)
@@ -239,7 +267,7 @@ public class MainMenu : MonoBehaviour
 		EnemyBase enemy = (EnemyBase)t.GetComponent("EnemyBase");
 		if(null != enemy)
 			enemy.DestroyEnemy();
-		else
+		else if("Enemy" == t.tag)
 			Destroy(t.gameObject);
 	}
 }
