@@ -11,7 +11,7 @@ public class Session
 	public Session (bool keepSettings = false)
 	{
 		if (!keepSettings || null == Host.PrefsPath) {
-			Host.PrefsPath = Path.GetTempFileName ();
+			Host.PrefsPath = Path.Combine (Path.GetTempPath (), "pinball-test-prefs");
 			PlayerPrefs.DeleteAll ();
 		} else
 			Host.PrefsPath = Host.PrefsPath;
