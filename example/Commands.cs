@@ -67,6 +67,19 @@ public class Commands
 			Host.Slide (int.Parse (parts [0]), float.Parse (parts [1], System.Globalization.CultureInfo.InvariantCulture));
 			break;
 		}
+		case "toggle":
+			Host.Toggle (int.Parse (arg));
+			break;
+		case "drag": {
+			// A finger down in the middle of the screen, moved up by the pixels given, then lifted
+			Vector2 at = new Vector2 (Screen.width / 2, Screen.height / 2);
+			Host.SetTouches (Host.Touch (TouchPhase.Began, at));
+			Host.Step ();
+			Host.SetTouches (Host.Touch (TouchPhase.Moved, at + new Vector2 (0, float.Parse (arg, System.Globalization.CultureInfo.InvariantCulture))));
+			Host.Step ();
+			Host.SetTouches ();
+			break;
+		}
 		case "press":
 			SetInput (arg, true);
 			Host.Step ();
@@ -106,7 +119,7 @@ public class Commands
 			seconds = float.Parse (arg, System.Globalization.CultureInfo.InvariantCulture);
 			break;
 		default:
-			output.WriteLine ("(commands: click <text>, type <text>, slide <n> <value>, press|hold|release <button or key>, hit|enter|exit <object>, wait <seconds>, quit)");
+			output.WriteLine ("(commands: click <text>, type <text>, slide <n> <value>, toggle <n>, drag <pixels>, press|hold|release <button or key>, hit|enter|exit <object>, wait <seconds>, quit)");
 			return true;
 		}
 		Host.Run (seconds);
@@ -150,7 +163,7 @@ public class Commands
 		foreach (string name in loaded)
 			output.WriteLine ("== " + name);
 		loaded.Clear ();
-		string gui = string.Join ("  ", Host.Controls.Where (c => c.Kind != "texture" && c.Kind != "box" && !string.IsNullOrEmpty (c.Text) || c.Kind == "slider")
+		string gui = string.Join ("  ", Host.Controls.Where (c => c.Kind != "texture" && c.Kind != "box" && !string.IsNullOrEmpty (c.Text) || c.Kind == "slider" || c.Kind == "toggle" || c.Kind == "textfield")
 			.Select (Describe));
 		if (gui != shownGui) {
 			if (gui.Length > 0)
@@ -177,7 +190,7 @@ public class Commands
 		case "button":
 			return "[" + text + "]";
 		case "toggle":
-			return "[" + (c.Value != 0 ? "x" : " ") + "] " + text;
+			return ("[" + (c.Value != 0 ? "x" : " ") + "] " + text).TrimEnd ();
 		case "textfield":
 			return "<" + text + ">";
 		case "slider":

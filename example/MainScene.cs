@@ -17,6 +17,13 @@ public static class MainScene
 			music.winGameSong = Build.Sound ("WinGameSong");
 		});
 
+		// The menus' skins, with the fonts SkinDirector swaps for half-size ones on small screens
+		foreach (string skin in new[] { "MainMenu", "GameMenu", "Configurations", "FollowUsMenu" }) {
+			GUISkin s = new GUISkin ();
+			s.font = (Font)Resources.Load ("Fonts/" + skin);
+			Host.RegisterResource ("Skins/" + skin, s);
+		}
+
 		Host.RegisterScene ("Main", () => {
 			Build.Obj ("Main Camera", null, default(Vector3), "MainCamera").AddComponent<Camera> ();
 			Build.Obj ("IntroDirector").AddComponent<IntroDirector> ();
@@ -39,17 +46,31 @@ public static class MainScene
 			scoresGUI.leftArrow = Build.Shape ("LeftArrow", scores.transform.parent).GetComponent<MeshRenderer> ();
 			scoresGUI.rightArrow = Build.Shape ("RightArrow", scores.transform.parent).GetComponent<MeshRenderer> ();
 			scoresGUI.scrollViewMobileTouchDirector = menu.AddComponent<ScrollViewMobileTouchDirector> ();
+			scoresGUI.upTex = Texture ("up");
+			scoresGUI.downTex = Texture ("down");
+			scoresGUI.iOSTex = Texture ("iOS");
+			scoresGUI.droidTex = Texture ("Android");
+			scoresGUI.winTex = Texture ("Windows");
+			scoresGUI.osXTex = Texture ("OSX");
 			UnlocksMenuGUI unlocksGUI = menu.AddComponent<UnlocksMenuGUI> ();
 			unlocksGUI.guiRegion_Options = options.gameObject;
 			unlocksGUI.guiRegion_Achievements = achievements.gameObject;
 			unlocksGUI.sndMenuPress = Build.Sound ("MenuPress");
 			unlocksGUI.scrollViewMobileTouchDirector = menu.AddComponent<ScrollViewMobileTouchDirector> ();
+			unlocksGUI.sliderTick = Texture ("tick");
+			unlocksGUI.upTex = scoresGUI.upTex;
+			unlocksGUI.downTex = scoresGUI.downTex;
 			MainMenu mainMenu = menu.AddComponent<MainMenu> ();
 			mainMenu.guiSkin = (GUISkin)Resources.Load ("Skins/MainMenu");
 			mainMenu.optionsMenuGUI = optionsGUI;
 			mainMenu.scoresMenuGUI = scoresGUI;
 			mainMenu.unlocksMenuGUI = unlocksGUI;
 		});
+	}
+
+	static Texture2D Texture (string name)
+	{
+		return (Texture2D)Resources.Load ("Textures/" + name);
 	}
 
 	// A menu tree with the panel its screen is drawn over: 6 by 8 units, 10 in front of the camera

@@ -8,6 +8,8 @@ public static class Program
 {
 	public static int Main (string[] args)
 	{
+		// The file where the leaderboard stand-in keeps the scores submitted to it (none: in memory, for this run)
+		GameCenter.Leaderboards.StorePath = Environment.GetEnvironmentVariable ("PINBALL_SCORES");
 		Host.PrefsPath = Environment.GetEnvironmentVariable ("PINBALL_PREFS")
 			?? Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), ".hyperspace-pinball-prefs");
 		Commands commands = Commands.Start (Console.Out);

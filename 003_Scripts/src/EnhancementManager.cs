@@ -208,7 +208,7 @@ public class EnhancementManager : MonoBehaviour {
                 default:
                     break;
                 }
-                playerObject.SendMessage("EnableTimedReplay", 10);
+                playerObject.SendMessage("EnableTimedReplay", 10f);
                 if ((++enhancementLevel) > 8)
                 {
                     enhancementLevel = 0;

@@ -56,9 +56,10 @@ namespace UnityEngine
             offsets.Add(new Vector2(a.x, a.y));
         }
         public static void EndGroup() { if (offsets.Count > 0) offsets.RemoveAt(offsets.Count - 1); }
+        // The content moves up by the scroll position (it is not clipped)
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
         {
-            BeginGroup(position);
+            BeginGroup(new Rect(position.x - scrollPosition.x, position.y - scrollPosition.y, position.width, position.height));
             return scrollPosition;
         }
         public static void EndScrollView() { EndGroup(); }
@@ -91,7 +92,8 @@ namespace UnityEngine
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
         {
             Gui.Record("toggle", text, default(Rect), value ? 1f : 0f);
-            return Gui.TakeClick(text) ? !value : value;
+            bool flipped = Gui.toggles.Remove(Gui.toggleIndex++);
+            return Gui.TakeClick(text) || flipped ? !value : value;
         }
         public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return Gui.TextField(text, maxLength, default(Rect)); }
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
@@ -110,6 +112,9 @@ namespace UnityEngine
         internal static string click, typed, unusedClick;
         internal static readonly Dictionary<int, float> slides = new Dictionary<int, float>();
         internal static int sliderIndex;
+        // Toggles clicked by their place among the toggles drawn (a toggle drawn without text beside its label)
+        internal static readonly HashSet<int> toggles = new HashSet<int>();
+        internal static int toggleIndex;
 
         internal static void Record(string kind, string text, Rect rect, float value)
         {
@@ -140,12 +145,12 @@ namespace UnityEngine
         }
 
         // Called by the loop around the OnGUI pass.
-        internal static void BeginPass() { controls = new List<GuiControl>(); sliderIndex = 0; unusedClick = null; }
+        internal static void BeginPass() { controls = new List<GuiControl>(); sliderIndex = 0; toggleIndex = 0; unusedClick = null; }
         internal static void EndPass()
         {
             unusedClick = click;
-            click = null; typed = null; slides.Clear();
+            click = null; typed = null; slides.Clear(); toggles.Clear();
         }
-        internal static void Reset() { controls = new List<GuiControl>(); click = typed = unusedClick = null; slides.Clear(); GUI.ResetState(); }
+        internal static void Reset() { controls = new List<GuiControl>(); click = typed = unusedClick = null; slides.Clear(); toggles.Clear(); GUI.ResetState(); }
     }
 }

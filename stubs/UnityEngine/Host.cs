@@ -65,6 +65,7 @@ namespace UnityEngine
         public static string UnusedClick { get { return Gui.unusedClick; } }
         public static void Type(string text) { Gui.typed = text; }
         public static void Slide(int index, float value) { Gui.slides[index] = value; }
+        public static void Toggle(int index) { Gui.toggles.Add(index); }
 
         // ---- contacts ----
         public static void Collide(GameObject a, GameObject b)

@@ -76,7 +76,7 @@ public class HUD : UnityEngine.MonoBehaviour {
 			UnityEngine.Rect pixelRect = new UnityEngine.Rect(0,0,sx,boundHeight);
 			
 			if(ConfigurationDirector.CanShowRankInGame(type)) {
-				int rank = GlobalScoreDirector.GetGlobalRank(type);
+				int rank = GlobalScoreDirector.GetGlobalRank(type) - 1;
 				if(rank > -1) {
 					string rankStr = (rank+1).ToString();
 					if(11 <= (rank+1)%100 && (rank+1)%100 <= 13)

@@ -169,6 +169,10 @@ public class AchievementDirector : MonoBehaviour
 		{
 			hud.OnAchievementsUpdated();
 		}
+		foreach (CameraDirector cameraDirector in FindObjectsOfType(typeof(CameraDirector)))
+		{
+			cameraDirector.OnAchievementsUpdated();
+		}
 	}
 
 	// Draws the pop-up of the latest achievement, one at a time (called by the HUD)

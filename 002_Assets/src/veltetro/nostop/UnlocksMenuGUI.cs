@@ -105,7 +105,7 @@ public class UnlocksMenuGUI : UnityEngine.MonoBehaviour {
 		//
 		// Alpha: Fades in over updates switching from hidden to shown
 		//
-		if(UnityEngine.Time.deltaTime > 0.5f) {
+		if(UnityEngine.Time.deltaTime <= 0.5f) {
 			alpha += UnityEngine.Time.deltaTime * 3.0f;
 			if(alpha > 1.0f) alpha = 1.0f;
 		} else

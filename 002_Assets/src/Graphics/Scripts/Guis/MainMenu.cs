@@ -47,6 +47,7 @@ public class MainMenu : MonoBehaviour
 	public virtual void Start()
 	{
 		aspectRatioDirector = AspectRatioDirector.AddToGameObject(Camera.main.gameObject);
+		HeyZapDirector.Initialize();
 		
 		OnUpdateBravoRunMenu();
 		gameType = ConfigurationDirector.GetCurrentGameType();
