@@ -123,7 +123,7 @@ public class Commands
 			return true;
 		}
 		Host.Run (seconds);
-		if (null != Host.UnusedClick)
+		if (verb == "click" && null != Host.UnusedClick)
 			output.WriteLine ("(no button " + Host.UnusedClick + ")");
 		Show ();
 		return true;

@@ -145,10 +145,10 @@ namespace UnityEngine
         }
 
         // Called by the loop around the OnGUI pass.
-        internal static void BeginPass() { controls = new List<GuiControl>(); sliderIndex = 0; toggleIndex = 0; unusedClick = null; }
+        internal static void BeginPass() { controls = new List<GuiControl>(); sliderIndex = 0; toggleIndex = 0; }
         internal static void EndPass()
         {
-            unusedClick = click;
+            if (click != null) unusedClick = click;
             click = null; typed = null; slides.Clear(); toggles.Clear();
         }
         internal static void Reset() { controls = new List<GuiControl>(); click = typed = unusedClick = null; slides.Clear(); toggles.Clear(); GUI.ResetState(); }

@@ -61,8 +61,8 @@ namespace UnityEngine
 
         // ---- GUI ----
         public static IList<GuiControl> Controls { get { return Gui.controls.AsReadOnly(); } }
-        public static void Click(string text) { Gui.click = text; }
-        public static string UnusedClick { get { return Gui.unusedClick; } }
+        public static void Click(string text) { Gui.click = text; Gui.unusedClick = null; }
+        public static string UnusedClick { get { return Gui.unusedClick; } } // the last click that no control took
         public static void Type(string text) { Gui.typed = text; }
         public static void Slide(int index, float value) { Gui.slides[index] = value; }
         public static void Toggle(int index) { Gui.toggles.Add(index); }
