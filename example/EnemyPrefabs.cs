@@ -19,7 +19,7 @@ public static class EnemyPrefabs
 		});
 		Build.Prefab ("Prefabs/Shield", go => go.AddComponent<MeshRenderer> ());
 		// Taken by the ball (trigger); kicked by BonusPowerUpDirector
-		Build.Prefab ("Prefabs/PowerUp", go => Flyer (Hazard (go, null)));
+		Build.Prefab ("Prefabs/PowerUp", go => Flyer (Hazard (go, null)).gameObject.AddComponent<PowerUp> ().sndPowerUp = Build.Sound ("power_up"));
 		Multiball = Build.Prefab ("Multiball", go => Hazard (go, null), false);
 		BlackHole = Build.Prefab ("Prefabs/BlackHole", go => Hazard (go, "BlackHole").AddComponent<BlackHole> ());
 		// A burst of sparks (legacy particles)
@@ -74,7 +74,8 @@ public static class EnemyPrefabs
 				Body (Build.Obj ("EnemyPyramid", go.transform, new Vector3 (4 * i - 4, 0, 0)), "Pyramid", new Color (1, 1, 0), false);
 		}, false);
 		Enemy (Trick + "EnemyTrickSpinner", "Wheel", new Color (1, 0, 1), 0).GetComponent<EnemyBase> ().superSpin = true;
-		Enemy (Trick + "EnemyTrickShooter", "Gengon", new Color (1, 0.2f, 0.2f), 0);
+		// The shooter puts out pegs (EnemyBase.OnSpawnPeg)
+		Enemy (Trick + "EnemyTrickShooter", "Gengon", new Color (1, 0.2f, 0.2f), 0).GetComponent<EnemyBase> ().spawnPegFrequency = 4;
 
 		// The centipede: head (with its mouth) and body segments, colour rippling down the chain
 		CentipedeHead = Centipede (Trick + "EnemyTrickCentipedeHead", 1, true);

@@ -93,11 +93,14 @@ public static class GameScene
 			booster.sndEject = Build.Sound ("ball_boost");
 		}
 
-		// One bit of HazardDirector.SwitchesMask per child
+		// One bit of HazardDirector.SwitchesMask per child: a trigger the ball rolls over
 		HazardDirector hazards = Build.Obj ("HazardDirector", table).AddComponent<HazardDirector> ();
 		hazards.sndSwitch = Build.Sound ("hazard_switch");
-		for (int i = 0; i < 3; i++)
-			Build.Shape ("HazardSwitch" + (i + 1), hazards.transform, new Vector3 (-40, i * 10 - 10, 0));
+		for (int i = 0; i < 3; i++) {
+			GameObject hazardSwitch = Build.Shape ("HazardSwitch" + (i + 1), hazards.transform, new Vector3 (-40, i * 10 - 10, 0), null, true);
+			hazardSwitch.collider.isTrigger = true;
+			hazardSwitch.AddComponent<HazardSwitch> ();
+		}
 
 		// The enhancement lights: each icon with its lit overlay as child 0
 		Transform iconsParent = Build.Obj ("EnhancementIcons", table).transform;

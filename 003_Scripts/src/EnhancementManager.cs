@@ -208,7 +208,7 @@ public class EnhancementManager : MonoBehaviour {
                 default:
                     break;
                 }
-                playerObject.SendMessage("EnableTimedReplay", 10);
+                playerObject.SendMessage("EnableTimedReplay", 10f);
                 if ((++enhancementLevel) > 8)
                 {
                     enhancementLevel = 0;
@@ -364,7 +364,7 @@ public class EnhancementManager : MonoBehaviour {
         GameObject[] balls = ballManager.BallsInPlay;
         foreach (GameObject ball in balls)
         {
-            ball.SendMessage("SetScaleOverride", 7);
+            ball.SendMessage("SetScaleOverride", 7f);
         }
         gameBulletin.SetText(text, 2.0f);
     }
@@ -393,7 +393,7 @@ public class EnhancementManager : MonoBehaviour {
         GameObject[] balls = ballManager.BallsInPlay;
         foreach (GameObject ball in balls)
         {
-            ball.SendMessage("SetScaleOverride", 7);
+            ball.SendMessage("SetScaleOverride", 7f);
             ball.SendMessage("IncreaseStrengthLimit", 5.0f);
         }
         gameBulletin.SetText(text, 2.0f);
@@ -508,7 +508,7 @@ public class EnhancementManager : MonoBehaviour {
             {
                 GameObject.Find("Player").SendMessage("DoubleScoreFlat");
                 gameBulletin.SetText("Double\nScore!", 2.2f);
-                playerObject.SendMessage("EnableTimedReplay", 10);
+                playerObject.SendMessage("EnableTimedReplay", 10f);
             }
             
             // Finally, destroy the boss if it was not already destroyed.

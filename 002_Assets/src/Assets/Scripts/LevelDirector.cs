@@ -365,6 +365,8 @@ public class LevelDirector : MonoBehaviour
 
             // Send notifications to content-aware directors
             enhancement.OnNextLevelStarting(levelContentDirector.levelMode);
+            miniBossChallengeDirector.OnNextLevelStarting(
+                levelContentDirector.levelMode);
             dynamicPlayfieldObjects.OnNextLevelStarting(
                 levelContentDirector.levelMode, activeLevelContent.transform);
 
@@ -401,7 +403,7 @@ public class LevelDirector : MonoBehaviour
             PlayerPrefs.SetInt("WarpedToThisLevel", 0);
 
             // Start auto-replay after level is loaded
-            player.SendMessage("EnableTimedReplay", 10);
+            player.SendMessage("EnableTimedReplay", 10f);
         }
     }
 

@@ -157,7 +157,7 @@ public class MiniBossChallengeDirector : MonoBehaviour
 
 			GameUtils.EnableEnemySpawnDirector(true);
 
-			GameObject.Find("Player").SendMessage("EnableTimedReplay", 10);
+			GameObject.Find("Player").SendMessage("EnableTimedReplay", 10f);
 
 			if(null != loopBoss && 0 < loopBossHitpoints.GetHitpoints())	//  The player has lost before defeating the boss.
 			{
