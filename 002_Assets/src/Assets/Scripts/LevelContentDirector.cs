@@ -90,8 +90,9 @@ public class LevelContentDirector : MonoBehaviour
 
     public virtual void Start()
     {
-        // The spawn director's kill goal is adjusted to the difficulty
-        GameObject spawnObject = GameObject.Find("EnemySpawnDirector");
+        // This level's spawn director has its kill goal adjusted to the
+        // difficulty (the old level's may not be destroyed yet)
+        Transform spawnObject = transform.Find("EnemySpawnDirector");
         if (null != spawnObject)
         {
             EnemySpawnDirector spawnDirector = (EnemySpawnDirector)
