@@ -18,8 +18,8 @@ public static class EnemyPrefabs
 			go.AddComponent<SpawnWarp> ();
 		});
 		Build.Prefab ("Prefabs/Shield", go => go.AddComponent<MeshRenderer> ());
-		// Taken by the ball (trigger); kicked by BonusPowerUpDirector
-		Build.Prefab ("Prefabs/PowerUp", go => Flyer (Hazard (go, null)).gameObject.AddComponent<PowerUp> ().sndPowerUp = Build.Sound ("power_up"));
+		// Kicked by BonusPowerUpDirector; no script of the game gives it an effect
+		Build.Prefab ("Prefabs/PowerUp", go => Flyer (Hazard (go, null)));
 		Multiball = Build.Prefab ("Multiball", go => Hazard (go, null), false);
 		BlackHole = Build.Prefab ("Prefabs/BlackHole", go => Hazard (go, "BlackHole").AddComponent<BlackHole> ());
 		// A burst of sparks (legacy particles)

@@ -93,13 +93,11 @@ public static class GameScene
 			booster.sndEject = Build.Sound ("ball_boost");
 		}
 
-		// One bit of HazardDirector.SwitchesMask per child: a trigger the ball rolls over
+		// One bit of HazardDirector.SwitchesMask per child: a switch the ball rolls onto
 		HazardDirector hazards = Build.Obj ("HazardDirector", table).AddComponent<HazardDirector> ();
 		hazards.sndSwitch = Build.Sound ("hazard_switch");
 		for (int i = 0; i < 3; i++) {
-			GameObject hazardSwitch = Build.Shape ("HazardSwitch" + (i + 1), hazards.transform, new Vector3 (-40, i * 10 - 10, 0), null, true);
-			hazardSwitch.collider.isTrigger = true;
-			hazardSwitch.AddComponent<HazardSwitch> ();
+			Build.Shape ("HazardSwitch" + (i + 1), hazards.transform, new Vector3 (-40, i * 10 - 10, 0));
 		}
 
 		// The enhancement lights: each icon with its lit overlay as child 0

@@ -81,17 +81,12 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void AnAsteroidSplitsIntoFourAndAPowerUpStrengthensTheBall ()
+	public void AnAsteroidSplitsIntoFour ()
 	{
 		Session session = Resume (9).Do ("wait 9");
-		Ball ball = Commands.FindBall ().GetComponent<Ball> ();
-		float strength = ball.GetStrengthLimitUnbiased ();
 
 		session.Do ("hit Asteroid");
 		Assert.Equal (4, GameObject.FindGameObjectsWithTag ("Asteroid").Length);
-		session.Do ("enter PowerUp");
-		Assert.Equal (strength + 1, ball.GetStrengthLimitUnbiased ());
-		Assert.Null (GameObject.Find ("PowerUp"));
 		Assert.Empty (Host.Errors);
 	}
 

@@ -2,13 +2,14 @@ using UnityEngine;
 using System;
 
 // The hazard switches are the children of this object, one bit each of
-// SwitchesMask. A player ball rolling onto a switch that is up (its trigger,
-// HazardSwitch) knocks it down and the level director is told whether all
-// switches are now down; it answers with "OnResetSwitches" and may start the
-// hazard challenge.
+// SwitchesMask. A player ball rolling onto a switch that is up knocks it down
+// and the level director is told whether all switches are now down; it
+// answers with "OnResetSwitches" and may start the hazard challenge.
 [Serializable]
 public class HazardDirector : MonoBehaviour
 {
+    public float switchRadius = 4.0f;
+
     public Color switchDownColor = new Color(0.25f, 0.25f, 0.25f, 1);
 
     public Color switchUpColor = new Color(1, 0.4f, 0.1f, 1);
@@ -16,6 +17,9 @@ public class HazardDirector : MonoBehaviour
     public AudioClip sndSwitch;
 
     int switchesMask;
+
+    // Which switches had a ball on them last frame
+    bool[] ballOnSwitch = new bool[0];
 
     public static HazardDirector Get()
     {
@@ -55,14 +59,31 @@ public class HazardDirector : MonoBehaviour
         UpdateSwitchColors();
     }
 
-    public virtual void OnSwitchTriggerEnter(Transform switchTransform, GameObject ballObject)
+    public virtual void Update()
     {
-        Ball ball = (Ball)ballObject.GetComponent("Ball");
-        if (null == ball || ball.isEnemyBall) return;
-        for (int i = 0; i < transform.childCount; ++i)
+        int count = transform.childCount;
+        if (ballOnSwitch.Length != count) ballOnSwitch = new bool[count];
+
+        GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+        for (int i = 0; i < count; ++i)
         {
-            if (switchTransform == transform.GetChild(i) && 0 == (switchesMask & (1 << i)))
+            Transform switchTransform = transform.GetChild(i);
+            bool ballOn = false;
+            if (switchTransform.gameObject.active)
+            {
+                foreach (GameObject ballObj in balls)
+                {
+                    Ball ball = (Ball)ballObj.GetComponent("Ball");
+                    if (null != ball && !ball.isEnemyBall &&
+                        Vector3.Distance(ballObj.transform.position,
+                            switchTransform.position) < switchRadius)
+                        ballOn = true;
+                }
+            }
+
+            if (ballOn && !ballOnSwitch[i] && 0 == (switchesMask & (1 << i)))
                 OnSwitchHit(i, switchTransform.position);
+            ballOnSwitch[i] = ballOn;
         }
     }
 
