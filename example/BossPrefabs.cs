@@ -29,6 +29,7 @@ public static class BossPrefabs
 		// Waves of ships that fly in and rest in a grid (mirrored pairs); the core goes when no "Enemy" is left
 		GameObject ship = Build.Prefab ("Boss2Obj", go => {
 			EnemyPrefabs.Body (go, "Pyramid", new Color (0.5f, 1, 0.5f), false);
+			EnemyPrefabs.Body (Build.Obj ("Wings", go.transform), "Wheel", new Color (0.5f, 1, 0.5f), false, "Untagged").AddComponent<EnemyChild> ();
 			Boss2Obj obj = go.AddComponent<Boss2Obj> ();
 			obj.vel = 40;
 			obj.travelScript = new Boss2Travel[] {
@@ -69,20 +70,20 @@ public static class BossPrefabs
 			core.hitpoints = Hitpoints (go, 1);
 		});
 
-		// An armoured core ("Enemy", so that Ball.SetStrength opens its "Trigger" to strong balls) inside a shell
-		Boss6 = Build.Prefab ("Boss6Core", go => {
-			EnemyPrefabs.Body (go, "Gengon", Color.white, false);
+		// An armoured core: the ball glances off its shell and does its damage in the core inside (the parts pass
+		// their contacts on to Boss6Core)
+		Boss6 = Boss ("Boss6Core", go => {
 			Boss6Core core = go.AddComponent<Boss6Core> ();
 			core.enemyHitpoints = Hitpoints (go, 5);
 			core.smallSparkPrefab = EnemyPrefabs.Spark;
 			core.sndDamage = Build.Sound ("boss_damage");
 			core.sndDetonate = Build.Sound ("boss_destroy");
 			core.sndRicochet = Build.Sound ("simple_enemy_ricochet");
-			GameObject trigger = Build.Obj ("Trigger", go.transform);
-			trigger.AddComponent<SphereCollider> ().isTrigger = true;
-			trigger.AddComponent<EnemyTrigger> ();
-			EnemyPrefabs.Body (Build.Obj ("Shell", go.transform), "Sphere", new Color (0.5f, 0.5f, 1), false, "BossRunBoss");
-		}, false);
+			EnemyPrefabs.Body (Build.Obj ("Core", go.transform), "Gengon", Color.white, false, "Untagged").collider.isTrigger = true;
+			EnemyPrefabs.Body (Build.Obj ("Shell", go.transform), "Sphere", new Color (0.5f, 0.5f, 1), false, "Untagged");
+			foreach (Transform part in go.transform)
+				part.gameObject.AddComponent<EnemyChild> ();
+		});
 
 		// Beat the clock: each detonation is a hit and adds time
 		Boss7 = Boss ("boss7core", go => {

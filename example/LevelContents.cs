@@ -55,13 +55,14 @@ public static class LevelContents
 			}),
 		};
 
-		// Alpha plays 1-10, Bravo 6-10; the 5th and 10th are the big ones
+		// Alpha plays 1-10, Bravo 6-10; boss N is level N (the bulletin says "Boss " + level), the centipede is the third
 		BossRun = new GameObject[] {
 			BossLevel ("BossRun01", BossPrefabs.Boss1, 3, "Boss1Core", 8),
 			BossLevel ("BossRun02", BossPrefabs.Boss2, 0, "Enemy", 16),
-			BossLevel ("BossRun03", BossPrefabs.Boss4, 3, "Boss4Core", 1),
-			BossLevel ("BossRun04", BossPrefabs.Boss5, 3, "Boss5Core", 1),
-			BossLevel ("BossRun05", EnemyPrefabs.CentipedeHead, 0, "EnemyCentipede", 11),
+			BossLevel ("BossRun03", EnemyPrefabs.CentipedeHead, 0, "EnemyCentipede", 11),
+			BossLevel ("BossRun04", BossPrefabs.Boss4, 3, "Boss4Core", 1),
+			// The points race: regular enemies score in a boss run only on its 5th level (EnemySimple.Detonate)
+			BossLevel ("BossRun05", BossPrefabs.Boss5, 3, "Boss5Core", 1, go => Spawner (go, LevelMode.Boss, 0, new[] { cube, pyramid, octa }, none, 0)),
 			BossLevel ("BossRun06", BossPrefabs.Boss6, 3, "Boss6Core", 5),
 			// Beat the clock counts the detonations of regular enemies
 			BossLevel ("BossRun07", BossPrefabs.Boss7, 3, "boss7core", 20, go => Spawner (go, LevelMode.Boss, 0, new[] { cube, pyramid, octa }, none, 0)),

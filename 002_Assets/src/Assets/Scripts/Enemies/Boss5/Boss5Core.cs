@@ -76,7 +76,7 @@ public int AddScore(int addedPoints)
 
 public void UpdateScores()
 {
-	if(player.GetScore() - playerStartingScore >= maxPoints)
+	if(player.GetScore() - playerStartingScore >= maxPoints * player.GetBonusMultiplier())
 	{
 		// Player Wins!
 		SFXDirector.Play(sndBallDestroy, spawnedBall.transform.position * 0.02f, 1);
