@@ -107,14 +107,16 @@ public static class BossPrefabs
 			}
 		});
 
-		// Ball catchers brought in through spawn warps, and a multiball
+		// Ball catchers brought in through spawn warps, one at a time, drawn to the balls; each one destroyed is a hit.
+		// The multiball is a second ball in the middle of the playfield, brought back while one ball is left
 		GameObject catcher = EnemyPrefabs.Enemy ("EnemyTrickBallCatch", "Wheel", new Color (1, 0, 0.5f), 0);
 		catcher.AddComponent<EnemySimple> ();
+		catcher.GetComponent<EnemyBase> ().attractPlayerBalls = true;
 		Boss9 = Boss ("Boss9Core", go => {
 			Boss9Core core = go.AddComponent<Boss9Core> ();
 			core.enemyBallCatchPrefab = catcher;
 			core.spawnWarpPrefab = EnemyPrefabs.SpawnWarp;
-			core.multiballPrefab = EnemyPrefabs.Multiball;
+			core.multiballPrefab = Prefabs.Ball;
 			core.enemyHitpoints = Hitpoints (go, 10);
 		});
 
@@ -201,7 +203,7 @@ public static class BossPrefabs
 			EnemyPrefabs.Body (c, "Diamond", new Color (1, 0.5f, 0), false);
 			c.AddComponent<Boss10Chaser> ().enemyBase = c.GetComponent<EnemyBase> ();
 		}, false);
-		core.multiballPrefab = EnemyPrefabs.Multiball;
+		core.multiballPrefab = Prefabs.Ball;
 		core.flyIntoPlayerInterval = 8;
 		core.flyIntoPlayerChance = 0.5f;
 		core.chargeLaserInterval = 6;

@@ -48,7 +48,7 @@ public class Boss9Core : MonoBehaviour
 		if (ballObject == null) return;
 
 		GameObject trickSubject = GameObject.Find("EnemyTrickBallCatch");
-		if (trickSubject != null) spawnerActive = false;
+		if (trickSubject != null) return;
 		
 		SpawnWarpDirector.CreateSpawnWarp( gameObject, spawnWarpPrefab, new Vector3(50 - UnityEngine.Random.value * 100, UnityEngine.Random.value * 60 - 10, 0) );
 	}

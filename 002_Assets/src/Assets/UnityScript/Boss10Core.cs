@@ -80,7 +80,7 @@ public class Boss10Core : MonoBehaviour
 
 	public void OnFlyIntoPlayer()
 	{
-		if (mode == Boss10Mode.Idle && UnityEngine.Random.value < chargeLaserIntervalChance)
+		if (mode == Boss10Mode.Idle && UnityEngine.Random.value < flyIntoPlayerChance)
 		{
 			CancelInvoke("OnFlyIntoPlayer");
 			InvokeRepeating("OnChargeLaser", chargeLaserInterval, chargeLaserInterval);
@@ -90,7 +90,7 @@ public class Boss10Core : MonoBehaviour
 
 	public void OnChargeLaser()
 	{
-		if (mode == Boss10Mode.Idle && UnityEngine.Random.value < flyIntoPlayerChance)
+		if (mode == Boss10Mode.Idle && UnityEngine.Random.value < chargeLaserIntervalChance)
 		{
 			CancelInvoke("OnChargeLaser");
 			InvokeRepeating("OnFlyIntoPlayer", flyIntoPlayerInterval, flyIntoPlayerInterval);
