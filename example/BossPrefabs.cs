@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class BossPrefabs
 {
-	public static GameObject Boss1, Boss2, Boss4, Boss5, Boss6, Boss7, Boss8, Boss9, Boss10, StarIsland, TurretBoss, FinalCentipede;
+	public static GameObject Boss1, Boss2, Boss4, Boss5, Boss6, Boss7, Boss8, Boss9, Boss10, ChallengeBoss, StarIsland, TurretBoss, FinalCentipede;
 
 	public static void Register ()
 	{
@@ -122,6 +122,11 @@ public static class BossPrefabs
 		});
 
 		Boss10 = Boss ("Boss10Core", Boss10Parts);
+		// The Ultimate Challenge's boss: one power-source hit kills it (EnhancementManager pays only for a kill)
+		ChallengeBoss = Boss ("Boss10Core", go => {
+			Boss10Parts (go);
+			go.GetComponent<EnemyHitpoints> ().defaultHitpoints = 15;
+		});
 
 		// The star island: arms that take the hits (EnemyTrickIslandChild), rings of island enemies around it
 		GameObject islandEnemy = Build.Prefab ("EnemyTrickIslandEnemy", go => {

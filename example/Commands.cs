@@ -21,9 +21,9 @@ public class Commands
 
 	static Commands ()
 	{
-		Host.SoundStarted += source => current.heard.Add (null != source.clip ? source.clip.name : "(no clip)");
-		Host.TextChanged += text => { if (!current.changedTexts.Contains (text)) current.changedTexts.Add (text); };
-		Host.LevelLoaded += name => current.loaded.Add (name);
+		Host.SoundStarted += source => { if (null != current) current.heard.Add (null != source.clip ? source.clip.name : "(no clip)"); };
+		Host.TextChanged += text => { if (null != current && !current.changedTexts.Contains (text)) current.changedTexts.Add (text); };
+		Host.LevelLoaded += name => { if (null != current) current.loaded.Add (name); };
 	}
 
 	Commands (TextWriter output)
@@ -175,7 +175,7 @@ public class Commands
 			if (null == text || (shownTexts.TryGetValue (text, out shown) && shown == text.text))
 				continue;
 			shownTexts [text] = text.text;
-			output.WriteLine (text.name + ": " + text.text.Replace ("\n", " / "));
+			output.WriteLine (text.name + ": " + (text.text ?? "").Replace ("\n", " / "));
 		}
 		changedTexts.Clear ();
 		if (heard.Count > 0)

@@ -7,7 +7,7 @@ public static class EnemyPrefabs
 	public const string Trick = "Prefabs/Enemy/Trick Enemies/";
 
 	// Wired into the level contents' directors and the bosses
-	public static GameObject SpawnWarp, Bullet, Multiball, Spark, BlackHole;
+	public static GameObject SpawnWarp, Bullet, Spark, BlackHole;
 	public static GameObject Cube, Pyramid, Sphere, Octa, Diamond, Wheel, Cylinder, Gengon;
 	public static GameObject Reflector, SpaceInvader, Trifecta, CentipedeHead;
 
@@ -20,7 +20,6 @@ public static class EnemyPrefabs
 		Build.Prefab ("Prefabs/Shield", go => go.AddComponent<MeshRenderer> ());
 		// Kicked by BonusPowerUpDirector; no script of the game gives it an effect
 		Build.Prefab ("Prefabs/PowerUp", go => Flyer (Hazard (go, null)));
-		Multiball = Build.Prefab ("Multiball", go => Hazard (go, null), false);
 		BlackHole = Build.Prefab ("Prefabs/BlackHole", go => Hazard (go, "BlackHole").AddComponent<BlackHole> ());
 		// A burst of sparks (legacy particles)
 		Spark = Build.Prefab ("Spark", go => {

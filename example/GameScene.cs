@@ -129,7 +129,7 @@ public static class GameScene
 		enhancement.enhancementIcons = icons;
 		enhancement.bossSpawnLocation = new Vector3 (0, 20, 0);
 		// The challenges' boss: hit points and a DestroyBoss receiver (Boss10Core)
-		enhancement.challengeBossPrefab = BossPrefabs.Boss10;
+		enhancement.challengeBossPrefab = BossPrefabs.ChallengeBoss;
 		enhancement.challengeBossSpawnDirector = Build.Obj ("ChallengeSpawnDirector", enhancementObject.transform);
 		enhancement.challengeBossSpawnDirector.active = false;
 		enhancement.dynamicPlayfieldObjects = dynamic;
