@@ -152,7 +152,7 @@ public static class BossPrefabs
 				script.bulletPrefab = EnemyPrefabs.Bullet;
 				script.sndFire = Build.Sound ("turret_fire");
 				script.sndSpin = Build.Sound ("turret_spin");
-				EnemyPrefabs.Body (Build.Obj ("TurretBarrel", turret.transform, new Vector3 (5, 0, 0)), "Cube", Color.white, false, "Untagged")
+				EnemyPrefabs.Body (Build.Obj ("TurretBarrel" + id, turret.transform, new Vector3 (5, 0, 0)), "Cube", Color.white, false, "Untagged")
 					.AddComponent<EnemyTurretChild> ();
 			}
 		}, false);
@@ -255,7 +255,9 @@ public static class BossPrefabs
 			mouth.AddComponent<EnemyTrickFinalCentipedeMouth> ();
 			Arm ("BossFlailingArm", head.transform, new Vector3 (-20, 0, 0));
 			GameObject hand = Arm ("BossShootingArm", body, new Vector3 (20, 0, 0));
-			hand.AddComponent<EnemyTrickFinalCentipedeShooter> ().fireballPrefab = EnemyPrefabs.Bullet;
+			EnemyTrickFinalCentipedeShooter shooter = hand.AddComponent<EnemyTrickFinalCentipedeShooter> ();
+			shooter.fireballPrefab = EnemyPrefabs.Bullet;
+			shooter.shootRate = 3;
 		});
 	}
 

@@ -81,14 +81,17 @@ public class Commands
 		case "hit":
 		case "enter":
 		case "exit": {
-			GameObject ball = FindBall ();
-			GameObject other = FindNamed (arg);
+			// "<object> with <other>": another named thing's contact (a bullet's) instead of the ball's
+			int with = arg.IndexOf (" with ");
+			string name = with < 0 ? arg : arg.Substring (0, with);
+			GameObject ball = with < 0 ? FindBall () : FindNamed (arg.Substring (with + 6));
+			GameObject other = FindNamed (name);
 			if (null == other) {
-				output.WriteLine ("(nothing named " + arg + ")");
+				output.WriteLine ("(nothing named " + name + ")");
 				return true;
 			}
 			if (null == ball) {
-				output.WriteLine ("(no ball in play)");
+				output.WriteLine ("(no " + (with < 0 ? "ball in play" : arg.Substring (with + 6)) + ")");
 				return true;
 			}
 			// The ball is where it touches the object
@@ -106,7 +109,7 @@ public class Commands
 			seconds = float.Parse (arg, System.Globalization.CultureInfo.InvariantCulture);
 			break;
 		default:
-			output.WriteLine ("(commands: click <text>, type <text>, slide <n> <value>, press|hold|release <button or key>, hit|enter|exit <object>, wait <seconds>, quit)");
+			output.WriteLine ("(commands: click <text>, type <text>, slide <n> <value>, press|hold|release <button or key>, hit|enter|exit <object> [with <object>], wait <seconds>, quit)");
 			return true;
 		}
 		Host.Run (seconds);

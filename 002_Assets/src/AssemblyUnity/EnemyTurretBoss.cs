@@ -103,6 +103,7 @@ public class EnemyTurretBoss : UnityEngine.MonoBehaviour
 			levelFlow_1 = (LevelDirector)levelFlow.GetComponent("LevelDirector");
 
 			levelFlow_1.OnDetonation();
+			levelFlow_1.OnBossHealthChanged();
 		}
 		else if (collisionInfo.gameObject.tag == "Ball")
 		{

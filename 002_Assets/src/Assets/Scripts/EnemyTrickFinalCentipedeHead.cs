@@ -175,6 +175,7 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
         this.leftMandibles.localEulerAngles = new Vector3(0, 0, this.closedMandibleAngle);
         this.rightMandibles.localEulerAngles = new Vector3(0, 0, -this.closedMandibleAngle);
         this.enemyTrickFinalBlackHole = ((GameObject) UnityEngine.Object.Instantiate(this.enemyTrickFinalBlackHolePrefab, new Vector3(0, 77.8538f, 12), this.enemyTrickFinalBlackHolePrefab.transform.localRotation));
+        this.enemyTrickFinalBlackHole.name = "EnemyTrickFinalBlackHole";
         GameObject levelDirectorObject = GameObject.Find("LevelDirector");
         this.levelDirector = (LevelDirector) levelDirectorObject.GetComponent("LevelDirector");
     }

@@ -13,6 +13,7 @@ public class EnemyTrickFinalCentipedeShooter : MonoBehaviour
     
     public virtual void  Main()
     {
+        this.InvokeRepeating("FireBall", this.shootRate, this.shootRate);
     }
     
     public GameObject fireballPrefab;

@@ -142,6 +142,7 @@ public class EnemyTrickIsland : MonoBehaviour
                 GameObject levelDirectorObject = GameObject.Find("LevelDirector");
                 LevelDirector levelDirector = (LevelDirector) levelDirectorObject.GetComponent("LevelDirector");
                 levelDirector.OnDetonation();
+                levelDirector.OnBossHealthChanged();
             }
         }
     }

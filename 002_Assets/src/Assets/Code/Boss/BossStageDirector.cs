@@ -132,7 +132,7 @@ public class BossStageDirector : MonoBehaviour
 		{
 			GameObject playerObj = GameObject.Find("Player");
 			Player playerScript = (Player)playerObj.GetComponent("Player");
-			playerScript.SendMessage("EnableTimedReplay", 10);
+			playerScript.SendMessage("EnableTimedReplay", 10f);
 			
 			if (isFinalStage)
 			{
