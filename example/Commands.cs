@@ -16,6 +16,10 @@ public class Commands
 	readonly List<TextMesh> changedTexts = new List<TextMesh> ();
 	string shownGui = "";
 
+	// "exit <object> left|right|up|down": the way the ball leaves it
+	static readonly string[] Ways = { "left", "right", "up", "down" };
+	static readonly Vector3[] Directions = { new Vector3 (-1, 0, 0), new Vector3 (1, 0, 0), new Vector3 (0, 1, 0), new Vector3 (0, -1, 0) };
+
 	// The commands being run: the engine's events go to it
 	static Commands current;
 
@@ -31,13 +35,13 @@ public class Commands
 		this.output = output;
 	}
 
-	// Registers the scenes and prefabs, loads "Main" and shows it
-	public static Commands Start (TextWriter output)
+	// Registers the scenes and prefabs, loads the first scene ("Main", or another as Unity's editor plays any scene) and shows it
+	public static Commands Start (TextWriter output, string scene = "Main")
 	{
 		Host.Reset ();
 		Scenes.Register ();
 		Commands commands = current = new Commands (output);
-		Host.LoadLevelNow ("Main");
+		Host.LoadLevelNow (scene);
 		Host.Run (0.1f);
 		commands.Show ();
 		return commands;
@@ -81,6 +85,9 @@ public class Commands
 		case "hit":
 		case "enter":
 		case "exit": {
+			int way = verb == "exit" && arg.Contains (' ') ? Array.IndexOf (Ways, arg.Substring (arg.LastIndexOf (' ') + 1)) : -1;
+			if (way >= 0)
+				arg = arg.Substring (0, arg.LastIndexOf (' ')).Trim ();
 			GameObject ball = FindBall ();
 			GameObject other = FindNamed (arg);
 			if (null == other) {
@@ -98,8 +105,12 @@ public class Commands
 				Host.Collide (ball, other);
 			else if (verb == "enter")
 				Host.TriggerEnter (ball, other);
-			else
+			else {
+				// It leaves that way at its speed (10 at least)
+				if (way >= 0)
+					ball.rigidbody.velocity = Directions [way] * Mathf.Max (Vector3.Magnitude (ball.rigidbody.velocity), 10);
 				Host.TriggerExit (ball, other);
+			}
 			break;
 		}
 		case "wait":

@@ -7,11 +7,11 @@ public static class GameScene
 	public static void Register ()
 	{
 		Host.RegisterScene ("Game", Create);
+		Host.RegisterScene ("PhysicsTest", CreatePhysicsTest);
 	}
 
 	static void Create ()
 	{
-		// Before LevelDirector, whose Start announces the level: GameBulletin.SetText needs GameBulletin.Start
 		GameBulletin bulletin = Build.Text ("GameBulletin").gameObject.AddComponent<GameBulletin> ();
 
 		// The camera; the portal, the level warp's zoom and the HUD's aspect ratio work on it
@@ -28,8 +28,14 @@ public static class GameScene
 		BallManager ballManager = Build.Obj ("BallManager").AddComponent<BallManager> ();
 		LevelDirector levelDirector = warp.levelDirector = Build.Obj ("LevelDirector").AddComponent<LevelDirector> ();
 		Player player = Build.Obj ("Player").AddComponent<Player> ();
-		// The backdrop ("Background") comes with each level content
+		// The backdrop ("Background") comes with each level content; the stars drift down behind it
 		Build.Shape ("Playfield2D");
+		Starfield stars = Build.Obj ("Starfield", null, new Vector3 (0, 0, 100)).AddComponent<Starfield> ();
+		stars.gameObject.AddComponent<ParticleEmitter> ();
+		stars.minSpeed = -2;
+		stars.maxSpeed = -6;
+		stars.minSize = 0.5f;
+		stars.maxSize = 1.5f;
 
 		// The HUD: its 3D texts and bars, and the HUD component's OnGUI (top bar, game over, pause menu)
 		Transform hud = Build.Obj ("HUD", null, new Vector3 (0, 70, 0)).transform;
@@ -77,6 +83,10 @@ public static class GameScene
 			slot.lights [i] = Build.Shape ("SlotLight" + i, slot.transform).renderer;
 		slot.slotSound = Build.Sound ("bumper_slot");
 		slot.player = player;
+
+		// A peg and a bonus spiral as EnemyBase and BonusPowerUpDirector spawn them (they go by themselves after 8 s and 15 s)
+		Object.Instantiate (Resources.Load ("Prefabs/Enemy/Peg"), new Vector3 (-20, 35, 0), Quaternion.identity);
+		Object.Instantiate (Resources.Load ("Prefabs/BonusSpiral"), new Vector3 (-54.77f, 4.69f, 0), Quaternion.identity);
 
 		BallEnemyCatch drain = Build.Shape ("BallEnemyCatch", table, new Vector3 (0, -62, 0), null, true).AddComponent<BallEnemyCatch> ();
 		drain.levelDirector = levelDirector;
@@ -208,7 +218,8 @@ public static class GameScene
 		player.replayArrowGraphic = replay;
 		player.ballRampTrailPrefab = Prefabs.BallRampTrail;
 		player.ballCountMesh = Build.Text ("BallCount", ballsRemaining);
-		// ReleaseBall and DestroyBall each take a ball from the count: it only balances with this set
+		// ReleaseBall takes no ball from the count, DestroyBall takes the lost one: the count is the balls left after the one
+		// in play, as ReplayStuckBall, the unlimited-balls cheat, Endurance's single ball and a restored game count it
 		player.infiniteBalls = true;
 		player.levelDirector = levelDirector;
 		player.cameraDirector = cameraDirector;
@@ -258,6 +269,22 @@ public static class GameScene
 		levelDirector.ballExplosion = Build.Obj ("BallExplosion").AddComponent<ParticleEmitter> ();
 		levelDirector.bonusMultiplierRenderer = multiplierText.renderer;
 		levelDirector.ballManager = ballManager;
+	}
+
+	// The physics test (_PhysicsTest): the plunger lane and the drain with no game around them; BallRelease without a
+	// ball manager launches by keyboard, and a drained ball is replaced at the plunger
+	static void CreatePhysicsTest ()
+	{
+		Transform table = Build.Obj ("Playfield").transform;
+		Build.Shape ("BallReleaseGate", table, new Vector3 (58, 40, 0), null, true);
+		Build.Shape ("BallReleaseGate2", table, new Vector3 (58, 20, 0), null, true);
+		BallRelease release = Build.Obj ("BallRelease", table).AddComponent<BallRelease> ();
+		release.plungerBody = Build.Shape ("BallLaunchHead", table, new Vector3 (62.7f, -52, 0), null, true).transform;
+		release.ballRampTrailPrefab = Prefabs.BallRampTrail;
+		release.sndEject = Build.Sound ("ball_eject");
+		_PhysicsTest test = Build.Obj ("PhysicsTest").AddComponent<_PhysicsTest> ();
+		test.ballPrefab = Prefabs.Ball;
+		Build.Shape ("BallEnemyCatch", table, new Vector3 (0, -62, 0), null, true).AddComponent<BallEnemyCatch> ().physicsTest = test;
 	}
 
 	// A flipper (its side is the sign of x) with its 3D and 2D meshes and its touch pad; hinged, so it stays in place

@@ -10,7 +10,7 @@ public static class Program
 	{
 		Host.PrefsPath = Environment.GetEnvironmentVariable ("PINBALL_PREFS")
 			?? Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), ".hyperspace-pinball-prefs");
-		Commands commands = Commands.Start (Console.Out);
+		Commands commands = Commands.Start (Console.Out, args.Length > 0 ? args [0] : "Main");
 		string line;
 		while (null != (line = Console.ReadLine ())) {
 			if (!commands.Execute (line))

@@ -42,7 +42,7 @@ public class GameBulletin : MonoBehaviour
         }
     }
 	
-    void Start()
+    void Awake()
     {
         t = this.transform;
     }

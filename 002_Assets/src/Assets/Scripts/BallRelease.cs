@@ -109,7 +109,7 @@ public class BallRelease : MonoBehaviour
                     SFXDirector.Play(sndEject, transform.position * 0.02f, 1);
                 
                     if (null != player)
-                        player.SendMessage("EnableTimedReplay", 10);
+                        player.SendMessage("EnableTimedReplay", 10f);
                 }
             }
             
@@ -168,7 +168,7 @@ public class BallRelease : MonoBehaviour
 					// emit a sound from the plunger
 					SFXDirector.Play(sndEject, transform.position * 0.02f, 1);
                 
-                    player.SendMessage("EnableTimedReplay", 10);
+                    player.SendMessage("EnableTimedReplay", 10f);
 				}
 
 				rRelease = ballLaunchForce / PinballPhysics.BallReleaseMaxStrength;

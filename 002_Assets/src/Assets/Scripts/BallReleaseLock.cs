@@ -31,7 +31,7 @@ public class BallReleaseLock : MonoBehaviour
 			    if (null != levelDirector)    
 				    levelDirector.OnBallLaunchComplete();		// begins the round
 				
-				other.gameObject.SendMessage("OnBallReleaseLockTriggerExit");
+				other.gameObject.SendMessage("OnBallReleaseLockTriggerExit", SendMessageOptions.DontRequireReceiver);
             }
 		}
 	}

@@ -579,7 +579,7 @@ public class Player : MonoBehaviour
 	{
 		Player player = this;
 		ball.DoDestroy();
-		ballManager.UpdateBallArray();
+		ballsInPlay = ballManager.UpdateBallArray();
 		if (ballManager.BallCount == 0)
 		{
 			if (!CheatDirector.UnlimitedBallsEnabled())
@@ -634,6 +634,7 @@ public class Player : MonoBehaviour
 		if (!replayEnabled)
 		{
 			EnableReplay();
+			InvokeRepeating("OnCancelReplay", timeLimit, 0f);
 		}
 	}
 

@@ -18,6 +18,16 @@ public class Starfield : MonoBehaviour
     public bool randomColors;
     public bool required;
 
+    public virtual void Start()
+    {
+        // The first stars at once, then one every starSpawnRate seconds
+        for (int i = 0; i < baseStarCount; i++)
+        {
+            StarfieldTimeElapsed();
+        }
+        InvokeRepeating("StarfieldTimeElapsed", starSpawnRate, starSpawnRate);
+    }
+
     public virtual Color GetRandomColor()
     {
         Color c = new Color();

@@ -99,7 +99,7 @@ public class BackLayerColor : MonoBehaviour
 		if (this.flashBrightness > 0)
 		{
 			this.flashBrightness -= Time.deltaTime;
-			if (this.brightness < this.flashBrightness){
+			if (this.flashBrightness < 0){
 				this.flashBrightness = 0;
 			}
 			this.brightness = this.brightnessMinimum + this.flashBrightness;

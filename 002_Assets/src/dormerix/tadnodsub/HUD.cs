@@ -100,7 +100,7 @@ public class HUD : UnityEngine.MonoBehaviour {
 				UnityEngine.GUI.Label(new UnityEngine.Rect(0,0,sx,boundHeight), "Score: " + player.GetScore().ToString());
 			
 			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(sx*0.6f,boundHeight*0.1f,boundHeight*1.8f,boundHeight*0.8f),ball);
-			UnityEngine.GUI.Label(new UnityEngine.Rect(sx*0.72f,0,sx,boundHeight),UnityEngine.PlayerPrefs.GetInt("AvailableBallCount", ConfigurationDirector.GetStartingBallCount()).ToString());
+			UnityEngine.GUI.Label(new UnityEngine.Rect(sx*0.72f,0,sx,boundHeight),player.GetAvailableBallCount().ToString());
 			if(UnityEngine.GUI.Button(new UnityEngine.Rect(sx*0.8f,0,sx*0.2f,sy*0.06f),"Menu"))
 				gameMenu.PauseGame(true);
 			
