@@ -84,10 +84,6 @@ public static class GameScene
 		slot.slotSound = Build.Sound ("bumper_slot");
 		slot.player = player;
 
-		// A peg and a bonus spiral as EnemyBase and BonusPowerUpDirector spawn them (they go by themselves after 8 s and 15 s)
-		Object.Instantiate (Resources.Load ("Prefabs/Enemy/Peg"), new Vector3 (-20, 35, 0), Quaternion.identity);
-		Object.Instantiate (Resources.Load ("Prefabs/BonusSpiral"), new Vector3 (-54.77f, 4.69f, 0), Quaternion.identity);
-
 		BallEnemyCatch drain = Build.Shape ("BallEnemyCatch", table, new Vector3 (0, -62, 0), null, true).AddComponent<BallEnemyCatch> ();
 		drain.levelDirector = levelDirector;
 		drain.player = player;

@@ -72,11 +72,19 @@ public class PlayBallTests
 	[Fact]
 	public void SlotBumperSpiralPegAndBonusLettersScoreUpToAnExtraBall ()
 	{
-		Session session = new Session ().Do ("click Play", "wait 2", "enter BumperSlot", "enter BumperSlot", "hit Bumper", "hit Bumper");
+		// Level 8 resumed: its power-up director brings a bonus spiral 15 s in
+		new Session ();
+		PlayerPrefs.SetInt ("SaveGameValid", 1);
+		PlayerPrefs.SetInt ("SaveGameLevelID", 8);
+		PlayerPrefs.SetInt ("SaveGameBallsRemaining", 3);
+		Session session = new Session (keepSettings: true).Do ("click Resume", "wait 16", "enter BumperSlot", "enter BumperSlot", "hit Bumper", "hit Bumper");
 		Assert.Equal (10 + 50 + 10 + 20, Score ());
 		session.Do ("enter BonusSpiral");
 		Assert.Equal (590, Score ());
 		Assert.Contains ("EarnedPoints: +500", session.Printed);
+
+		// An enemy puts out a peg, as the shooter does
+		GameObject.FindGameObjectsWithTag ("Enemy") [0].GetComponent<EnemyBase> ().OnSpawnPeg ();
 		session.Do ("hit Peg", "hit Peg");
 		Assert.Null (Commands.FindNamed ("Peg"));
 		int scored = Score ();
