@@ -57,6 +57,9 @@ public class Commands
 		string verb = (space < 0 ? line : line.Substring (0, space)).ToLowerInvariant ();
 		string arg = space < 0 ? "" : line.Substring (space + 1).Trim ();
 		float seconds = 0.1f;
+		int way = verb == "exit" && arg.Contains (' ') ? Array.IndexOf (Ways, arg.Substring (arg.LastIndexOf (' ') + 1)) : -1;
+		if (way >= 0)
+			arg = arg.Substring (0, arg.LastIndexOf (' ')).Trim ();
 		switch (verb) {
 		case "quit":
 			return false;
@@ -85,9 +88,6 @@ public class Commands
 		case "hit":
 		case "enter":
 		case "exit": {
-			int way = verb == "exit" && arg.Contains (' ') ? Array.IndexOf (Ways, arg.Substring (arg.LastIndexOf (' ') + 1)) : -1;
-			if (way >= 0)
-				arg = arg.Substring (0, arg.LastIndexOf (' ')).Trim ();
 			GameObject ball = FindBall ();
 			GameObject other = FindNamed (arg);
 			if (null == other) {
