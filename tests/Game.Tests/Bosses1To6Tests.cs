@@ -25,10 +25,10 @@ public class Bosses1To6Tests
 		return Object.FindObjectsOfType (type).Length;
 	}
 
-	static void AssertDefeated ()
+	// The portal opened (its nexus may since have pulled the ball in to the next level)
+	static void AssertDefeated (Session session)
 	{
-		Assert.NotNull (GameObject.Find ("Portal"));
-		Assert.Equal (0, LevelDirector.Get ().levelContentDirector.BossHealth);
+		Assert.Contains ("portal_open", session.Printed);
 		Assert.Empty (Host.Errors);
 	}
 
@@ -40,7 +40,7 @@ public class Bosses1To6Tests
 
 		Repeat (session, 8, "hit Boss1Core");
 		Assert.Equal (0, Count (typeof(Boss1Obj)) + Count (typeof(Boss1BallTrail)));
-		AssertDefeated ();
+		AssertDefeated (session);
 	}
 
 	[Fact]
@@ -50,7 +50,7 @@ public class Bosses1To6Tests
 		Assert.Equal (15, Count (typeof(Boss2Obj)));
 
 		Repeat (session, 15, "hit Boss2Obj").Do ("wait 2");
-		AssertDefeated ();
+		AssertDefeated (session);
 	}
 
 	[Fact]
@@ -60,7 +60,7 @@ public class Bosses1To6Tests
 		Assert.Equal (6, Count (typeof(Boss4Obj)));
 
 		Repeat (session, 30, "hit Boss4Obj", "wait 3");
-		AssertDefeated ();
+		AssertDefeated (session);
 	}
 
 	[Fact]
@@ -73,7 +73,7 @@ public class Bosses1To6Tests
 		Assert.Contains ("Title: Race to 1000", session.Printed);
 		Assert.Contains ("Stats: You: ", session.Printed);
 		Assert.Null (GameObject.Find ("EnemyBall"));
-		AssertDefeated ();
+		AssertDefeated (session);
 	}
 
 	[Fact]
@@ -86,6 +86,6 @@ public class Bosses1To6Tests
 		session.Do ("enter Core");
 		Assert.Equal (4, LevelDirector.Get ().levelContentDirector.BossHealth);
 		Repeat (session, 4, "enter Core");
-		AssertDefeated ();
+		AssertDefeated (session);
 	}
 }

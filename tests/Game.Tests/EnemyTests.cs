@@ -48,10 +48,11 @@ public class EnemyTests
 		for (int i = 0; i < 7; i++)
 			session.Do ("hit EnemyCube", "wait 1");
 		Assert.Null (GameObject.Find ("Portal"));
-		session.Do ("hit EnemyCube", "wait 2.5");
-		Assert.NotNull (GameObject.Find ("Portal/Nexus"));
+		session.Do ("hit EnemyCube");
+		Assert.NotNull (GameObject.Find ("Portal"));
 
-		session.Do ("enter Nexus", "wait 1");
+		// Once open, the nexus pulls the ball in, or the ball is sent into it
+		session.Do ("wait 2.5", "enter Nexus", "wait 1");
 		Assert.Contains ("GameBulletin: Level 2", session.Printed);
 		Assert.Equal ("2", GameObject.Find ("HUD/LevelNumber").GetComponent<TextMesh> ().text);
 		Assert.Equal (15000, LevelDirector.Get ().levelProgressBar.Maximum);
