@@ -71,12 +71,15 @@ namespace UnityEngine
         public static void Collide(GameObject a, GameObject b)
         {
             if (Object.IsNull(a) || Object.IsNull(b) || Physics.Ignored(a, b)) return;
+            // A trigger collider is passed through: it gets a trigger contact, not a collision
+            if (IsTrigger(a) || IsTrigger(b)) { TriggerEnter(a, b); return; }
             Engine.RunStarts();
             Vector3 va = Velocity(a), vb = Velocity(b);
             var contact = new[] { new ContactPoint { m_point = (a.transform.position + b.transform.position) * 0.5f } };
             Engine.SendTo(a, "OnCollisionEnter", new Collision { m_gameObject = b, m_contacts = contact, m_relativeVelocity = vb - va });
             Engine.SendTo(b, "OnCollisionEnter", new Collision { m_gameObject = a, m_contacts = contact, m_relativeVelocity = va - vb });
         }
+        static bool IsTrigger(GameObject go) { var c = go.collider; return c != null && c.isTrigger; }
         static Vector3 Velocity(GameObject go) { var rb = go.rigidbody; return rb == null ? Vector3.zero : rb.velocity; }
         public static void TriggerEnter(GameObject a, GameObject b) { Trigger(a, b, "OnTriggerEnter"); }
         public static void TriggerExit(GameObject a, GameObject b) { Trigger(a, b, "OnTriggerExit"); }
