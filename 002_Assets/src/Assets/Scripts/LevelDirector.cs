@@ -199,6 +199,11 @@ public class LevelDirector : MonoBehaviour
                 go.SendMessage("OnDetonation");
             }
         }
+
+        // Endurance keeps its kill record as the high score is kept
+        if (GameType.Endurance == gameType && levelContentDirector.EnemiesDestroyed >
+            PlayerPrefs.GetInt("EnduranceKillRecord", 0))
+            PlayerPrefs.SetInt("EnduranceKillRecord", levelContentDirector.EnemiesDestroyed);
     }
 
     public virtual void OnBallDestroyed()

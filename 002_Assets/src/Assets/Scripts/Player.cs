@@ -392,11 +392,11 @@ public class Player : MonoBehaviour
 			player.UpdateGlobalRank();
 			UpdateScoreText();
 			UpdateHighScoreText();
-			if (BreachedScoreInterval(addedPoints, extraBallPointAmount))
+			if (null != enhancement && BreachedScoreInterval(addedPoints, extraBallPointAmount))
 			{
 				enhancement.SendMessage("OnExtraBall");
 			}
-			if (BreachedScoreInterval(addedPoints, atomBombPointAmount))
+			if (null != enhancement && BreachedScoreInterval(addedPoints, atomBombPointAmount))
 			{
 				enhancement.SendMessage("OnShowAtomBombSphere");
 			}
@@ -808,7 +808,7 @@ public class Player : MonoBehaviour
 		}
 		if (levelDirector.InBossRunMode())
 		{
-			bestBossRunTime = PlayerPrefs.GetFloat(GetHighScorePrefName());
+			bestBossRunTime = PlayerPrefs.GetInt(GetHighScorePrefName()) / 100f;
 		}
 		else
 		{

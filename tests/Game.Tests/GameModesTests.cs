@@ -1,0 +1,126 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GameModesTests
+{
+	static bool Drawn (string text)
+	{
+		return Host.Controls.Any (c => null != c.Text && c.Text.Split ('\n') [0] == text);
+	}
+
+	static string Text (string path)
+	{
+		return GameObject.Find (path).GetComponent<TextMesh> ().text;
+	}
+
+	// The ball in the lane is fired
+	static Session Launch (Session session)
+	{
+		return session.Do ("hold Launch Ball", "wait 1", "release Launch Ball", "wait 1");
+	}
+
+	// The ball hits the turn-th enemy in play (some take more than a hit), or the turn waits for one
+	static void HitAnEnemy (Session session, int turn)
+	{
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag ("Enemy");
+		session.Do (enemies.Length > 0 ? "hit " + enemies [turn % enemies.Length].name : "wait 0.5");
+	}
+
+	// The ball hits the enemies in play, one a turn, until the portal opens; then it goes through the portal's nexus
+	static void ClearLevel (Session session)
+	{
+		for (int i = 0; i < 40 && null == GameObject.Find ("Portal"); i++) {
+			HitAnEnemy (session, i);
+		}
+		// No walls stop the ball here: it is held still at the nexus, which pulls it in
+		session.Do ("wait 2");
+		Commands.FindBall ().rigidbody.velocity = Vector3.zero;
+		session.Do ("enter Nexus", "wait 1");
+	}
+
+	// Until issue 4 mends it, every ball save armed with SendMessage("EnableTimedReplay", 10) logs an error
+	static void NoErrors ()
+	{
+		Assert.Empty (Host.Errors.Where (e => !e.Contains ("EnableTimedReplay")));
+	}
+
+	[Fact]
+	public void TheDifficultyChosenInTheMenuChangesTheKillTargetAndHardBringsTrickEnemies ()
+	{
+		Session session = new Session ().Do ("click Easy", "click Play", "wait 2");
+
+		Assert.Equal (0, PlayerPrefs.GetInt ("Difficulty"));
+		Assert.Equal (MenuItemGameDifficulty.Easy, ConfigurationDirector.GetCurrentDifficulty ());
+		// Level 1 asks for 10 kills, four fifths of them on Easy
+		Assert.Equal (8, LevelContentDirector.Get ().killsToAdvance);
+
+		session.Do ("click Menu", "click Quit", "wait 1", "click Hard", "click Play", "wait 2");
+		Assert.Equal (MenuItemGameDifficulty.Hard, ConfigurationDirector.GetCurrentDifficulty ());
+		Assert.Equal (10, LevelContentDirector.Get ().killsToAdvance);
+		// One spawn in five on Hard is a trick shooter or spinner
+		Launch (session);
+		for (int i = 0; i < 200 && null == GameObject.Find ("EnemyTrickShooter") && null == GameObject.Find ("EnemyTrickSpinner"); i++) {
+			GameObject enemy = GameObject.FindGameObjectsWithTag ("Enemy").FirstOrDefault (e => e.name.StartsWith ("EnemyCube"));
+			session.Do (null != enemy ? "hit " + enemy.name : "wait 0.5");
+		}
+		Assert.True (null != GameObject.Find ("EnemyTrickShooter") || null != GameObject.Find ("EnemyTrickSpinner"));
+		NoErrors ();
+	}
+
+	[Fact]
+	public void ANormalGameIsSavedAtEachLevelAndResumedAfterTheProgramStartsAgain ()
+	{
+		Session session = Launch (new Session ().Do ("click Play", "wait 2"));
+		session.Do ("enter B", "enter HazardSwitch1");
+		for (int i = 0; i < 7; i++)
+			session.Do ("hit LeftFlipper", "enter LeftLoop", "wait 0.5");
+		// The fifth loop shows the enhancement sphere; taking it raises the enhancement level and starts the loops again
+		session.Do ("enter Enhancement", "wait 1", "hit LeftFlipper", "enter LeftLoop", "wait 0.5", "hit LeftFlipper", "enter LeftLoop");
+		ClearLevel (session);
+		Assert.Equal (2, LevelDirector.Get ().currentLevel);
+		int score = Player.Get ().GetScore ();
+		Assert.True (SaveGameDirector.IsSavedGameValid ());
+
+		session.Do ("click Menu", "click Quit", "wait 1");
+		Assert.True (Drawn ("Resume"));
+		session = new Session (keepSettings: true).Do ("click Resume", "wait 2");
+
+		Assert.Equal ("2", Text ("HUD/LevelNumber"));
+		Assert.Equal (score, Player.Get ().GetScore ());
+		// The B, the first hazard switch, two loops and the first enhancement
+		Assert.Equal (1, Player.Get ().GetBonusMask ());
+		Assert.Equal (1, HazardDirector.Get ().SwitchesMask);
+		Assert.Equal (2, BallBoosterManager.Get ().LoopCount);
+		Assert.Equal (1, EnhancementManager.Get ().EnhancementLevel);
+		Assert.Equal ("3", Text ("HUD/BallsRemaining/BallCount"));
+
+		// Game over forgets it
+		for (int i = 0; i < 4; i++)
+			session.Do ("enter BallEnemyCatch", "wait 2");
+		session.Do ("wait 5");
+		Assert.True (LevelDirector.Get ().isGameOver);
+		Assert.False (SaveGameDirector.IsSavedGameValid ());
+		NoErrors ();
+	}
+
+	[Fact]
+	public void EnduranceHidesTheLevelPartsAndKeepsItsHighScoreAndKillRecord ()
+	{
+		Session session = Launch (new Session ().Do ("click Endurance", "click Play", "wait 2"));
+
+		Assert.Contains ("GameBulletin: Endurance / Mode", session.Printed);
+		Assert.Null (GameObject.Find ("Enhancement"));
+		foreach (string part in new[] { "LColon", "LevelNumber", "BallsRemaining/BallCount", "BallsRemaining/BallCountIcon", "PowerProgress/Bar", "LoopProgress/Bar", "LevelProgress/Bar" })
+			Assert.False (GameObject.Find ("HUD/" + part).renderer.enabled, part);
+
+		for (int i = 0; i < 40 && LevelDirector.Get ().GetEnemiesDestroyed () < 5; i++)
+			HitAnEnemy (session, i);
+		Assert.True (Player.Get ().GetScore () > 0);
+		Assert.Equal (Player.Get ().GetScore (), PlayerPrefs.GetInt ("EnduranceHighScore"));
+		Assert.True (LevelDirector.Get ().GetEnemiesDestroyed () >= 5);
+		Assert.Equal (LevelDirector.Get ().GetEnemiesDestroyed (), PlayerPrefs.GetInt ("EnduranceKillRecord"));
+		Assert.Equal (0, PlayerPrefs.GetInt ("HighScore"));
+		NoErrors ();
+	}
+}
