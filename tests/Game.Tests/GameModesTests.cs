@@ -33,16 +33,23 @@ public class GameModesTests
 		for (int i = 0; i < 40 && null == GameObject.Find ("Portal"); i++) {
 			HitAnEnemy (session, i);
 		}
-		// No walls stop the ball here: it is held still at the nexus, which pulls it in
-		session.Do ("wait 2");
+		EnterPortal (session);
+	}
+
+	// No walls stop the ball here: it is held still at the nexus, which pulls it in
+	static void EnterPortal (Session session)
+	{
+		for (int i = 0; i < 50 && null == GameObject.Find ("Nexus"); i++)
+			session.Do ("wait 0.2");
 		Commands.FindBall ().rigidbody.velocity = Vector3.zero;
 		session.Do ("enter Nexus", "wait 1");
 	}
 
-	// Until issue 4 mends it, every ball save armed with SendMessage("EnableTimedReplay", 10) logs an error
+	// Save two that issue 4 mends: SendMessage("EnableTimedReplay", 10) to a float parameter, and
+	// "OnBallReleaseLockTriggerExit" sent to the ball, which has no receiver
 	static void NoErrors ()
 	{
-		Assert.Empty (Host.Errors.Where (e => !e.Contains ("EnableTimedReplay")));
+		Assert.Empty (Host.Errors.Where (e => !e.Contains ("EnableTimedReplay") && !e.Contains ("OnBallReleaseLockTriggerExit")));
 	}
 
 	[Fact]
@@ -79,7 +86,9 @@ public class GameModesTests
 		session.Do ("enter Enhancement", "wait 1", "hit LeftFlipper", "enter LeftLoop", "wait 0.5", "hit LeftFlipper", "enter LeftLoop");
 		ClearLevel (session);
 		Assert.Equal (2, LevelDirector.Get ().currentLevel);
-		int score = Player.Get ().GetScore ();
+		// The flying ball may knock down more switches than the one it was put on
+		int score = Player.Get ().GetScore (), switches = HazardDirector.Get ().SwitchesMask;
+		Assert.Equal (1, switches & 1);
 		Assert.True (SaveGameDirector.IsSavedGameValid ());
 
 		session.Do ("click Menu", "click Quit", "wait 1");
@@ -90,7 +99,7 @@ public class GameModesTests
 		Assert.Equal (score, Player.Get ().GetScore ());
 		// The B, the first hazard switch, two loops and the first enhancement
 		Assert.Equal (1, Player.Get ().GetBonusMask ());
-		Assert.Equal (1, HazardDirector.Get ().SwitchesMask);
+		Assert.Equal (switches, HazardDirector.Get ().SwitchesMask);
 		Assert.Equal (2, BallBoosterManager.Get ().LoopCount);
 		Assert.Equal (1, EnhancementManager.Get ().EnhancementLevel);
 		Assert.Equal ("3", Text ("HUD/BallsRemaining/BallCount"));
@@ -121,6 +130,42 @@ public class GameModesTests
 		Assert.True (LevelDirector.Get ().GetEnemiesDestroyed () >= 5);
 		Assert.Equal (LevelDirector.Get ().GetEnemiesDestroyed (), PlayerPrefs.GetInt ("EnduranceKillRecord"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("HighScore"));
+		NoErrors ();
+	}
+
+	[Fact]
+	public void TheBossRunIsTimedFromTheFirstLaunchAndItsWinLoadsWinBossRun ()
+	{
+		new Session ();
+		// A best time of 1:30.50 from an earlier run, kept in hundredths
+		PlayerPrefs.SetInt ("BossRunBestTime", 9050);
+		Session session = new Session (keepSettings: true).Do ("click Alpha Boss Run", "click Play", "wait 3");
+
+		Assert.Equal ("BossRunBestTime", Player.GetHighScorePrefName ());
+		Assert.Contains ("GameBulletin: Boss 1", session.Printed);
+		Assert.Equal ("1:30", Text ("HUD/HighScore"));
+		Assert.Equal ("0:00", Text ("HUD/Score"));
+		// The lane's curved top (no walls here) sends the ball out to the left
+		Launch (session);
+		Commands.FindBall ().rigidbody.velocity = new Vector3 (-50, 0, 0);
+		session.Do ("exit BallReleaseLock", "wait 4");
+		// The clock is shown once a second
+		Assert.Contains (Text ("HUD/Score"), new[] { "0:03", "0:04" });
+
+		// A run warped into is free play: its last boss beaten, it is won, but no best time is kept
+		session.Do ("click Menu", "click Quit", "wait 1", "click Warp", "click Alpha Boss Run", "click Level 10", "wait 8");
+		// Its power source takes seven hits; a ball its laser burns is replaced in the lane
+		for (int i = 0; i < 30 && null != GameObject.Find ("Boss10Core"); i++) {
+			if (((Ball)Commands.FindBall ().GetComponent ("Ball")).IsReadyToLaunch ())
+				Launch (session);
+			session.Do ("hit PowerSource");
+		}
+		EnterPortal (session);
+		Assert.Equal ("WinBossRun", Application.loadedLevelName);
+		Assert.Contains ("WinGameSong", session.Printed);
+		Assert.Equal (9050, PlayerPrefs.GetInt ("BossRunBestTime"));
+		session.Do ("click Exit", "wait 1");
+		Assert.Equal ("Main", Application.loadedLevelName);
 		NoErrors ();
 	}
 }
