@@ -168,4 +168,40 @@ public class GameModesTests
 		Assert.Equal ("Main", Application.loadedLevelName);
 		NoErrors ();
 	}
+
+	[Fact]
+	public void ClearingTheLastLevelOnEasyWinsAndTheEndOfTheNarrativeReturnsToTheMenu ()
+	{
+		new Session ();
+		// A game saved on Easy at the start of the last level
+		foreach (string[] pref in new[] { new[] { "Valid", "1" }, new[] { "LevelID", "20" }, new[] { "Difficulty", "0" }, new[] { "BallsRemaining", "3" } })
+			PlayerPrefs.SetInt ("SaveGame" + pref [0], int.Parse (pref [1]));
+		Session session = new Session (keepSettings: true).Do ("click Resume", "wait 8");
+		Assert.Equal ("20", Text ("HUD/LevelNumber"));
+
+		// The last centipedes, then the final boss, which comes once the ball is low (on the plunger), takes eight balls in its mouth
+		Launch (session);
+		for (int i = 0; i < 20 && GameObject.FindGameObjectsWithTag ("EnemyCentipede").Length > 0; i++)
+			session.Do ("hit " + GameObject.FindGameObjectsWithTag ("EnemyCentipede") [0].name);
+		for (int i = 0; i < 20 && null == GameObject.Find ("EnemyFinalBossMain"); i++)
+			session.Do ("hit BallLaunchHead", "wait 0.5");
+		session.Do ("wait 6");
+		for (int i = 0; i < 8; i++)
+			session.Do ("enter EnemyFinalBossMouth");
+		EnterPortal (session);
+		Assert.Equal ("WinGameEasyMode", Application.loadedLevelName);
+		Assert.Contains ("Narrative: Good work!", session.Printed);
+		Assert.Contains ("WinGameSong", session.Printed);
+
+		// The narrative scrolls out of sight: the save is gone and the main menu sends the scores
+		int submit = 0;
+		System.Action<string> loaded = name => submit = PlayerPrefs.GetInt ("MainMenuSubmitScores");
+		Host.LevelLoaded += loaded;
+		session.Do ("wait 41");
+		Host.LevelLoaded -= loaded;
+		Assert.Equal ("Main", Application.loadedLevelName);
+		Assert.Equal (1, submit);
+		Assert.False (Drawn ("Resume"));
+		NoErrors ();
+	}
 }
