@@ -30,9 +30,8 @@ public class GameModesTests
 	// The ball hits the enemies in play, one a turn, until the portal opens; then it goes through the portal's nexus
 	static void ClearLevel (Session session)
 	{
-		for (int i = 0; i < 40 && null == GameObject.Find ("Portal"); i++) {
+		for (int i = 0; i < 40 && null == GameObject.Find ("Portal"); i++)
 			HitAnEnemy (session, i);
-		}
 		EnterPortal (session);
 	}
 
@@ -49,7 +48,7 @@ public class GameModesTests
 	// "OnBallReleaseLockTriggerExit" sent to the ball, which has no receiver
 	static void NoErrors ()
 	{
-		Assert.Empty (Host.Errors.Where (e => !e.Contains ("EnableTimedReplay") && !e.Contains ("OnBallReleaseLockTriggerExit")));
+		Assert.DoesNotContain (Host.Errors, e => !e.Contains ("EnableTimedReplay") && !e.Contains ("OnBallReleaseLockTriggerExit"));
 	}
 
 	[Fact]
