@@ -44,13 +44,6 @@ public class GameModesTests
 		session.Do ("enter Nexus", "wait 1");
 	}
 
-	// Save two that issue 4 mends: SendMessage("EnableTimedReplay", 10) to a float parameter, and
-	// "OnBallReleaseLockTriggerExit" sent to the ball, which has no receiver
-	static void NoErrors ()
-	{
-		Assert.DoesNotContain (Host.Errors, e => !e.Contains ("EnableTimedReplay") && !e.Contains ("OnBallReleaseLockTriggerExit"));
-	}
-
 	[Fact]
 	public void TheDifficultyChosenInTheMenuChangesTheKillTargetAndHardBringsTrickEnemies ()
 	{
@@ -71,7 +64,7 @@ public class GameModesTests
 			session.Do (null != enemy ? "hit " + enemy.name : "wait 0.5");
 		}
 		Assert.True (null != GameObject.Find ("EnemyTrickShooter") || null != GameObject.Find ("EnemyTrickSpinner"));
-		NoErrors ();
+		Assert.Empty (Host.Errors);
 	}
 
 	[Fact]
@@ -109,7 +102,7 @@ public class GameModesTests
 		session.Do ("wait 5");
 		Assert.True (LevelDirector.Get ().isGameOver);
 		Assert.False (SaveGameDirector.IsSavedGameValid ());
-		NoErrors ();
+		Assert.Empty (Host.Errors);
 	}
 
 	[Fact]
@@ -129,7 +122,7 @@ public class GameModesTests
 		Assert.True (LevelDirector.Get ().GetEnemiesDestroyed () >= 5);
 		Assert.Equal (LevelDirector.Get ().GetEnemiesDestroyed (), PlayerPrefs.GetInt ("EnduranceKillRecord"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("HighScore"));
-		NoErrors ();
+		Assert.Empty (Host.Errors);
 	}
 
 	[Fact]
@@ -165,7 +158,7 @@ public class GameModesTests
 		Assert.Equal (9050, PlayerPrefs.GetInt ("BossRunBestTime"));
 		session.Do ("click Exit", "wait 1");
 		Assert.Equal ("Main", Application.loadedLevelName);
-		NoErrors ();
+		Assert.Empty (Host.Errors);
 	}
 
 	[Fact]
@@ -201,6 +194,6 @@ public class GameModesTests
 		Assert.Equal ("Main", Application.loadedLevelName);
 		Assert.Equal (1, submit);
 		Assert.False (Drawn ("Resume"));
-		NoErrors ();
+		Assert.Empty (Host.Errors);
 	}
 }

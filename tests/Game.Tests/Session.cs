@@ -15,8 +15,12 @@ public class Session
 	// The game's static fields as the program starts with them: each session is a new start of the program
 	static readonly List<(FieldInfo, object)> firstValues = new List<(FieldInfo, object)> ();
 
+	// This test run's settings file, gone when the run ends
+	static readonly string prefsPath = Path.Combine (Path.GetTempPath (), "pinball-test-prefs-" + Environment.ProcessId);
+
 	static Session ()
 	{
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete (prefsPath);
 		foreach (Type t in typeof(LevelDirector).Assembly.GetTypes ()) {
 			if (t.ContainsGenericParameters)
 				continue;
@@ -40,7 +44,7 @@ public class Session
 		foreach ((FieldInfo field, object value) in firstValues)
 			field.SetValue (null, Copy (value));
 		if (!keepSettings || null == Host.PrefsPath) {
-			Host.PrefsPath = Path.Combine (Path.GetTempPath (), "pinball-test-prefs");
+			Host.PrefsPath = prefsPath;
 			PlayerPrefs.DeleteAll ();
 		} else
 			Host.PrefsPath = Host.PrefsPath;
