@@ -126,7 +126,7 @@ public class GameModesTests
 	}
 
 	[Fact]
-	public void TheBossRunIsTimedFromTheFirstLaunchAndItsWinLoadsWinBossRun ()
+	public void TheBossRunIsTimedFromTheFirstLaunchAndAnUnwarpedWinKeepsItsBestTime ()
 	{
 		new Session ();
 		// A best time of 1:30.50 from an earlier run, kept in hundredths
@@ -144,20 +144,24 @@ public class GameModesTests
 		// The clock is shown once a second
 		Assert.Contains (Text ("HUD/Score"), new[] { "0:03", "0:04" });
 
-		// A run warped into is free play: its last boss beaten, it is won, but no best time is kept
-		session.Do ("click Menu", "click Quit", "wait 1", "click Warp", "click Alpha Boss Run", "click Level 10", "wait 8");
-		// Its power source takes seven hits; a ball its laser burns is replaced in the lane
-		for (int i = 0; i < 30 && null != GameObject.Find ("Boss10Core"); i++) {
-			if (((Ball)Commands.FindBall ().GetComponent ("Ball")).IsReadyToLaunch ())
-				Launch (session);
-			session.Do ("hit PowerSource");
+		// The Bravo Boss Run, opened by that time, starts at boss 6; played from its start, unwarped, its win keeps its time
+		Launch (session.Do ("click Menu", "click Quit", "wait 1", "click Bravo Boss Run", "click Play", "wait 8"));
+		session.Do ("exit BallReleaseLock left");
+		float start = Time.time;
+		foreach (string[] targets in new[] { new[] { "Core" }, new[] { "EnemyCube", "EnemyPyramid", "EnemyOcta" }, new[] { "Boss8Obj" }, new[] { "EnemyTrickBallCatch" }, new[] { "PowerSource" } }) {
+			for (int i = 0; i < 80 && null == GameObject.Find ("Portal"); i++)
+				session.Do ("hit " + targets [i % targets.Length], "wait 0.4");
+			EnterPortal (session);
 		}
-		EnterPortal (session);
 		Assert.Equal ("WinBossRun", Application.loadedLevelName);
 		Assert.Contains ("WinGameSong", session.Printed);
+		// In hundredths; the last boss's nexus took the ball in the last second
+		int best = PlayerPrefs.GetInt ("BossRunBravoBestTime");
+		Assert.InRange (best, (int)((Time.time - start - 1) * 100), (int)((Time.time - start) * 100));
 		Assert.Equal (9050, PlayerPrefs.GetInt ("BossRunBestTime"));
-		session.Do ("click Exit", "wait 1");
-		Assert.Equal ("Main", Application.loadedLevelName);
+		// The next Bravo run shows it as the best
+		session.Do ("click Exit", "wait 1", "click Bravo Boss Run", "click Play", "wait 1");
+		Assert.Equal (best / 6000 + ":" + (best / 100 % 60).ToString ("00"), Text ("HUD/HighScore"));
 		Assert.Empty (Host.Errors);
 	}
 
