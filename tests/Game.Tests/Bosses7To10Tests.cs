@@ -74,5 +74,7 @@ public class Bosses7To10Tests
 		Fight (session, "Boss10Core", "PowerSource");
 		session.Do ("wait 2", "enter Nexus", "wait 5");
 		Assert.Equal ("WinBossRun", Application.loadedLevelName);
+		// A run warped into is free play: its win keeps no best time
+		Assert.Equal (9000, PlayerPrefs.GetInt ("BossRunBestTime"));
 	}
 }
