@@ -17,13 +17,13 @@ public static class Build
 	}
 
 	// An object drawn with a mesh renderer (and a collider, for things the ball touches)
-	public static GameObject Shape (string name, Transform parent = null, Vector3 position = default(Vector3), string tag = null, bool collider = false)
+	public static GameObject Shape (string name, Transform parent = null, Vector3 position = default(Vector3), string tag = null, bool collider = false, bool trigger = false)
 	{
 		GameObject go = Obj (name, parent, position, tag);
 		go.AddComponent<MeshFilter> ();
 		go.AddComponent<MeshRenderer> ();
 		if (collider)
-			go.AddComponent<SphereCollider> ();
+			go.AddComponent<SphereCollider> ().isTrigger = trigger;
 		return go;
 	}
 

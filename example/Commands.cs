@@ -104,8 +104,8 @@ public class Commands
 			// "<object> with <other>": another named thing's contact (a bullet's) instead of the ball's
 			int with = arg.IndexOf (" with ");
 			string name = with < 0 ? arg : arg.Substring (0, with);
-			GameObject ball = with < 0 ? FindBall () : FindNamed (arg.Substring (with + 6));
 			GameObject other = FindNamed (name);
+			GameObject ball = with < 0 ? FindBall () : FindNamed (arg.Substring (with + 6), other);
 			if (null == other) {
 				output.WriteLine ("(nothing named " + name + ")");
 				return true;
@@ -157,18 +157,24 @@ public class Commands
 		return GameObject.FindGameObjectsWithTag ("Ball").FirstOrDefault ();
 	}
 
-	// An active object by its name, or the first whose name starts with it (clones are named "X(Clone)")
-	public static GameObject FindNamed (string name)
+	// An active object by its name, or the first whose name starts with it (clones are named "X(Clone)");
+	// beside another object (a contact's other side) it is one of that name or its clone, never that object
+	public static GameObject FindNamed (string name, GameObject except = null)
 	{
 		GameObject exact = GameObject.Find (name);
-		if (null != exact)
+		if (null != exact && exact != except)
 			return exact;
+		GameObject prefixed = null;
 		foreach (Object o in Object.FindObjectsOfType (typeof(Transform))) {
 			Transform t = (Transform)o;
-			if (t.name.StartsWith (name, StringComparison.OrdinalIgnoreCase))
+			if (t.gameObject == except)
+				continue;
+			if (t.name == name)
 				return t.gameObject;
+			if (null == prefixed && t.name.StartsWith (null == except ? name : name + "(", StringComparison.OrdinalIgnoreCase))
+				prefixed = t.gameObject;
 		}
-		return null;
+		return prefixed;
 	}
 
 	// Prints what changed since the last command

@@ -59,7 +59,7 @@ public static class GameScene
 			Transform letters = Build.Obj (group, table).transform;
 			for (int i = 0; i < 5; i++) {
 				string letter = "BONUS".Substring (i, 1);
-				GameObject go = Build.Shape (letter, letters, new Vector3 (i * 10 - 20, group == "BonusSlots" ? 48 : -20, 0), null, group == "BonusSlots");
+				GameObject go = Build.Shape (letter, letters, new Vector3 (i * 10 - 20, group == "BonusSlots" ? 48 : -20, 0), null, group == "BonusSlots", true);
 				go.AddComponent<PlayfieldOverlayColorManager> ().activatedColor = new Color (0.5f, 0.5f, 1, 1);
 				if (group == "BonusSlots") {
 					BonusLetter lane = go.AddComponent<BonusLetter> ();
@@ -77,20 +77,20 @@ public static class GameScene
 		bumperScript.affectTarget = bumperLight;
 		bumperScript.sndHitBumper = Build.Sound ("bumper");
 
-		BumperSlot slot = Build.Shape ("BumperSlot", table, new Vector3 (-45, 25, 0), null, true).AddComponent<BumperSlot> ();
+		BumperSlot slot = Build.Shape ("BumperSlot", table, new Vector3 (-45, 25, 0), null, true, true).AddComponent<BumperSlot> ();
 		slot.lights = new Renderer[3];
 		for (int i = 0; i < 3; i++)
 			slot.lights [i] = Build.Shape ("SlotLight" + i, slot.transform).renderer;
 		slot.slotSound = Build.Sound ("bumper_slot");
 		slot.player = player;
 
-		BallEnemyCatch drain = Build.Shape ("BallEnemyCatch", table, new Vector3 (0, -62, 0), null, true).AddComponent<BallEnemyCatch> ();
+		BallEnemyCatch drain = Build.Shape ("BallEnemyCatch", table, new Vector3 (0, -62, 0), null, true, true).AddComponent<BallEnemyCatch> ();
 		drain.levelDirector = levelDirector;
 		drain.player = player;
 
 		BallBoosterManager boosters = Build.Obj ("BallBoosters", table).AddComponent<BallBoosterManager> ();
 		foreach (string loop in new[] { "LeftLoop", "RightLoop" }) {
-			GameObject go = Build.Shape (loop, boosters.transform, new Vector3 (loop == "LeftLoop" ? -55 : 55, 0, 0), null, true);
+			GameObject go = Build.Shape (loop, boosters.transform, new Vector3 (loop == "LeftLoop" ? -55 : 55, 0, 0), null, true, true);
 			BallBoosterTrigger booster = go.AddComponent<BallBoosterTrigger> ();
 			booster.ballBoosterManager = boosters;
 			booster.boostImpulse = new Vector3 (0, 2500, 0);
@@ -169,7 +169,7 @@ public static class GameScene
 		release.player = player;
 
 		// At the top of the lane: a ball leaving it to the left closes the gates behind it
-		BallReleaseLock releaseLock = Build.Shape ("BallReleaseLock", table, new Vector3 (60, 50, 0), null, true).AddComponent<BallReleaseLock> ();
+		BallReleaseLock releaseLock = Build.Shape ("BallReleaseLock", table, new Vector3 (60, 50, 0), null, true, true).AddComponent<BallReleaseLock> ();
 		releaseLock.flipperPads = new[] { leftPad, rightPad };
 		releaseLock.levelDirector = levelDirector;
 		releaseLock.ballReleaseGate = gate;
@@ -281,7 +281,7 @@ public static class GameScene
 		release.sndEject = Build.Sound ("ball_eject");
 		_PhysicsTest test = Build.Obj ("PhysicsTest").AddComponent<_PhysicsTest> ();
 		test.ballPrefab = Prefabs.Ball;
-		Build.Shape ("BallEnemyCatch", table, new Vector3 (0, -62, 0), null, true).AddComponent<BallEnemyCatch> ().physicsTest = test;
+		Build.Shape ("BallEnemyCatch", table, new Vector3 (0, -62, 0), null, true, true).AddComponent<BallEnemyCatch> ().physicsTest = test;
 	}
 
 	// A flipper (its side is the sign of x) with its 3D and 2D meshes and its touch pad; hinged, so it stays in place

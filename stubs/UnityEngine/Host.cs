@@ -70,7 +70,7 @@ namespace UnityEngine
         // ---- contacts ----
         public static void Collide(GameObject a, GameObject b)
         {
-            if (Object.IsNull(a) || Object.IsNull(b) || Physics.Ignored(a, b)) return;
+            if (Object.IsNull(a) || Object.IsNull(b) || a == b || Physics.Ignored(a, b)) return;
             // A trigger collider is passed through: it gets a trigger contact, not a collision
             if (IsTrigger(a) || IsTrigger(b)) { TriggerEnter(a, b); return; }
             Engine.RunStarts();
@@ -85,7 +85,7 @@ namespace UnityEngine
         public static void TriggerExit(GameObject a, GameObject b) { Trigger(a, b, "OnTriggerExit"); }
         static void Trigger(GameObject a, GameObject b, string message)
         {
-            if (Object.IsNull(a) || Object.IsNull(b)) return;
+            if (Object.IsNull(a) || Object.IsNull(b) || a == b) return;
             Engine.RunStarts();
             Collider ca = FirstCollider(a), cb = FirstCollider(b);
             Engine.SendTo(a, message, cb);

@@ -122,6 +122,9 @@ public class GameModesTests
 		Assert.True (LevelDirector.Get ().GetEnemiesDestroyed () >= 5);
 		Assert.Equal (LevelDirector.Get ().GetEnemiesDestroyed (), PlayerPrefs.GetInt ("EnduranceKillRecord"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("HighScore"));
+		// The fifth loop would show the enhancement sphere, which Endurance has none of
+		for (int i = 0; i < 5; i++)
+			session.Do ("hit LeftFlipper", "enter LeftLoop", "wait 0.2");
 		Assert.Empty (Host.Errors);
 	}
 
@@ -166,24 +169,20 @@ public class GameModesTests
 	}
 
 	[Fact]
-	public void ClearingTheLastLevelOnEasyWinsAndTheEndOfTheNarrativeReturnsToTheMenu ()
+	public void ClearingTheHalfWayLevelOnEasyWinsAndTheEndOfTheNarrativeReturnsToTheMenu ()
 	{
 		new Session ();
-		// A game saved on Easy at the start of the last level
-		foreach (string[] pref in new[] { new[] { "Valid", "1" }, new[] { "LevelID", "20" }, new[] { "Difficulty", "0" }, new[] { "BallsRemaining", "3" } })
+		// A game saved on Easy at the start of its last level, the half way point
+		foreach (string[] pref in new[] { new[] { "Valid", "1" }, new[] { "LevelID", "10" }, new[] { "Difficulty", "0" }, new[] { "BallsRemaining", "3" } })
 			PlayerPrefs.SetInt ("SaveGame" + pref [0], int.Parse (pref [1]));
 		Session session = new Session (keepSettings: true).Do ("click Resume", "wait 8");
-		Assert.Equal ("20", Text ("HUD/LevelNumber"));
+		Assert.Equal ("10", Text ("HUD/LevelNumber"));
 
-		// The last centipedes, then the final boss, which comes once the ball is low (on the plunger), takes eight balls in its mouth
+		// The star island falls to ten hits on its arms
 		Launch (session);
-		for (int i = 0; i < 20 && GameObject.FindGameObjectsWithTag ("EnemyCentipede").Length > 0; i++)
-			session.Do ("hit " + GameObject.FindGameObjectsWithTag ("EnemyCentipede") [0].name);
-		for (int i = 0; i < 20 && null == GameObject.Find ("EnemyFinalBossMain"); i++)
-			session.Do ("hit BallLaunchHead", "wait 0.5");
-		session.Do ("wait 6");
-		for (int i = 0; i < 8; i++)
-			session.Do ("enter EnemyFinalBossMouth");
+		for (int i = 0; i < 10; i++)
+			session.Do ("hit StarArm");
+		session.Do ("wait 1.5");
 		EnterPortal (session);
 		Assert.Equal ("WinGameEasyMode", Application.loadedLevelName);
 		Assert.Contains ("Narrative: Good work!", session.Printed);

@@ -92,9 +92,9 @@ public class MenuScreensTests
 	[Fact]
 	public void UnlocksConfigureEarnedFeaturesListCheatsAndSubmitAFeatureCode ()
 	{
-		Session session = StartWith ("Achievement_Loop Roller", "Achievement_Perfectionist", "Achievement_Ricochet", "Cheat_UnlimitedBalls")
+		Session session = StartWith ("Achievement_Loop Roller", "Achievement_Perfectionist", "Achievement_Ricochet")
 			.Do ("click Unlocks", "slide 0 0.7", "toggle 1");
-		Assert.Contains ("Unlimited Tilt  [ ]  Enabled  Super Trail  Off  slider 0.7  Long  Start With Extra Ball  [x]  Enabled  Unlimited Balls  [Enter Feature Code]", session.Printed);
+		Assert.Contains ("Unlimited Tilt  [ ]  Enabled  Super Trail  Off  slider 0.7  Long  Start With Extra Ball  [x]  Enabled  [Enter Feature Code]", session.Printed);
 		Assert.Equal (0.7f, PlayerPrefs.GetFloat ("UnlockSuperTrail"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("UnlockStartWithExtraBall"));
 

@@ -77,7 +77,7 @@ public class PlayBallTests
 		PlayerPrefs.SetInt ("SaveGameValid", 1);
 		PlayerPrefs.SetInt ("SaveGameLevelID", 8);
 		PlayerPrefs.SetInt ("SaveGameBallsRemaining", 3);
-		Session session = new Session (keepSettings: true).Do ("click Resume", "wait 16", "enter BumperSlot", "enter BumperSlot", "hit Bumper", "hit Bumper");
+		Session session = new Session (keepSettings: true).Do ("click Resume", "wait 16", "hit BumperSlot", "enter BumperSlot", "hit Bumper", "hit Bumper");
 		Assert.Equal (10 + 50 + 10 + 20, Score ());
 		session.Do ("enter BonusSpiral");
 		Assert.Equal (590, Score ());
@@ -129,7 +129,21 @@ public class PlayBallTests
 		session.Do ("click Restart", "wait 2");
 		Assert.Equal ("3", Text ("HUD/BallsRemaining/BallCount"));
 		Assert.Equal ("0", Text ("HUD/Score"));
-		LoseBalls (session, 4);
+
+		// A ball has no ball to ricochet off but itself
+		session.Do ("press Launch Ball", "wait 3.5", "hit Ball with Ball");
+		Assert.Equal (0, PlayerPrefs.GetInt ("Achievement_Ricochet"));
+
+		// The Replay award (the second enhancement sphere, five loops each; the first is a multiball) taken after a launch
+		// outlasts the launch's save; the multiball's balls ricochet off each other
+		for (int i = 1; i <= 10; i++)
+			session.Do ("hit LeftFlipper", "enter LeftLoop", 0 == i % 5 ? "enter Enhancement" : "wait 0.2");
+		Assert.Contains ("GameBulletin: REPLAY", session.Printed);
+		session.Do ("wait 11");
+		Assert.True (Player ().IsReplayEnabled ());
+		session.Do ("hit Ball with Ball");
+		Assert.Equal (1, PlayerPrefs.GetInt ("Achievement_Ricochet"));
+		LoseBalls (session, 8);
 		session.Do ("click Quit", "wait 1");
 		Assert.Equal ("Main", Application.loadedLevelName);
 		Assert.Empty (Host.Errors);

@@ -45,6 +45,9 @@ public class ConfigurationDirector : MonoBehaviour
             return levelDirector.bossRunLevelContents.Length;
         else if (FeatureVersionType.Lite == FeatureDirector.Version)
             return levelDirector.litelevelContents.Length;
+        else if (MenuItemGameDifficulty.Easy == GetCurrentDifficulty())
+            // Easy ends at the half way point
+            return levelDirector.levelContents.Length / 2;
         else
             return levelDirector.levelContents.Length;
     }

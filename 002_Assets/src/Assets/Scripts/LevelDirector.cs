@@ -231,7 +231,8 @@ public class LevelDirector : MonoBehaviour
 
     public virtual void OnLoopProgressMax()
     {
-        enhancement.ShowAdvancingEnhancementSphere = true;
+        if (null != enhancement)
+            enhancement.ShowAdvancingEnhancementSphere = true;
     }
 
     public virtual void OnEnhancementAdvanced()

@@ -609,6 +609,7 @@ public class Player : MonoBehaviour
 
 	public virtual void EnableReplay()
 	{
+		CancelInvoke("OnCancelReplay");
 		if (!replayEnabled)
 		{
 			replayArrowGraphic.ShowGraphic(true);
