@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Xml.XPath;
 using Xunit;
@@ -23,5 +24,17 @@ public class SerializationDirectorTests
 		Assert.Equal (3, SerializationDirector.ReadAttributeInt (level, "@points", 3));
 		Assert.Equal (2f, SerializationDirector.ReadAttributeFloat (level, "@gravity", 2f));
 		Assert.Equal ("none", SerializationDirector.ReadAttributeString (level, "@music", "none"));
+	}
+
+	[Fact]
+	public void ReadsADecimalThePointWayUnderACommaLocale ()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		try {
+			Assert.Equal (1.5f, SerializationDirector.ReadAttributeFloat (Level ("<level speed='1.5'/>"), "@speed", 1f));
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.XPath;
 
 public static class SerializationDirector
@@ -23,7 +24,7 @@ public static class SerializationDirector
 		if(0 < attributeIterator.Count)
 		{
 			attributeIterator.MoveNext();
-			return Convert.ToSingle(attributeIterator.Current.Value);
+			return Convert.ToSingle(attributeIterator.Current.Value, CultureInfo.InvariantCulture);
 		}
 
 		return defaultValue;
