@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +26,13 @@ public class Bosses1To6Tests
 		return Object.FindObjectsOfType (type).Length;
 	}
 
+	// The shots the ships fire in ten seconds
+	static int Fired (Session session)
+	{
+		int mark = session.Printed.Length;
+		return Regex.Matches (session.Do ("wait 10").Printed.Substring (mark), "enemy_fire").Count;
+	}
+
 	// The portal opened (its nexus may since have pulled the ball in to the next level)
 	static void AssertDefeated (Session session)
 	{
@@ -48,6 +56,11 @@ public class Bosses1To6Tests
 	{
 		Session session = Warp (2).Do ("wait 4", "hit Wings");
 		Assert.Equal (15, Count (typeof(Boss2Obj)));
+
+		// The ships fire no faster after their swoops
+		int first = Fired (session);
+		session.Do ("wait 60");
+		Assert.True (Fired (session) < 2 * first);
 
 		Repeat (session, 15, "hit Boss2Obj").Do ("wait 2");
 		AssertDefeated (session);

@@ -115,7 +115,10 @@ void BeginCircleTimer()
 		InvokeRepeating("CircleToBottom", 3 + Random.value*8, 0);
 
 	if(null != bulletPrefab)
+	{
+		CancelInvoke("ShootTimeElapsed");
 		InvokeRepeating("ShootTimeElapsed", Random.value * 3, shootingDelay);
+	}
 }
 
 public void CircleToBottom()
