@@ -83,7 +83,7 @@ public class EnemySimple : MonoBehaviour {
 	}
 	void PerformSplit() {
 		for( int i = 0; i < splitFactor; ++i) {
-			GameObject newPeer =(GameObject) Instantiate(Resources.Load("Prefabs/Enemy/" + enemyBase.sourcePrefabName), transform.position + new Vector3(Random.value*5 - 10, Random.value*5 - 10, 0), Quaternion.identity);
+			GameObject newPeer =(GameObject) Instantiate(Resources.Load("Prefabs/Enemy/" + enemyBase.sourcePrefabName), transform.position + new Vector3(Random.value*10 - 5, Random.value*10 - 5, 0), Quaternion.identity);
 
 			newPeer.transform.localScale = new Vector3(0.5f*transform.localScale.x,
 													   0.5f*transform.localScale.y,

@@ -129,8 +129,9 @@ public class EnemyTrickCentipede : MonoBehaviour
 
         if (!bNewCentipedeUpSpawnTest) {
             curNode = parentNode;
+            int curFollowerCount = 0;
             while (null != curNode) {
-                curNode.childNodeCount = childNodeCount++;
+                curNode.childNodeCount = curFollowerCount++;
                 curNode = curNode.parentNode;
             }
         }
@@ -395,7 +396,7 @@ public class EnemyTrickCentipede : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Application.isEditor && Input.GetKeyDown("/") && IsOneShotVulnerableNode())
+        if (Application.isEditor && Input.GetKeyDown("/") && 0 < totalCentipedeLength && IsOneShotVulnerableNode())
             DestroyCentipede();
         else if (isSingleShotCentipede)
         {

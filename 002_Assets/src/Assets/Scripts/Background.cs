@@ -61,6 +61,8 @@ public class Background : MonoBehaviour
             playfieldOverlayColorManagers[i].SetTargetColor(c);
         GameObject playfield = GameObject.Find("Playfield");
         playfield.BroadcastMessage("SetLayerTargetColor", c, SendMessageOptions.DontRequireReceiver);
+        playfield = GameObject.Find("Playfield2D");
+        playfield.BroadcastMessage("SetLayerTargetColor", c, SendMessageOptions.DontRequireReceiver);
         BroadcastMessage("SetLayerTargetColor", c, SendMessageOptions.DontRequireReceiver);
     }
 

@@ -34,7 +34,7 @@ public class BallRelease : MonoBehaviour
   
 	public virtual void Start ()
 	{
-		y0 = plungerBody.position.y;
+		y0 = plungerBody.localPosition.y;
 	}
 	
 	public virtual void Update ()

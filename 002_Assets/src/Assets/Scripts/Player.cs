@@ -551,7 +551,7 @@ public class Player : MonoBehaviour
 
 	public virtual void ReplayStuckBall(Ball ball)
 	{
-		if (!CheatDirector.UnlimitedBallsEnabled())
+		if (!CheatDirector.UnlimitedBallsEnabled() && 1 == ballManager.BallCount)
 		{
 			availableBallCount++;
 		}

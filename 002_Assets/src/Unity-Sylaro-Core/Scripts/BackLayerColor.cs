@@ -102,7 +102,7 @@ public class BackLayerColor : MonoBehaviour
 			if (this.flashBrightness < 0){
 				this.flashBrightness = 0;
 			}
-			this.brightness = this.brightnessMinimum + this.flashBrightness;
+			this.brightness = Mathf.Min(this.brightnessMinimum + this.flashBrightness, this.brightnessMaximum);
 			modified = true;
 		}
 

@@ -604,7 +604,7 @@ public class Ball : MonoBehaviour
 			
 			Vector3 forceVect = new Vector3();
 			if (enemies.Length > 0){
-				forceVect = Vector3.Normalize(enemies[0].transform.position - this.thisTransform.position + new Vector3((UnityEngine.Random.value * 3) - 6, (UnityEngine.Random.value * 3) - 6, 0)) * 1500;
+				forceVect = Vector3.Normalize(enemies[0].transform.position - this.thisTransform.position + new Vector3((UnityEngine.Random.value * 6) - 3, (UnityEngine.Random.value * 6) - 3, 0)) * 1500;
 			} else {
 				forceVect = new Vector3(0.5f - UnityEngine.Random.value, -2, 0) * 800;
 			}

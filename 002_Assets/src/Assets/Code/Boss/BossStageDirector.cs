@@ -137,7 +137,7 @@ public class BossStageDirector : MonoBehaviour
 			if (isFinalStage)
 			{
 				GameObject ballObj = GameObject.Find("Ball");
-				if (!fromLevelDirector)
+				if (!fromLevelDirector && null != ballObj)
 				{
 					if (ballObj.transform.position.y <= -40)
 					{

@@ -26,11 +26,19 @@ public class EnemyBase : MonoBehaviour {
 	Player playerScript;
 	MeshRenderer meshRenderer;
 	Rigidbody thisRigidbody;
+	Material lineMaterial;
 
 	public virtual void DestroyEnemy (){
 		
 		//  Destroy this enemy
 		Destroy (gameObject);
+	}
+
+	public virtual void OnDestroy (){
+
+		//  Release this enemy's copy of the line material
+		if (null != lineMaterial)
+			Destroy (lineMaterial);
 	}
 
 	public virtual void ChangeColor (Color newColor){
@@ -518,7 +526,7 @@ public class EnemyBase : MonoBehaviour {
 			else {
 				//  This works in-game
 				line = new VectorLine("Line", linePoints, new Color(vectorColor.r, vectorColor.g, vectorColor.b, 0), 
-					(Material)Instantiate((Material)Resources.Load("VectorMaterials/Gradient_Gray", typeof(Material))), lineThickness * ConfigurationDirector.GetWireframeThickness() / 3);
+					lineMaterial = (Material)Instantiate((Material)Resources.Load("VectorMaterials/Gradient_Gray", typeof(Material))), lineThickness * ConfigurationDirector.GetWireframeThickness() / 3);
 	            line.vectorObject.renderer.material.color = new Color(vectorColor.r, vectorColor.g, vectorColor.b, 1);
 			}
 

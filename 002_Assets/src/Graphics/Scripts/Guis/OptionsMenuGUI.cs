@@ -90,7 +90,7 @@ public class OptionsMenuGUI : MonoBehaviour
 		
 		bool socialEnabled = false;
 		
-		int totalSize = 10;
+		int totalSize = 7 + (socialEnabled ? 2 : 0) + (gameCenterEnabled ? 1 : 0);
 		
 		float size = screenRect.height / (float)numOptions;
 		Rect r = new Rect(0, 0, (screenRect.width - 40), size);

@@ -249,7 +249,7 @@ public class ScoresMenuGUI : MonoBehaviour
 			if(scrollPosition.y + screenRect.height < tickHeight * noScores)
 				GUI.DrawTexture(scrollDownButtonRect, downTex);
 			
-			GUI.color = new Color(1,1,1,1);
+			GUI.color = tmpColor;
 			
 			GUI.Label(new Rect(screenRect.xMin, screenRect.yMax + scrollUpDownHeight, screenRect.width*1.1f, sy*0.06f), RuntimeServices.op_Addition("Your best: ", GetSelfHighScore()), fullTextStyle);
 			

@@ -18,9 +18,10 @@ public class EnemyTrickReflector : MonoBehaviour {
 		if(null == ball) {
 			GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
 			foreach(GameObject ballObject in balls) {
-				ball = (Ball) ballObject.GetComponent("Ball");
-				if(null == ball.enemyTrickReflector) {
+				Ball candidateBall = (Ball) ballObject.GetComponent("Ball");
+				if(null == candidateBall.enemyTrickReflector) {
 					// paranoia on two or fewer ball modes
+					ball = candidateBall;
 					ball.enemyTrickReflector = gameObject;
 					break;
 				}
