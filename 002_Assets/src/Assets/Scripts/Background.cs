@@ -19,9 +19,9 @@ public class Background : MonoBehaviour
             if (null != bonuses)
             {
                 playfieldOverlayColorManagers = new PlayfieldOverlayColorManager[15];
-                int i = EnsureInitialized(bonuses, 0);
-                i = EnsureInitialized(GameObject.Find("BonusSlots"), i);
-                i = EnsureInitialized(GameObject.Find("BonusLetters2D"), i);
+                int i = CollectColorManagers(bonuses, 0);
+                i = CollectColorManagers(GameObject.Find("BonusSlots"), i);
+                i = CollectColorManagers(GameObject.Find("BonusLetters2D"), i);
             }
             else
             {
@@ -31,19 +31,19 @@ public class Background : MonoBehaviour
         }
     }
 
-    private int EnsureInitialized(GameObject o, int start)
+    private int CollectColorManagers(GameObject o, int start)
     {
         int i = start;
         if (null != o)
         {
-            IEnumerator programsEnumerator;
-            for (programsEnumerator = UnityRuntimeServices.GetEnumerator(o.transform);
-                programsEnumerator.MoveNext();)
+            IEnumerator childEnumerator;
+            for (childEnumerator = UnityRuntimeServices.GetEnumerator(o.transform);
+                childEnumerator.MoveNext();)
             {
-                Transform t = (Transform) RuntimeServices.Coerce(programsEnumerator.Current, typeof (Transform));
-                PlayfieldOverlayColorManager programState =
+                Transform t = (Transform) RuntimeServices.Coerce(childEnumerator.Current, typeof (Transform));
+                PlayfieldOverlayColorManager colorManager =
                     (PlayfieldOverlayColorManager) t.GetComponent(typeof (PlayfieldOverlayColorManager));
-                playfieldOverlayColorManagers[i++] = programState;
+                playfieldOverlayColorManagers[i++] = colorManager;
             }
         }
         return i;

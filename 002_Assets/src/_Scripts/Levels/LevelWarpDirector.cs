@@ -33,9 +33,8 @@ public class LevelWarpDirector : MonoBehaviour
             
             // notify the ball
             GameObject[] balls = GameObject.FindGameObjectsWithTag ("Ball"); 
-            Ball ball;
             foreach (GameObject ballObj in balls) {
-                ball = (Ball)(ballObj.GetComponent ("Ball"));
+                Ball ball = (Ball)(ballObj.GetComponent ("Ball"));
                 ball.isNexusActive = false;
             }
 

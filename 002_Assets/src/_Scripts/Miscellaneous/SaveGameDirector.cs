@@ -5,10 +5,6 @@ using Object=UnityEngine.Object;
 [Serializable]
 public class SaveGameDirector : MonoBehaviour
 {
-    public SaveGameDirector ()
-    {
-    }
-
     public static void SaveGame ()
     {
         LevelDirector ld = LevelDirector.Get ();
@@ -20,7 +16,7 @@ public class SaveGameDirector : MonoBehaviour
         int currentLevel = ld.currentLevel;
         int ballsRemaining = p.GetAvailableBallCount ();
         
-        int difficultyOption = PlayerPrefs.GetInt ("Difficulty", 1);
+        int difficultyOption = PlayerPrefs.GetInt ("Difficulty", (int)MenuItemGameDifficulty.Medium);
         
         GameType gameType = ld.GetCurrentGameType ();
         if ((gameType == GameType.AlphaBossRun) && 
@@ -53,8 +49,7 @@ public class SaveGameDirector : MonoBehaviour
 
     public static bool IsSavedGameValid ()
     {
-        int flag = PlayerPrefs.GetInt ("SaveGameValid", 0);
-        return (0 == flag) ? false : true;
+        return 0 != PlayerPrefs.GetInt ("SaveGameValid", 0);
     }
 
     public static int GetLevelID ()

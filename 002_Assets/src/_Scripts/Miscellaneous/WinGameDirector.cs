@@ -150,36 +150,36 @@ public class WinGameDirector : MonoBehaviour
         DrawRow (sx, sy, 3, (sx * 0.045f), (int)(sy * 0.42f));
     }
     
-    void DrawRow (float sx, float sy, int count, object xLeft, int yTop)
+    void DrawRow (float sx, float sy, int count, float xLeft, int yTop)
     {
         float width = sx * 0.25f;
         float height = sy * 0.25f;
         float blendAlpha = Mathf.Cos (t * Mathf.PI * 0.5f);
         Rect rect = new Rect (0, yTop, width, height);
         
-        float xPos = (float)xLeft;
+        float xPos = xLeft;
 
         for (int i = 0; i < count; i++) {
-            var ss = screenshotManager.GetScreenshot (curPreview[i]);
+            Texture2D screenshot = screenshotManager.GetScreenshot (curPreview[i]);
 
             if (i == changingThumb) {
-                var nextSS = screenshotManager.GetScreenshot (nextPreview);
+                Texture2D nextScreenshot = screenshotManager.GetScreenshot (nextPreview);
 
                 Color color = GUI.color;
                 color.a = blendAlpha;
                 GUI.color = color;
-                GUI.DrawTexture (new Rect (xPos, yTop, rect.width, rect.height), ss);
+                GUI.DrawTexture (new Rect (xPos, yTop, rect.width, rect.height), screenshot);
 
                 color = GUI.color;
                 color.a = 1 - blendAlpha;
                 GUI.color = color;
-                GUI.DrawTexture (new Rect (xPos, yTop, rect.width, rect.height), nextSS);
+                GUI.DrawTexture (new Rect (xPos, yTop, rect.width, rect.height), nextScreenshot);
 
                 color = GUI.color;
                 color.a = 1;
                 GUI.color = color;
             } else {
-                GUI.DrawTexture (new Rect (xPos, yTop, rect.width, rect.height), ss);
+                GUI.DrawTexture (new Rect (xPos, yTop, rect.width, rect.height), screenshot);
             }
 
             xPos += sx * 0.33f;
