@@ -40,19 +40,19 @@ public class boss7core : MonoBehaviour
 			timeRemaining = startTimeRemaining;
 		}
 		
-		int milliseconds = (int)(timeRemaining * 10);
+		int tenths = (int)(timeRemaining * 10);
 		int seconds = (int)(timeRemaining);
 		float partSecond = timeRemaining - seconds;
 		Vector3 scale = new Vector3(0,0,0);
-		string oldText = (milliseconds/10).ToString();
+		string secondsText = (tenths/10).ToString();
 		
-		if (oldText != secText.text) {
-			secText.text = (milliseconds/10).ToString();
-			if (milliseconds <= 40) {
+		if (secondsText != secText.text) {
+			secText.text = (tenths/10).ToString();
+			if (tenths <= 40) {
 				SFXDirector.PlayWithPitch(sndTick, new Vector3(0,0,0), 0.9f, 0.5f);
 			}
 		}
-		msText.text = (milliseconds % 10).ToString();
+		msText.text = (tenths % 10).ToString();
 		if (partSecond > 0.5f) {
 			partSecond = Mathf.Sin((1.0f - partSecond) * Mathf.PI * 2.0f) * 0.5f;
 			scale = new Vector3(2 + partSecond, 2 + partSecond, 2 + partSecond);

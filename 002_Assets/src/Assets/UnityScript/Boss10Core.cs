@@ -7,9 +7,9 @@ using UnityScript.Lang;
 [Serializable]
 public class Boss10Core : MonoBehaviour
 {
-	public Boss10Mode mode = default(Boss10Mode);
+	public Boss10Mode mode;
 
-	public Boss10DodgeDirection dodgeDirection = default(Boss10DodgeDirection);
+	public Boss10DodgeDirection dodgeDirection;
 
 	public EnemyHitpoints hitpoints;
 

@@ -115,13 +115,13 @@ public class EnemySpawnDirector : MonoBehaviour
 				return;
 			}
 			Ball ballScript = (Ball)ballObj.GetComponent("Ball");
-			GameObject new_object = trickspawnerPrefab[newTrickObjectIndex];
-			if("EnemyTrickSpaceInvader" == new_object.name && (null != GameObject.Find("EnemyTrickSpaceInvader") || ballScript.IsReadyToLaunch()))
+			GameObject trickPrefab = trickspawnerPrefab[newTrickObjectIndex];
+			if("EnemyTrickSpaceInvader" == trickPrefab.name && (null != GameObject.Find("EnemyTrickSpaceInvader") || ballScript.IsReadyToLaunch()))
 			{
 				newTrickObjectIndex = ++newTrickObjectIndex%trickspawnerPrefab.Length;
 				return;
 			}
-			if("EnemyTrickReflector" == new_object.name && null != GameObject.Find("EnemyTrickReflector"))
+			if("EnemyTrickReflector" == trickPrefab.name && null != GameObject.Find("EnemyTrickReflector"))
 			{
 				newTrickObjectIndex = ++newTrickObjectIndex%trickspawnerPrefab.Length;
 				return;
@@ -132,37 +132,37 @@ public class EnemySpawnDirector : MonoBehaviour
 			return;
 		}
 
-		Vector3 maxDirection = new Vector3(50-Random.value*100.0f, Random.value*60-10, 0);
-		SpawnWarpDirector.CreateSpawnWarp(gameObject, spawnWarpPrefab, maxDirection);
+		Vector3 spawnPosition = new Vector3(50-Random.value*100.0f, Random.value*60-10, 0);
+		SpawnWarpDirector.CreateSpawnWarp(gameObject, spawnWarpPrefab, spawnPosition);
 	}
 	
 	public virtual void OnSpawnWarpOpened(Transform spawnWarp)
 	{
-		GameObject new_object = null;
+		GameObject newObject = null;
 
 		if (isHardMode && Random.value < 0.2f)
 		{
 			if (Random.value < 0.5f)
 			{
-				new_object = (GameObject)Instantiate(trickShooterPrefab, spawnWarp.position, Quaternion.identity);
-				new_object.name = trickShooterPrefab.name;
+				newObject = (GameObject)Instantiate(trickShooterPrefab, spawnWarp.position, Quaternion.identity);
+				newObject.name = trickShooterPrefab.name;
 			}
 			else
 			{
-				new_object = (GameObject)Instantiate(trickSpinnerPrefab, spawnWarp.position, Quaternion.identity);
-				new_object.name = trickSpinnerPrefab.name;
+				newObject = (GameObject)Instantiate(trickSpinnerPrefab, spawnWarp.position, Quaternion.identity);
+				newObject.name = trickSpinnerPrefab.name;
 			}
 		}
 		else if(isSpawningTrickEnemy)
 		{
-			new_object = SpawnTrickEnemy(spawnWarp);
+			newObject = SpawnTrickEnemy(spawnWarp);
 		}
 		else
 		{
-			new_object = SpawnSimpleEnemy(spawnWarp);
+			newObject = SpawnSimpleEnemy(spawnWarp);
 		}
 
-		if(null != new_object && null != new_object.rigidbody)
+		if(null != newObject && null != newObject.rigidbody)
 		{
 			Vector3 dir = new Vector3(1100+Random.value*4000.0f, 500+Random.value*1500.0f, 0);
 			if (spawnWarp.position.x > 0)
@@ -173,18 +173,18 @@ public class EnemySpawnDirector : MonoBehaviour
 			{
 				dir.y = -dir.y;
 			}
-			new_object.rigidbody.AddForceAtPosition(dir, new_object.transform.position);
-			new_object.rigidbody.AddRelativeTorque(new Vector3(100+Random.value*1500.0f,100+Random.value*1500.0f,100+Random.value*1500.0f));
+			newObject.rigidbody.AddForceAtPosition(dir, newObject.transform.position);
+			newObject.rigidbody.AddRelativeTorque(new Vector3(100+Random.value*1500.0f,100+Random.value*1500.0f,100+Random.value*1500.0f));
 		}
 	}
 
 	private GameObject SpawnSimpleEnemy(Transform spawnWarp)
 	{
-		GameObject new_object = spawnerPrefab[newObjectIndex];
+		GameObject prefab = spawnerPrefab[newObjectIndex];
 		newObjectIndex = ++newObjectIndex%spawnerPrefab.Length;
 
-		GameObject actualEnemy = (GameObject)Instantiate(new_object, spawnWarp.position, Quaternion.identity);
-		actualEnemy.name = new_object.name;
+		GameObject actualEnemy = (GameObject)Instantiate(prefab, spawnWarp.position, Quaternion.identity);
+		actualEnemy.name = prefab.name;
 
 		if(actualEnemy.tag == "Enemy")
 		{
@@ -221,15 +221,15 @@ public class EnemySpawnDirector : MonoBehaviour
 
 	private GameObject SpawnTrickEnemy(Transform spawnWarp)
 	{
-		GameObject new_object = trickspawnerPrefab[newTrickObjectIndex];
+		GameObject prefab = trickspawnerPrefab[newTrickObjectIndex];
 		newTrickObjectIndex = ++newTrickObjectIndex%trickspawnerPrefab.Length;
 		
-		GameObject actualEnemy = (GameObject)Instantiate(new_object, spawnWarp.position, Quaternion.identity);
-		actualEnemy.name = new_object.name;
+		GameObject actualEnemy = (GameObject)Instantiate(prefab, spawnWarp.position, Quaternion.identity);
+		actualEnemy.name = prefab.name;
 		
-		if("EnemyTrickSpaceInvader" == new_object.name)
+		if("EnemyTrickSpaceInvader" == prefab.name)
 		{
-			actualEnemy.transform.position = new_object.transform.position;
+			actualEnemy.transform.position = prefab.transform.position;
 		}
 		
 		return actualEnemy;

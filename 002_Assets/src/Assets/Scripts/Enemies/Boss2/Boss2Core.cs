@@ -73,12 +73,12 @@ public void Update ()
 {
 	if(Application.isEditor && Input.GetKeyDown("/"))
 	{
-		var go = GameObject.FindGameObjectsWithTag("Enemy");
-		if (go.Length > 0)
+		var enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		if (enemies.Length > 0)
 		{
 			// Trickle up to the parent object. This will often be the only (i.e. inner-most)
 			// component or the prefab template used to instantiate this object during level runs.
-			var xform = go[0].transform;
+			var xform = enemies[0].transform;
 			while(null != xform.parent)
 				xform = xform.parent;
 		
