@@ -40,16 +40,16 @@ public class EnemyTrickStarIsland : UnityEngine.MonoBehaviour
 
 	public EnemyTrickStarIsland()
 	{
-		initialDelay = ((float)1);
-		delay = ((float)0.69999998807907104);
+		initialDelay = 1f;
+		delay = 0.69999998807907104f;
 		pointValue = 100;
 		hitpoints = 8;
-		ring1Radius = ((float)15);
-		ring2Radius = ((float)30);
-		ring3Radius = ((float)45);
-		ring1Count = ((float)8);
-		ring2Count = ((float)12);
-		ring3Count = ((float)16);
+		ring1Radius = 15f;
+		ring2Radius = 30f;
+		ring3Radius = 45f;
+		ring1Count = 8f;
+		ring2Count = 12f;
+		ring3Count = 16f;
 	}
 
 	public virtual void SpawnNextEnemy()
@@ -65,27 +65,27 @@ public class EnemyTrickStarIsland : UnityEngine.MonoBehaviour
 
 			if (!(ringItemToSpawn >= ring1Count))
 			{
-				angleToSpawn = ringItemToSpawn / ring1Count * ((float)6.2831855);
+				angleToSpawn = ringItemToSpawn / ring1Count * 6.2831855f;
 				distanceFromCenter = ring1Radius;
 				ringPrefabToSpawn = ring1Prefab;
 				level = 1;
 			}
 			else if (!(ringItemToSpawn >= ring1Count + ring2Count))
 			{
-				angleToSpawn = (ringItemToSpawn - ring1Count) / ring2Count * ((float)6.2831855);
+				angleToSpawn = (ringItemToSpawn - ring1Count) / ring2Count * 6.2831855f;
 				distanceFromCenter = ring2Radius;
 				ringPrefabToSpawn = ring2Prefab;
 				level = 2;
 			}
 			else
 			{
-				angleToSpawn = (ringItemToSpawn - ring1Count - ring2Count) / ring3Count * ((float)6.2831855);
+				angleToSpawn = (ringItemToSpawn - ring1Count - ring2Count) / ring3Count * 6.2831855f;
 				distanceFromCenter = ring3Radius;
 				ringPrefabToSpawn = ring3Prefab;
 				level = 3;
 			}
 
-			UnityEngine.Vector3 position = new UnityEngine.Vector3(transform.position.x + distanceFromCenter * UnityEngine.Mathf.Cos(angleToSpawn), transform.position.y + distanceFromCenter * UnityEngine.Mathf.Sin(angleToSpawn), ((float)0));
+			UnityEngine.Vector3 position = new UnityEngine.Vector3(transform.position.x + distanceFromCenter * UnityEngine.Mathf.Cos(angleToSpawn), transform.position.y + distanceFromCenter * UnityEngine.Mathf.Sin(angleToSpawn), 0f);
 			
 			UnityEngine.GameObject clone;
 			clone = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(ringPrefabToSpawn, position, UnityEngine.Quaternion.identity);
@@ -111,29 +111,28 @@ public class EnemyTrickStarIsland : UnityEngine.MonoBehaviour
 	
 	private void Detonate(UnityEngine.GameObject ballObject)
 	{
-		EnemyTrickStarIsland self = this;
-		float addScoreDelay = ((float)0.40000000596046448);
+		float addScoreDelay = 0.40000000596046448f;
 
-		ExplosionDirector.Create(ExplosionType.kLarge, transform.position, new UnityEngine.Color(((float)1), ((float)0.81960785388946533), ((float)0), ((float)1)));
+		ExplosionDirector.Create(ExplosionType.kLarge, transform.position, new UnityEngine.Color(1f, 0.81960785388946533f, 0f, 1f));
 
 		// update score
-		UnityEngine.GameObject player_controller;
-		player_controller = UnityEngine.GameObject.Find("Player");
+		UnityEngine.GameObject playerObject;
+		playerObject = UnityEngine.GameObject.Find("Player");
 
-		Player playerScript_1;
-		playerScript_1 = (Player)player_controller.GetComponent("Player");
+		Player player;
+		player = (Player)playerObject.GetComponent("Player");
 
-		playerScript_1.AddScoreAnimated(null, pointValue, transform.position, new UnityEngine.Color(((float)1), ((float)0.81960785388946533), ((float)0), ((float)1)), ((float)addScoreDelay));
+		player.AddScoreAnimated(null, pointValue, transform.position, new UnityEngine.Color(1f, 0.81960785388946533f, 0f, 1f), addScoreDelay);
 	
-		UnityEngine.GameObject levelFlow;
-		levelFlow = UnityEngine.GameObject.Find("LevelDirector");
+		UnityEngine.GameObject levelDirectorObject;
+		levelDirectorObject = UnityEngine.GameObject.Find("LevelDirector");
 	
-		LevelDirector levelFlow_1;
-		levelFlow_1 = (LevelDirector)levelFlow.GetComponent("LevelDirector");
+		LevelDirector levelDirector;
+		levelDirector = (LevelDirector)levelDirectorObject.GetComponent("LevelDirector");
 	
-		levelFlow_1.OnDetonation();
+		levelDirector.OnDetonation();
 
-		self.InternalDestroy();
+		InternalDestroy();
 	}
 
 	private void InternalDestroy()
@@ -163,21 +162,19 @@ public class EnemyTrickStarIsland : UnityEngine.MonoBehaviour
 	
 	private void HandleBallCollision(UnityEngine.GameObject ballObject, UnityEngine.Vector3 contactPoint)
 	{
-		EnemyTrickStarIsland self = this;
 		Ball ballScript;
 		ballScript = (Ball)ballObject.GetComponent("Ball");
-		ballScript.SetStrength(((float)0));
-		self.Detonate(ballObject);
+		ballScript.SetStrength(0f);
+		Detonate(ballObject);
 	}
 
 	public virtual void OnChildCollisionEnter(UnityEngine.Collision collisionInfo)
 	{
-		EnemyTrickStarIsland self = this;
 		if (collisionInfo.gameObject.tag == "Ball")
 		{
 			if ((hitpoints -= 1) <= 0)
 			{
-				self.HandleBallCollision(collisionInfo.gameObject, collisionInfo.contacts[0].point);
+				HandleBallCollision(collisionInfo.gameObject, collisionInfo.contacts[0].point);
 			}
 			else
 			{
@@ -191,10 +188,10 @@ public class EnemyTrickStarIsland : UnityEngine.MonoBehaviour
 				cs = anim.colorAnimation;
 	
 				UnityEngine.Color dst;
-				dst = new UnityEngine.Color(((float)1), ((float)0.81960785388946533), ((float)0), ((float)1));
+				dst = new UnityEngine.Color(1f, 0.81960785388946533f, 0f, 1f);
 	
 				UnityEngine.Color src;
-				src = dst * 3f / ((float)4);
+				src = dst * 3f / 4f;
 	
 				int i;
 				for (i = 0; i < 5; i++)
@@ -202,21 +199,21 @@ public class EnemyTrickStarIsland : UnityEngine.MonoBehaviour
 	
 					float factor;
 					factor = i;
-					factor *= ((float)0.20000000298023224);
+					factor *= 0.20000000298023224f;
 	
 					src.a = dst.a = anim.colorAnimation[i].a;
 					
-					cs[i] = UnityEngine.Color.Lerp(src, dst, ((float)factor));
+					cs[i] = UnityEngine.Color.Lerp(src, dst, factor);
 				}
 				anim.colorAnimation = cs;
 	
-				UnityEngine.GameObject levelFlow_;
-				levelFlow_ = UnityEngine.GameObject.Find("LevelDirector");
+				UnityEngine.GameObject levelDirectorObject;
+				levelDirectorObject = UnityEngine.GameObject.Find("LevelDirector");
 		
-				LevelDirector levelFlow__1;
-				levelFlow__1 = (LevelDirector)levelFlow_.GetComponent("LevelDirector");
+				LevelDirector levelDirector;
+				levelDirector = (LevelDirector)levelDirectorObject.GetComponent("LevelDirector");
 		
-				levelFlow__1.OnDetonation();
+				levelDirector.OnDetonation();
 			}
 		}
 	}
@@ -224,7 +221,7 @@ public class EnemyTrickStarIsland : UnityEngine.MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		float angle;
-		angle = -UnityEngine.Time.timeSinceLevelLoad * ((float)80);
+		angle = -UnityEngine.Time.timeSinceLevelLoad * 80f;
 
 		UnityEngine.Vector3 h;
 		h = transform.localEulerAngles;
@@ -235,6 +232,6 @@ public class EnemyTrickStarIsland : UnityEngine.MonoBehaviour
 	
 	public virtual void Main()
 	{
-		InvokeRepeating("SpawnNextEnemy", ((float)0), ((float)0.10000000149011612));
+		InvokeRepeating("SpawnNextEnemy", 0f, 0.10000000149011612f);
 	}
 }

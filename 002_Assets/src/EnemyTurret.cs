@@ -34,27 +34,27 @@ public class EnemyTurret : UnityEngine.MonoBehaviour
 		SFXDirector.PlayWithRandomPitch(sndFire, this.transform.position * 0.02f, 0.2f);
 
 		UnityEngine.GameObject clone;
-		clone = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bulletPrefab, gameObject.transform.position + transform.right * ((float)15), UnityEngine.Quaternion.identity);
+		clone = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bulletPrefab, gameObject.transform.position + transform.right * 15f, UnityEngine.Quaternion.identity);
 
-		clone.rigidbody.AddForce(transform.right * ((float)4000));
+		clone.rigidbody.AddForce(transform.right * 4000f);
 		
-		EnemyTurretBullet script_1;
-		script_1 = (EnemyTurretBullet)clone.GetComponent("EnemyTurretBullet");
+		EnemyTurretBullet bullet;
+		bullet = (EnemyTurretBullet)clone.GetComponent("EnemyTurretBullet");
 
-		script_1.turretID = turretID;
+		bullet.turretID = turretID;
 	}
 	
 	public virtual void Start()
 	{		
 		originalAngle = transform.localEulerAngles;
 
-		if (!((float)transform.position.x <= 0))
+		if (!(transform.position.x <= 0))
 		{
-			targetAngle = transform.localEulerAngles = originalAngle + new UnityEngine.Vector3(((float)0), ((float)0), ((float)90));
+			targetAngle = transform.localEulerAngles = originalAngle + new UnityEngine.Vector3(0f, 0f, 90f);
 		}
 		else
 		{
-			targetAngle = transform.localEulerAngles = originalAngle - new UnityEngine.Vector3(((float)0), ((float)0), ((float)90));
+			targetAngle = transform.localEulerAngles = originalAngle - new UnityEngine.Vector3(0f, 0f, 90f);
 		}
 	}
 
@@ -62,17 +62,17 @@ public class EnemyTurret : UnityEngine.MonoBehaviour
 	{
 		if (0 == spinTime)
 		{
-			SFXDirector.PlayWithRandomPitch(sndSpin, this.transform.position * 0.02f, ((float)1));
+			SFXDirector.PlayWithRandomPitch(sndSpin, this.transform.position * 0.02f, 1f);
 
 			if ((spins += 1) < 4)
 			{
-				if (!((float)transform.position.x <= 0))
+				if (!(transform.position.x <= 0))
 				{
-					targetAngle = transform.localEulerAngles + new UnityEngine.Vector3(((float)0), ((float)0), ((float)90));
+					targetAngle = transform.localEulerAngles + new UnityEngine.Vector3(0f, 0f, 90f);
 				}
 				else
 				{
-					targetAngle = transform.localEulerAngles - new UnityEngine.Vector3(((float)0), ((float)0), ((float)90));
+					targetAngle = transform.localEulerAngles - new UnityEngine.Vector3(0f, 0f, 90f);
 				}
 				
 				oldAngle = transform.localEulerAngles;
@@ -94,13 +94,13 @@ public class EnemyTurret : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				transform.localEulerAngles = UnityEngine.Vector3.Lerp(oldAngle, targetAngle, UnityEngine.Mathf.Sin(((float)1.5707963705062866) * (((float)1) - spinTime)));
+				transform.localEulerAngles = UnityEngine.Vector3.Lerp(oldAngle, targetAngle, UnityEngine.Mathf.Sin(1.5707963705062866f * (1f - spinTime)));
 			}
 		}
 	}
 	
 	public virtual void Main()
 	{
-		InvokeRepeating("ShootTimeElapsed", initialFireDelay, ((float)2));
+		InvokeRepeating("ShootTimeElapsed", initialFireDelay, 2f);
 	}
 }

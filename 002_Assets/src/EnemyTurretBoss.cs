@@ -40,21 +40,20 @@ public class EnemyTurretBoss : UnityEngine.MonoBehaviour
 		{
 
 			shakeTime += UnityEngine.Time.deltaTime;
-			if (!(shakeTime <= ((float)0.029999999329447746)))
+			if (!(shakeTime <= 0.029999999329447746f))
 			{
 				shakeTime = 0;
-				transform.position = originalPos + new UnityEngine.Vector3(-((float)1) + UnityEngine.Random.value * ((float)2), -((float)1) + UnityEngine.Random.value * ((float)2), ((float)0));
+				transform.position = originalPos + new UnityEngine.Vector3(-1f + UnityEngine.Random.value * 2f, -1f + UnityEngine.Random.value * 2f, 0f);
 			}
 
-			enemyBase.ChangeColor(new UnityEngine.Color(((float)1), ((float)0.5) - ((float)0.5) * UnityEngine.Mathf.Cos(timeSinceLowHp), ((float)0)));
+			enemyBase.ChangeColor(new UnityEngine.Color(1f, 0.5f - 0.5f * UnityEngine.Mathf.Cos(timeSinceLowHp), 0f));
 		
-			timeSinceLowHp += UnityEngine.Time.deltaTime * ((float)3);
+			timeSinceLowHp += UnityEngine.Time.deltaTime * 3f;
 		}
 	}
 	
 	public virtual void OnCollisionEnter(UnityEngine.Collision collisionInfo)
 	{
-		EnemyTurretBoss self = this;
 		EnemyTurretBullet turretBomb;
 		turretBomb = (EnemyTurretBullet)collisionInfo.gameObject.GetComponent("EnemyTurretBullet");
 
@@ -75,7 +74,7 @@ public class EnemyTurretBoss : UnityEngine.MonoBehaviour
 			{
 				// death
 				
-				SFXDirector.Play(sndDetonate, this.transform.position * 0.02f, ((float)1));
+				SFXDirector.Play(sndDetonate, this.transform.position * 0.02f, 1f);
 	
 				UnityEngine.Transform child;
 				
@@ -88,27 +87,27 @@ public class EnemyTurretBoss : UnityEngine.MonoBehaviour
 						obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(UnityEngine.Transform));
 					}
 					child = (UnityEngine.Transform)obj;
-					self.DoExplosion(ExplosionType.kLarge, child.position);
+					DoExplosion(ExplosionType.kLarge, child.position);
 					UnityScript.Lang.UnityRuntimeServices.Update(transform_enumerator, child);
-					self.DestroyRecurse(child);
+					DestroyRecurse(child);
 					UnityScript.Lang.UnityRuntimeServices.Update(transform_enumerator, child);
 				}
 				UnityEngine.Object.Destroy(this.transform.parent.gameObject);
 			}
 			
-			UnityEngine.GameObject levelFlow;
-			levelFlow = UnityEngine.GameObject.Find("LevelDirector");
+			UnityEngine.GameObject levelDirectorObject;
+			levelDirectorObject = UnityEngine.GameObject.Find("LevelDirector");
 
-			LevelDirector levelFlow_1;
-			levelFlow_1 = (LevelDirector)levelFlow.GetComponent("LevelDirector");
+			LevelDirector levelDirector;
+			levelDirector = (LevelDirector)levelDirectorObject.GetComponent("LevelDirector");
 
-			levelFlow_1.OnDetonation();
-			levelFlow_1.OnBossHealthChanged();
+			levelDirector.OnDetonation();
+			levelDirector.OnBossHealthChanged();
 		}
 		else if (collisionInfo.gameObject.tag == "Ball")
 		{
-			SFXDirector.PlayWithRandomPitch(sndRicochet, this.transform.position * 0.02f, ((float)1));
-			self.DoExplosion(ExplosionType.kSmall, collisionInfo.contacts[0].point);
+			SFXDirector.PlayWithRandomPitch(sndRicochet, this.transform.position * 0.02f, 1f);
+			DoExplosion(ExplosionType.kSmall, collisionInfo.contacts[0].point);
 		}
 	}
 	
@@ -119,19 +118,18 @@ public class EnemyTurretBoss : UnityEngine.MonoBehaviour
 		{
 
 			object obj = enumerator.Current;
-			EnemyTurretBoss self = this;
 			object child = obj;
 			if (!(obj is UnityEngine.Transform))
 			{
 				child = Boo.Lang.Runtime.RuntimeServices.Coerce(child, typeof(UnityEngine.Transform));
 			}
-			self.DestroyRecurse((UnityEngine.Transform)child);
+			DestroyRecurse((UnityEngine.Transform)child);
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, obj);
 		}
-		EnemyBase enemyBase_1 = (EnemyBase)t.GetComponent("EnemyBase");
-		if (null != enemyBase_1)
+		EnemyBase baseScript = (EnemyBase)t.GetComponent("EnemyBase");
+		if (null != baseScript)
 		{
-			enemyBase_1.DestroyEnemy();
+			baseScript.DestroyEnemy();
 		}
 		else
 		{
@@ -152,7 +150,7 @@ public class EnemyTurretBoss : UnityEngine.MonoBehaviour
 	
 	private void DoExplosion(ExplosionType type, UnityEngine.Vector3 pos)
 	{
-		ExplosionDirector.Create(type, pos, new UnityEngine.Color(((float)0.75), ((float)0), ((float)0), ((float)1)));
+		ExplosionDirector.Create(type, pos, new UnityEngine.Color(0.75f, 0f, 0f, 1f));
 	}
 	
 	public virtual void Main()

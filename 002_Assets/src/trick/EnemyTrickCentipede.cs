@@ -139,7 +139,7 @@ public class EnemyTrickCentipede : MonoBehaviour
         if (!bNewCentipedeDnSpawnTest) { //create new centipede below this node
             GameObject dnObj = (GameObject)Instantiate(Resources.Load("Prefabs/Enemy/Trick Enemies/EnemyTrickCentipedeHead"), transform.position, transform.localRotation);
             int curChildNodeCount = childBodyCount;
-            int curParentNodeCount;
+            int i;
             dnObj.name = "EnemyTrickCentipedeHead";
             curNode = (EnemyTrickCentipede)dnObj.GetComponent("EnemyTrickCentipede");
             curNode.hitpoints = maxHitpoints;
@@ -156,8 +156,8 @@ public class EnemyTrickCentipede : MonoBehaviour
 
             curNode = (EnemyTrickCentipede)dnObj.GetComponent("EnemyTrickCentipede");
             curNode.segmentHistory = new SegmentHistory[segmentHistorySize];
-            for (curParentNodeCount = 0; curParentNodeCount < segmentHistorySize; ++curParentNodeCount)
-                curNode.segmentHistory[curParentNodeCount] = segmentHistory[curParentNodeCount];
+            for (i = 0; i < segmentHistorySize; ++i)
+                curNode.segmentHistory[i] = segmentHistory[i];
             curNode.segmentHistorySize = segmentHistorySize;
             curNode.segmentHistoryIndex = segmentHistoryIndex;
             curNode.segmentHistoryFull = segmentHistoryFull;

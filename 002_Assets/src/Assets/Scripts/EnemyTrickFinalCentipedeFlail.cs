@@ -66,7 +66,7 @@ public class EnemyTrickFinalCentipedeFlail : MonoBehaviour
             EnemyTrickFinalCentipedeFlail flailScript = (EnemyTrickFinalCentipedeFlail) t.GetComponent("EnemyTrickFinalCentipedeFlail");
             EnemyTrickFinalCentipedeBallCollider ballScript = (EnemyTrickFinalCentipedeBallCollider) t.GetComponent("EnemyTrickFinalCentipedeBallCollider");
             Transform parent = t.parent;
-            bool shouldRecurse = (((!flailScript.isRoot)) ? true : false);
+            bool shouldRecurse = !flailScript.isRoot;
             ballScript.Explode();
             if (shouldRecurse)
             {
@@ -81,7 +81,7 @@ public class EnemyTrickFinalCentipedeFlail : MonoBehaviour
             EnemyTrickFinalCentipedeFlail flailScript = (EnemyTrickFinalCentipedeFlail) t.GetComponent("EnemyTrickFinalCentipedeFlail");
             EnemyTrickFinalCentipedeBallCollider ballScript = (EnemyTrickFinalCentipedeBallCollider) t.GetComponent("EnemyTrickFinalCentipedeBallCollider");
             Transform parent = t.parent;
-            bool shouldRecurse = (((!flailScript.isRoot)) ? true : false);
+            bool shouldRecurse = !flailScript.isRoot;
             ballScript.Flash();
             if (shouldRecurse)
             {

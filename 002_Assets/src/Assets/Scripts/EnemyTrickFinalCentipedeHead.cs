@@ -59,8 +59,7 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
             while (type.MoveNext())
             {
                 object child = (object) type.Current;
-                EnemyTrickFinalCentipedeHead self_ = this;
-                if (self_.HasChildRecurse((Transform) child, name))
+                if (this.HasChildRecurse((Transform) child, name))
                 {
                     return true;
                 }
@@ -71,9 +70,8 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
     
     public virtual void  CloseMouth()
     {
-        EnemyTrickFinalCentipedeHead self_ = this;
         Transform rootNode = this.transform.parent.parent;
-        if (self_.HasChildRecurse(rootNode, "BossShootingArm") || self_.HasChildRecurse(this.transform, "BossFlailingArm"))
+        if (this.HasChildRecurse(rootNode, "BossShootingArm") || this.HasChildRecurse(this.transform, "BossFlailingArm"))
         {
             this.oldMandibleAngle = this.openMandibleAngle;
             this.targetMandibleAngle = this.closedMandibleAngle;
@@ -104,8 +102,7 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
             while (type.MoveNext())
             {
                 object kid = (object) type.Current;
-                EnemyTrickFinalCentipedeHead self_ = this;
-                self_.MakeVisible((Transform) kid, miny, maxy);
+                this.MakeVisible((Transform) kid, miny, maxy);
                 UnityRuntimeServices.Update(type, kid);
             }
         }
@@ -123,16 +120,14 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
     private void  FlashChildrenRecurse(Transform t)
     {
         {
-            EnemyTrickFinalCentipedeHead self_ = this;
-            self_.Flash(t);
+            this.Flash(t);
         }
         {
             IEnumerator type = UnityRuntimeServices.GetEnumerator(t);
             while (type.MoveNext())
             {
                 object kid = (object) type.Current;
-                EnemyTrickFinalCentipedeHead self_ = this;
-                self_.FlashChildrenRecurse((Transform) kid);
+                this.FlashChildrenRecurse((Transform) kid);
                 UnityRuntimeServices.Update(type, kid);
             }
         }
@@ -140,13 +135,12 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
     
     public virtual void  OnBallHit()
     {
-        EnemyTrickFinalCentipedeHead self_ = this;
         for (Transform t = this.transform; (null != t); t = t.parent)
         {
-            self_.Flash(t);
+            this.Flash(t);
         }
-        self_.FlashChildrenRecurse(this.transform.Find("LeftMandibles"));
-        self_.FlashChildrenRecurse(this.transform.Find("RightMandibles"));
+        this.FlashChildrenRecurse(this.transform.Find("LeftMandibles"));
+        this.FlashChildrenRecurse(this.transform.Find("RightMandibles"));
         EnemyTrickFinalCentipedeBallCollider ballScript = (EnemyTrickFinalCentipedeBallCollider) this.GetComponent("EnemyTrickFinalCentipedeBallCollider");
         ballScript.BigSparks(this.transform.position);
         ballScript.AddScoreAnimated(null, 500, mouthPoint.position, new Color(1, 1, 1, 1), 0.5F);
@@ -182,7 +176,6 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
     
     public virtual void  Update()
     {
-        EnemyTrickFinalCentipedeHead self_ = this;
         this.totalTimeElapsed += Time.deltaTime;
         if (this.totalTimeElapsed < 3)
         {
@@ -197,7 +190,7 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
             float miny = 100;
             float maxy = miny - t * 50f;
             float visiblerange = 20;
-            self_.MakeVisible(this.rootNode, maxy, maxy + visiblerange);
+            this.MakeVisible(this.rootNode, maxy, maxy + visiblerange);
         }
          else
         {

@@ -28,11 +28,11 @@ public class EnemyTrickIsland : MonoBehaviour
         {
             GameObject currentEnemyPrefab = null;
             float angleToSpawn = default(float);
-            float currentRing2radius = default(float);
+            float ringRadius = default(float);
             if (this.ringItemToSpawn < this.ring1Count)
             {
                 angleToSpawn = (this.ringItemToSpawn / this.ring1Count) * 2 * Mathf.PI;
-                currentRing2radius = this.ring1Radius;
+                ringRadius = this.ring1Radius;
                 currentEnemyPrefab = this.ring1Prefab;
                 currentRing = 1;
             }
@@ -40,25 +40,25 @@ public class EnemyTrickIsland : MonoBehaviour
             if (this.ringItemToSpawn < this.ring1Count + this.ring2Count)
             {
                 angleToSpawn = ((this.ringItemToSpawn - this.ring1Count) / this.ring2Count) * 2 * Mathf.PI;
-                currentRing2radius = this.ring2Radius;
+                ringRadius = this.ring2Radius;
                 currentEnemyPrefab = this.ring2Prefab;
                 currentRing = 2;
             }
              else
             {
                 angleToSpawn = ((this.ringItemToSpawn - this.ring1Count - this.ring2Count) / this.ring3Count) * 2 * Mathf.PI;
-                currentRing2radius = this.ring3Radius;
+                ringRadius = this.ring3Radius;
                 currentEnemyPrefab = this.ring3Prefab;
                 currentRing = 3;
             }
-            Vector3 initialSpawnPoint = new Vector3(this.transform.position.x + currentRing2radius * Mathf.Cos(angleToSpawn), this.transform.position.y + currentRing2radius * Mathf.Sin(angleToSpawn), 0);
+            Vector3 initialSpawnPoint = new Vector3(this.transform.position.x + ringRadius * Mathf.Cos(angleToSpawn), this.transform.position.y + ringRadius * Mathf.Sin(angleToSpawn), 0);
             GameObject newEnemyInstance = (GameObject) UnityEngine.Object.Instantiate(currentEnemyPrefab, initialSpawnPoint, Quaternion.identity);
             EnemyTrickIslandEnemy newEnemyScript = (EnemyTrickIslandEnemy) newEnemyInstance.GetComponent("EnemyTrickIslandEnemy");
             newEnemyInstance.name = currentEnemyPrefab.name;
             newEnemyInstance.transform.localScale = currentEnemyPrefab.transform.localScale;
             newEnemyScript.bossCenter = this.transform.position;
             newEnemyScript.currentAngle = angleToSpawn;
-            newEnemyScript.rad = currentRing2radius;
+            newEnemyScript.rad = ringRadius;
             newEnemyScript.level = currentRing;
             this.ringItemToSpawn++;
         }
@@ -70,17 +70,16 @@ public class EnemyTrickIsland : MonoBehaviour
     
     private void  Detonate(GameObject ballObject)
     {
-        EnemyTrickIsland self_ = this;
-        float delay = 0.4F;
+        float addScoreDelay = 0.4F;
         SFXDirector.Play(this.sndDetonate, this.transform.position * 0.02F, 1);
         ExplosionDirector.Create(ExplosionType.Collision, this.transform.position, Color.red);
         GameObject playerObject = GameObject.Find("Player");
         Player player = (Player) playerObject.GetComponent("Player");
-        player.AddScoreAnimated(null, this.pointValue, this.transform.position, new Color(1, 0.81960785F, 0.81960785F, 1), delay);
+        player.AddScoreAnimated(null, this.pointValue, this.transform.position, new Color(1, 0.81960785F, 0.81960785F, 1), addScoreDelay);
         GameObject levelDirectorObject = GameObject.Find("LevelDirector");
         LevelDirector levelDirector = (LevelDirector) levelDirectorObject.GetComponent("LevelDirector");
         levelDirector.OnDetonation();
-        self_.InternalDestroy();
+        this.InternalDestroy();
     }
     
     private void  InternalDestroy()
@@ -103,10 +102,9 @@ public class EnemyTrickIsland : MonoBehaviour
     
     private void  HandleBallCollision(GameObject ballObject, Vector3 contactPoint)
     {
-        EnemyTrickIsland self_ = this;
         Ball ballScript = (Ball) ballObject.GetComponent("Ball");
         ballScript.SetStrength(0);
-        self_.Detonate(ballObject);
+        this.Detonate(ballObject);
     }
     
     public virtual int GetHitpoints()
@@ -116,12 +114,11 @@ public class EnemyTrickIsland : MonoBehaviour
     
     public virtual void  OnChildCollisionEnter(Collision collisionInfo)
     {
-        EnemyTrickIsland self_ = this;
         if (collisionInfo.gameObject.tag == "Ball")
         {
             if (--this.hitpoints <= 0)
             {
-                self_.HandleBallCollision(collisionInfo.gameObject, collisionInfo.contacts[0].point);
+                this.HandleBallCollision(collisionInfo.gameObject, collisionInfo.contacts[0].point);
             }
              else
             {
