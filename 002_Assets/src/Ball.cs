@@ -58,8 +58,7 @@ public class Ball : MonoBehaviour
 	 */
 	public Ball()
 	{
-		float strengthMaxF = 10;
-		this.strengthMax = (int)strengthMaxF;
+		this.strengthMax = 10;
 		
 		this.strengthLimit = 1;
 		this.overrideScaleTimeMax = 20;
@@ -574,9 +573,8 @@ public class Ball : MonoBehaviour
 		}
 		
 		if (this.IsReadyToLaunch()){
-			float tempX = 62.7f;
 			Vector3 tempV3 = this.thisTransform.position;
-			tempV3.x = tempX;
+			tempV3.x = 62.7f;
 			this.thisTransform.position = tempV3;
 		}
 
@@ -585,9 +583,8 @@ public class Ball : MonoBehaviour
 			this.rigidbody.AddForce(-Physics.gravity * this.rigidbody.mass);
 			
 			if (this.thisTransform.position.y < -50){
-				int tempI = -50;
 				Vector3 tempV3 = this.thisTransform.position;
-				tempV3.y = tempI;
+				tempV3.y = -50;
 				this.thisTransform.position = tempV3;
 			}
 		}

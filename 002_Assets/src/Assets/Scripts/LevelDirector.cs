@@ -290,14 +290,14 @@ public class LevelDirector : MonoBehaviour
                 // We are winning the Boss Run
                 // Record HighScore if it is the best so far
                 string scoreName = Player.GetHighScorePrefName();
-                int timeInSeconds =
+                int timeInHundredths =
                     (int)(GetTimeSinceBallsWereInPlay() * 100);
                 if (0 == PlayerPrefs.GetInt("WarpOccurredSincePlay", 0))
                 {
                     if (0 == PlayerPrefs.GetInt(scoreName, 0) ||
-                        timeInSeconds < PlayerPrefs.GetInt(scoreName, 0))
+                        timeInHundredths < PlayerPrefs.GetInt(scoreName, 0))
                         // Record the score
-                        PlayerPrefs.SetInt(scoreName, timeInSeconds);
+                        PlayerPrefs.SetInt(scoreName, timeInHundredths);
                 }
 
                 Application.LoadLevel("WinBossRun");
@@ -612,7 +612,7 @@ public class LevelDirector : MonoBehaviour
 
         // "Boss" levels are any level that requires clearing the level
         // to win. This could include bonus rounds and such
-        GameObject bossLevel = null;
+        GameObject backgroundObject = null;
         if (mode)
         {
             newSong = (GameType.Normal != gameType) ?
@@ -633,9 +633,9 @@ public class LevelDirector : MonoBehaviour
         if (mode)
         {
             // Boss fight = Cool boss coloration!
-            bossLevel = GameObject.Find("Background");
+            backgroundObject = GameObject.Find("Background");
             Background background = (Background)
-                (bossLevel.GetComponent("Background"));
+                (backgroundObject.GetComponent("Background"));
             Color bColor = new Color(
                 bossStageDirector.backColorRed,
                 bossStageDirector.backColorGreen,
@@ -646,9 +646,9 @@ public class LevelDirector : MonoBehaviour
         else if (levelContentDirector.usePlayfieldOverrideColor)
         {
             // Not a boss fight; apply the level's override coloration
-            bossLevel = GameObject.Find("Background");
+            backgroundObject = GameObject.Find("Background");
             Background background = (Background)
-                (bossLevel.GetComponent("Background"));
+                (backgroundObject.GetComponent("Background"));
             background.SetTargetColor(levelContentDirector.playfieldOverrideColor);
             background.SetActiveColor(levelContentDirector.playfieldOverrideColor);
         }

@@ -156,31 +156,30 @@ public class Player : MonoBehaviour
 		GameCenterHighScore highScoreTypeFromGameType = GlobalScoreDirector.GetHighScoreTypeFromGameType(levelDirector.GetCurrentGameType());
 		if (ConfigurationDirector.CanShowRankInGame(highScoreTypeFromGameType))
 		{
-			bool flag = false;
-			bool flag2 = false;
-			GameCenterHighScore gameCenterHighScore = highScoreTypeFromGameType;
-			if (gameCenterHighScore == GameCenterHighScore.HighScoreEndurance)
+			bool killsRankChanged = false;
+			bool scoreRankChanged = false;
+			if (highScoreTypeFromGameType == GameCenterHighScore.HighScoreEndurance)
 			{
 				if (GlobalScoreDirector.UpdateGlobalRank(GameCenterHighScore.HighScoreEnduranceKills, levelDirector.GetEnemiesDestroyed()))
 				{
-					flag = true;
+					killsRankChanged = true;
 				}
 				if (GlobalScoreDirector.UpdateGlobalRank(GameCenterHighScore.HighScoreEndurance, score))
 				{
-					flag2 = true;
+					scoreRankChanged = true;
 				}
 				UpdateRankDisplay(hudEnduranceKillsRankText, GameCenterHighScore.HighScoreEnduranceKills);
 			}
 			else if (GlobalScoreDirector.UpdateGlobalRank(highScoreTypeFromGameType, score))
 			{
-				flag2 = true;
+				scoreRankChanged = true;
 			}
 			UpdateRankDisplay(hudScoreRankText, highScoreTypeFromGameType);
-			if (flag)
+			if (killsRankChanged)
 			{
 				lastHudEnduranceKillsRankUpdateTime = Time.time;
 			}
-			if (flag2)
+			if (scoreRankChanged)
 			{
 				lastHudScoreRankUpdateTime = Time.time;
 			}
@@ -204,10 +203,10 @@ public class Player : MonoBehaviour
 
 	public virtual string FormatTimeText(float t)
 	{
-		int num = (int)t;
-		int num2 = num / 60;
-		int num3 = num % 60;
-		return string.Format("{0}:{1:D2}", num2, num3);
+		int totalSeconds = (int)t;
+		int minutes = totalSeconds / 60;
+		int seconds = totalSeconds % 60;
+		return string.Format("{0}:{1:D2}", minutes, seconds);
 	}
 
 	public virtual void UpdateRankDisplay(TextMesh m, GameCenterHighScore type)
@@ -229,13 +228,11 @@ public class Player : MonoBehaviour
 				{
 					m.renderer.material.color = new Color(1f, 1f, 1f, 1f);
 				}
-				string text;
 				if (type == GameCenterHighScore.HighScoreEnduranceKills)
 				{
 					if (GlobalScoreDirector.GetScoreCount(type) > 0 && globalRank != -1)
 					{
-						text = RuntimeServices.op_Addition("To Rank: ", (GlobalScoreDirector.GetNextHighestScoreInt(type) + 1).ToString());
-						m.text = text;
+						m.text = RuntimeServices.op_Addition("To Rank: ", (GlobalScoreDirector.GetNextHighestScoreInt(type) + 1).ToString());
 					}
 					else if (GlobalScoreDirector.GetScoreCount(type) > 0 && globalRank == -1)
 					{
@@ -244,14 +241,12 @@ public class Player : MonoBehaviour
 				}
 				else if (levelDirector.InBossRunMode())
 				{
-					text = RuntimeServices.op_Addition("To Rank: ", GlobalScoreDirector.GetLowestRankedTime(type));
-					m.text = text;
+					m.text = RuntimeServices.op_Addition("To Rank: ", GlobalScoreDirector.GetLowestRankedTime(type));
 				}
 				else if (GlobalScoreDirector.GetScoreCount(type) > 0 && globalRank != -1)
 				{
-					int num = defaultSimpleEnemyScore * enemyScoreMultiplier;
-					text = RuntimeServices.op_Addition("To Rank: ", (GlobalScoreDirector.GetNextHighestScoreInt(type) + num).ToString());
-					m.text = text;
+					int enemyScore = defaultSimpleEnemyScore * enemyScoreMultiplier;
+					m.text = RuntimeServices.op_Addition("To Rank: ", (GlobalScoreDirector.GetNextHighestScoreInt(type) + enemyScore).ToString());
 				}
 				else if (GlobalScoreDirector.GetScoreCount(type) > 0 && globalRank == -1)
 				{
@@ -260,10 +255,10 @@ public class Player : MonoBehaviour
 			}
 			else
 			{
-				string text2 = RuntimeServices.op_Addition("Rank: ", globalRank.ToString());
-				if (m.text != text2)
+				string rankText = RuntimeServices.op_Addition("Rank: ", globalRank.ToString());
+				if (m.text != rankText)
 				{
-					m.text = text2;
+					m.text = rankText;
 				}
 			}
 		}
@@ -278,8 +273,7 @@ public class Player : MonoBehaviour
 		GameCenterHighScore highScoreTypeFromGameType = GlobalScoreDirector.GetHighScoreTypeFromGameType(levelDirector.GetCurrentGameType());
 		if (ConfigurationDirector.CanShowRankInGame(highScoreTypeFromGameType))
 		{
-			RankAppearanceType rankAppearanceType = this.rankAppearanceType;
-			if (rankAppearanceType == RankAppearanceType.CurrentRank)
+			if (this.rankAppearanceType == RankAppearanceType.CurrentRank)
 			{
 				this.rankAppearanceType = RankAppearanceType.ToRank;
 			}
@@ -344,12 +338,12 @@ public class Player : MonoBehaviour
 		}
 		else
 		{
-			float num = 1f + (float)(bonusMultiplier - 2) * 0.2f;
-			if (num > 2f)
+			float scale = 1f + (bonusMultiplier - 2) * 0.2f;
+			if (scale > 2f)
 			{
-				num = 2f;
+				scale = 2f;
 			}
-			bonusMultiplierTextMesh.transform.localScale = new Vector3(num, num, num);
+			bonusMultiplierTextMesh.transform.localScale = new Vector3(scale, scale, scale);
 			bonusMultiplierTextMesh.text = RuntimeServices.op_Addition(bonusMultiplier.ToString(), "x");
 		}
 	}
@@ -379,7 +373,6 @@ public class Player : MonoBehaviour
 
 	public virtual void AddScoreFlat(int addedPoints)
 	{
-		Player player = this;
 		if (!IsGameOver())
 		{
 			score += addedPoints;
@@ -389,7 +382,7 @@ public class Player : MonoBehaviour
 				highScore = score;
 				PlayerPrefs.SetInt(GetHighScorePrefName(), highScore);
 			}
-			player.UpdateGlobalRank();
+			UpdateGlobalRank();
 			UpdateScoreText();
 			UpdateHighScoreText();
 			if (null != enhancement && BreachedScoreInterval(addedPoints, extraBallPointAmount))
@@ -520,13 +513,12 @@ public class Player : MonoBehaviour
 			Physics.IgnoreCollision(ballReleaseGate2, gameObject.collider, true);
 			Physics.IgnoreCollision(bottomRightCollider, gameObject.collider, true);
 			ballsInPlay = ballManager.UpdateBallArray();
-			FlipperPad[] array = flipperPads;
-			int num = 0;
-			int length = array.Length;
-			while (num < length)
+			int i = 0;
+			int length = flipperPads.Length;
+			while (i < length)
 			{
-				array[num].SendMessage("OnBallRelease");
-				num++;
+				flipperPads[i].SendMessage("OnBallRelease");
+				i++;
 			}
 			if (levelDirector.currentLevel == 1)
 			{
@@ -563,21 +555,20 @@ public class Player : MonoBehaviour
 	public virtual void InvokeReplay(Ball ball)
 	{
 		SFXDirector.Play(sndReplay, transform.position * 0.02f, 1f);
-		float num = 10f + UnityEngine.Random.value * 30f;
+		float sidewaysForce = 10f + UnityEngine.Random.value * 30f;
 		if (UnityEngine.Random.value < 0.5f)
 		{
-			num = 0f - num;
+			sidewaysForce = -sidewaysForce;
 		}
 		DisableReplay();
 		ball.transform.position = new Vector3(replayGraphicObject.transform.position.x, replayGraphicObject.transform.position.y, 0f);
-		ball.rigidbody.AddForce(num, PinballPhysics.ReplayReleaseStrength, 0f);
+		ball.rigidbody.AddForce(sidewaysForce, PinballPhysics.ReplayReleaseStrength, 0f);
 		Ball ball2 = (Ball)ball.GetComponent("Ball");
 		ball2.SpawnRampTrail(ballRampTrailPrefab);
 	}
 
 	public virtual bool DestroyBall(Ball ball)
 	{
-		Player player = this;
 		ball.DoDestroy();
 		ballsInPlay = ballManager.UpdateBallArray();
 		if (ballManager.BallCount == 0)
@@ -592,7 +583,7 @@ public class Player : MonoBehaviour
 			}
 			else
 			{
-				player.ReleaseBallDelayed();
+				ReleaseBallDelayed();
 			}
 			bonusMultiplier = 1;
 			UpdateMultiplierText();
@@ -659,10 +650,10 @@ public class Player : MonoBehaviour
 		bonusMask = mask;
 		if (31 == bonusMask)
 		{
-			int num = 1000;
-			int num2 = bonusMultiplier;
-			bonusMultiplier = num2 + 1;
-			int addedPoints = num * num2;
+			int bonusPoints = 1000;
+			int previousMultiplier = bonusMultiplier;
+			bonusMultiplier = previousMultiplier + 1;
+			int addedPoints = bonusPoints * previousMultiplier;
 			AddScoreFlat(addedPoints);
 			bonusMask = 0;
 			gameBulletin.SetText(RuntimeServices.op_Addition("BONUS\n+", GlobalScoreDirector.Comma(addedPoints)), 2f);
@@ -698,18 +689,17 @@ public class Player : MonoBehaviour
 	public virtual bool HasBonusLetter(string letter)
 	{
 		bool result = false;
-		string text;
-		if ((text = letter) != null)
+		if (letter != null)
 		{
-			if (!(text == "B"))
+			if (!(letter == "B"))
 			{
-				if (!(text == "O"))
+				if (!(letter == "O"))
 				{
-					if (!(text == "N"))
+					if (!(letter == "N"))
 					{
-						if (!(text == "U"))
+						if (!(letter == "U"))
 						{
-							if (text == "S")
+							if (letter == "S")
 							{
 								result = (bonusMask & 0x10) != 0;
 							}
@@ -739,26 +729,25 @@ public class Player : MonoBehaviour
 
 	public virtual void GiveBonusLetter(string letter)
 	{
-		string text;
-		if ((text = letter) != null)
+		if (letter != null)
 		{
-			if (text == "B")
+			if (letter == "B")
 			{
 				SetBonusMask(bonusMask | 1);
 			}
-			else if (text == "O")
+			else if (letter == "O")
 			{
 				SetBonusMask(bonusMask | 2);
 			}
-			else if (text == "N")
+			else if (letter == "N")
 			{
 				SetBonusMask(bonusMask | 4);
 			}
-			else if (text == "U")
+			else if (letter == "U")
 			{
 				SetBonusMask(bonusMask | 8);
 			}
-			else if (text == "S")
+			else if (letter == "S")
 			{
 				SetBonusMask(bonusMask | 0x10);
 			}
@@ -799,7 +788,7 @@ public class Player : MonoBehaviour
 
 	public virtual void PlayerInit()
 	{
-		bool flag = null != GameObject.Find("BossStageDirector");
+		bool isBossStage = null != GameObject.Find("BossStageDirector");
 		if (SaveGameDirector.IsSavedGameValid())
 		{
 			score = SaveGameDirector.GetScore();
@@ -858,7 +847,7 @@ public class Player : MonoBehaviour
 		{
 			enemyScoreMultiplier = 1;
 		}
-		if (!flag)
+		if (!isBossStage)
 		{
 			if (SaveGameDirector.IsSavedGameValid() && SaveGameDirector.GetReplayEnabled())
 			{
@@ -896,7 +885,7 @@ public class Player : MonoBehaviour
 				availableBallCount++;
 			}
 		}
-		float maxStrengthLimit = (!flag) ? ((float)PlayerPrefs.GetInt("MaxBallStrength", 0)) : 0f;
+		float maxStrengthLimit = (!isBossStage) ? PlayerPrefs.GetInt("MaxBallStrength", 0) : 0f;
 		Ball ball = ReleaseBall();
 		if (null != ball)
 		{
@@ -921,31 +910,29 @@ public class Player : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Player player = this;
 		if (!isTilting && !ConfigurationDirector.IsMobile())
 		{
-			player.HandleUserKeyboardInput();
+			HandleUserKeyboardInput();
 		}
 		if (!ConfigurationDirector.GetMultiLightAllowed())
 		{
 			Vector3 vector = new Vector3(0f, 0f, 0f);
-			int num = ballManager.BallCount;
-			if (num > 0)
+			int ballCount = ballManager.BallCount;
+			if (ballCount > 0)
 			{
 				if (globalLight.range < defaultGlobalLightRange)
 				{
 					globalLight.range += Time.deltaTime * defaultGlobalLightRange * 0.3f;
 				}
-				GameObject[] ballsInPlay = ballManager.BallsInPlay;
-				GameObject[] array = ballsInPlay;
-				int num2 = 0;
-				int length = array.Length;
-				while (num2 < length)
+				GameObject[] balls = ballManager.BallsInPlay;
+				int i = 0;
+				int length = balls.Length;
+				while (i < length)
 				{
-					vector += array[num2].transform.position;
-					num2++;
+					vector += balls[i].transform.position;
+					i++;
 				}
-				vector /= (float)num;
+				vector /= ballCount;
 			}
 			else
 			{
@@ -953,8 +940,8 @@ public class Player : MonoBehaviour
 			}
 			globalLight.transform.position = vector + new Vector3(0f, 0f, -10f);
 		}
-		player.AnimateRankText(hudScoreRankText, lastHudScoreRankUpdateTime, 0.8f);
-		player.AnimateRankText(hudEnduranceKillsRankText, lastHudEnduranceKillsRankUpdateTime, 0.6f);
+		AnimateRankText(hudScoreRankText, lastHudScoreRankUpdateTime, 0.8f);
+		AnimateRankText(hudEnduranceKillsRankText, lastHudEnduranceKillsRankUpdateTime, 0.6f);
 		if (bonusMultiplier > 1 && bonusMultiplierTextMesh.renderer.enabled)
 		{
 			Color a = new Color(0.3f, 0.43f, 1f);
@@ -965,7 +952,6 @@ public class Player : MonoBehaviour
 
 	public virtual void OnDoInitialRankUpdate()
 	{
-		Player player = this;
 		if (!haveDoneInitialRankUpdate)
 		{
 			if (PlayerPrefs.GetInt("CanShowRankInGame", 1) == 0 || !GlobalScoreDirector.IsEnabled)
@@ -986,7 +972,7 @@ public class Player : MonoBehaviour
 			{
 				haveDoneInitialRankUpdate = true;
 				CancelInvoke("OnDoInitialRankUpdate");
-				player.UpdateGlobalRank();
+				UpdateGlobalRank();
 			}
 		}
 	}
@@ -996,8 +982,8 @@ public class Player : MonoBehaviour
 		m.renderer.material.color = new Color(1f, 1f, 0f, 0.75f + 0.25f * Mathf.Sin(Time.time * 3f));
 		if (t > 0f && Time.time < t + 0.4f)
 		{
-			float num = minScale + 0.4f * (1f - (Time.time - t) / 0.4f);
-			m.transform.localScale = new Vector3(num, num, 1f);
+			float scale = minScale + 0.4f * (1f - (Time.time - t) / 0.4f);
+			m.transform.localScale = new Vector3(scale, scale, 1f);
 		}
 		else
 		{
@@ -1021,29 +1007,28 @@ public class Player : MonoBehaviour
 			{
 				ballsInPlay = ballManager.UpdateBallArray();
 				GameObject[] balls = ballManager.BallsInPlay;
-				GameObject[] array = balls;
-				foreach (GameObject gameObject in array)
+				foreach (GameObject ballObject in balls)
 				{
-					Ball ball = (Ball)gameObject.GetComponent("Ball");
+					Ball ball = (Ball)ballObject.GetComponent("Ball");
 					ball.SetStrengthLimit(ball.GetStrengthLimit() + 0.5f);
 					levelDirector.OnBallPowerChanged();
 				}
 			}
 			if (Input.GetKeyDown("b"))
 			{
-				GameObject[] array2 = null;
-				GameObject gameObject2 = GameObject.Find("EnemyFinalBossHead");
-				if (null != gameObject2)
+				GameObject[] centipedeSegments = null;
+				GameObject enemyObject = GameObject.Find("EnemyFinalBossHead");
+				if (null != enemyObject)
 				{
-					EnemyTrickFinalCentipedeHead enemyTrickFinalCentipedeHead = (EnemyTrickFinalCentipedeHead)gameObject2.GetComponent("EnemyTrickFinalCentipedeHead");
+					EnemyTrickFinalCentipedeHead enemyTrickFinalCentipedeHead = (EnemyTrickFinalCentipedeHead)enemyObject.GetComponent("EnemyTrickFinalCentipedeHead");
 					enemyTrickFinalCentipedeHead.AutoDestruct();
 				}
 				else
 				{
-					array2 = GameObject.FindGameObjectsWithTag("EnemyCentipede");
-					if (array2 != null && array2.Length > 0)
+					centipedeSegments = GameObject.FindGameObjectsWithTag("EnemyCentipede");
+					if (centipedeSegments != null && centipedeSegments.Length > 0)
 					{
-						IEnumerator enumerator = array2.GetEnumerator();
+						IEnumerator enumerator = centipedeSegments.GetEnumerator();
 						while (enumerator.MoveNext())
 						{
 							object current = enumerator.Current;
@@ -1051,9 +1036,9 @@ public class Player : MonoBehaviour
 							{
 								current = RuntimeServices.Coerce(current, typeof(GameObject));
 							}
-							gameObject2 = (GameObject)current;
-							Debug.Log(RuntimeServices.op_Addition("Destroying ", gameObject2.name));
-							MainMenu.DestroyEnemyRecurse(gameObject2.transform);
+							enemyObject = (GameObject)current;
+							Debug.Log(RuntimeServices.op_Addition("Destroying ", enemyObject.name));
+							MainMenu.DestroyEnemyRecurse(enemyObject.transform);
 						}
 					}
 				}
@@ -1085,23 +1070,23 @@ public class Player : MonoBehaviour
 
 	public virtual void NudgePlayfield()
 	{
-		bool flag = false;
+		bool nudgedAnyBall = false;
 		GameObject[] ballsInPlay = ballManager.BallsInPlay;
 		foreach (GameObject gameObject in ballsInPlay)
 		{
 			Ball ball = (Ball)gameObject.GetComponent("Ball");
 			if (!ball.IsReadyToLaunch() && !(gameObject.transform.position.x >= 54f))
 			{
-				float num = 40f + UnityEngine.Random.value * 80f;
+				float sidewaysForce = 40f + UnityEngine.Random.value * 80f;
 				if (UnityEngine.Random.value > 0.5f)
 				{
-					num = 0f - num;
+					sidewaysForce = -sidewaysForce;
 				}
-				gameObject.rigidbody.AddForceAtPosition(new Vector3(num, 0f, 0f), gameObject.transform.position);
-				flag = true;
+				gameObject.rigidbody.AddForceAtPosition(new Vector3(sidewaysForce, 0f, 0f), gameObject.transform.position);
+				nudgedAnyBall = true;
 			}
 		}
-		if (flag)
+		if (nudgedAnyBall)
 		{
 			Debug.Log("Shaking camera!");
 			SFXDirector.Play(sndNudge, new Vector3(0f, 0f, 0f), 1f);
@@ -1145,8 +1130,8 @@ public class Player : MonoBehaviour
 
 	public virtual void OnBallLaunchComplete()
 	{
-		int @int = PlayerPrefs.GetInt("ShowTapInstructions");
-		if (0 == @int)
+		int showTapInstructions = PlayerPrefs.GetInt("ShowTapInstructions");
+		if (0 == showTapInstructions)
 		{
 			PlayerPrefs.SetInt("ShowTapInstructions", 1);
 			firstTimeInstructions.enabled = true;
