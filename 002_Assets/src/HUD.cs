@@ -44,21 +44,19 @@ public class HUD : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void OnGUI() {
-		HUD self = this;
-		
 		gameMenu.QueryMenuButton();
 		
 		//
 		// HUD
 		//
 		UnityEngine.GUI.BeginGroup(aspectRatioDirector.pixelRect);
-		self.RenderGUI(aspectRatioDirector.pixelRect.width, aspectRatioDirector.pixelRect.height);
+		RenderGUI(aspectRatioDirector.pixelRect.width, aspectRatioDirector.pixelRect.height);
 		UnityEngine.GUI.EndGroup();
 
-		if(((UnityEngine.Behaviour)player.firstTimeInstructions).enabled)
+		if(player.firstTimeInstructions.enabled)
 			player.firstTimeInstructions.RenderGUI(aspectRatioDirector.pixelRect.width, aspectRatioDirector.pixelRect.height);
 		
-		if(((UnityEngine.Behaviour)aspectRatioDirector).enabled)
+		if(aspectRatioDirector.enabled)
 			aspectRatioDirector.RenderGUI();
 	}
 	
@@ -68,7 +66,7 @@ public class HUD : UnityEngine.MonoBehaviour {
 			
 			float boundHeight = sy * 0.06f;
 			UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(0,0,sx,boundHeight));
-			UnityEngine.GUI.color = new UnityEngine.Color((float)0, (float)0, (float)0, (float)0.5f);
+			UnityEngine.GUI.color = new UnityEngine.Color(0.0f, 0.0f, 0.0f, 0.5f);
 			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0,0,sx*0.8f,boundHeight),gradient);
 			UnityEngine.GUI.color = new UnityEngine.Color(1,1,1,1);
 			
@@ -90,9 +88,9 @@ public class HUD : UnityEngine.MonoBehaviour {
 					else
 						rankStr += "th";
 					
-					UnityEngine.GUI.color = new UnityEngine.Color((float)1, (float)1, (float)0, (float)1);
+					UnityEngine.GUI.color = new UnityEngine.Color(1.0f, 1.0f, 0.0f, 1.0f);
 					UnityEngine.GUI.Label(pixelRect, "Score: " + player.GetScore().ToString() + " (" + rankStr + ")");
-					UnityEngine.GUI.color = new UnityEngine.Color((float)1, (float)1, (float)1, (float)1);
+					UnityEngine.GUI.color = new UnityEngine.Color(1.0f, 1.0f, 1.0f, 1.0f);
 				} else
 					UnityEngine.GUI.Label(pixelRect, "Score: " + player.GetScore().ToString());
 			}
@@ -119,14 +117,14 @@ public class HUD : UnityEngine.MonoBehaviour {
 						gameOverButtonAlpha = 1.0f;
 				}
 			
-			UnityEngine.GUI.color = new UnityEngine.Color((float)0, (float)0, (float)0, UnityEngine.Mathf.Lerp((float)0, 0.6f, gameOverButtonAlpha));
+			UnityEngine.GUI.color = new UnityEngine.Color(0.0f, 0.0f, 0.0f, UnityEngine.Mathf.Lerp(0.0f, 0.6f, gameOverButtonAlpha));
 			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, sx, sy),blackGround);
 			UnityEngine.Rect buttonRect = new UnityEngine.Rect(0,0,sy*0.25f,sy*0.1f);
-			float heightO = sy*0.62f;
-			UnityEngine.GUI.color = new UnityEngine.Color((float)1, (float)1, (float)1, gameOverButtonAlpha);
-			if(UnityEngine.GUI.Button(new UnityEngine.Rect(sx*0.5f - buttonRect.width*1.2f, heightO, buttonRect.width, buttonRect.height),"Restart"))
+			float buttonTop = sy*0.62f;
+			UnityEngine.GUI.color = new UnityEngine.Color(1.0f, 1.0f, 1.0f, gameOverButtonAlpha);
+			if(UnityEngine.GUI.Button(new UnityEngine.Rect(sx*0.5f - buttonRect.width*1.2f, buttonTop, buttonRect.width, buttonRect.height),"Restart"))
 				levelDirector.FullRestartGame();
-			if(UnityEngine.GUI.Button(new UnityEngine.Rect(sx*0.5f + buttonRect.width*0.2f, heightO, buttonRect.width, buttonRect.height),"Quit")) {
+			if(UnityEngine.GUI.Button(new UnityEngine.Rect(sx*0.5f + buttonRect.width*0.2f, buttonTop, buttonRect.width, buttonRect.height),"Quit")) {
 				levelDirector.DestroyAllEnemiesPermanently();
 				UnityEngine.PlayerPrefs.SetInt("MainMenuSubmitScores", 1);
 				UnityEngine.Application.LoadLevel("Main");
@@ -134,9 +132,9 @@ public class HUD : UnityEngine.MonoBehaviour {
 		}
 		
 		if(gameMenu.isMainMenuVisible) {
-			UnityEngine.GUI.color = new UnityEngine.Color((float)0, (float)0, (float)0, (float)0.85f);
+			UnityEngine.GUI.color = new UnityEngine.Color(0.0f, 0.0f, 0.0f, 0.85f);
 			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height),gameMenu.blackGround);
-			UnityEngine.GUI.color = new UnityEngine.Color((float)1, (float)1, (float)1, (float)1);
+			UnityEngine.GUI.color = new UnityEngine.Color(1.0f, 1.0f, 1.0f, 1.0f);
 		}
 		
 		float newSX = sy*0.6667f;

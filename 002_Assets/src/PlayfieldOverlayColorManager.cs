@@ -13,9 +13,8 @@ public class PlayfieldOverlayColorManager : UnityEngine.MonoBehaviour {
 	public bool hasEmissiveColor;
 	
 	public virtual void SetUseActivatedColor(bool value) {
-		PlayfieldOverlayColorManager self = this;
 		useActivatedColor = value;
-		self.UpdateColor();
+		UpdateColor();
 	}
 	
 	public virtual void SetTargetColor(UnityEngine.Color c) {
@@ -23,9 +22,8 @@ public class PlayfieldOverlayColorManager : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void SetActiveColor(UnityEngine.Color c) {
-		PlayfieldOverlayColorManager self = this;
 		activeColor = c;
-		self.UpdateColor();
+		UpdateColor();
 	}
 	
 	public virtual void RestoreDefaultColor() {
@@ -33,26 +31,22 @@ public class PlayfieldOverlayColorManager : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void RestoreDefaultColorImmediate() {
-		PlayfieldOverlayColorManager self = this;
 		activeColor = activatedColor;
 		targetColor = activatedColor;
-		self.UpdateColor();
+		UpdateColor();
 	}
 	
 	public virtual void Start() {
-		PlayfieldOverlayColorManager self = this;
 		activeColor = activatedColor;
 		this.enemyBase = (EnemyBase)GetComponent("EnemyBase");
-		self.RestoreDefaultColor();
-		self.UpdateColor();
+		RestoreDefaultColor();
+		UpdateColor();
 	}
 	
 	public virtual void Update() {
-		PlayfieldOverlayColorManager self = this;
-		
 		if(activeColor != targetColor) {
 			activeColor = UnityEngine.Color.Lerp(activeColor,targetColor,UnityEngine.Time.deltaTime);
-			self.UpdateColor();
+			UpdateColor();
 		}
 	}
 	

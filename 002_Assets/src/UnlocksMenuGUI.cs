@@ -80,8 +80,6 @@ public class UnlocksMenuGUI : UnityEngine.MonoBehaviour {
 	 }
 	
 	public virtual void RenderGUI(float sx, float sy, AspectRatioDirector aspectRatioDirector) {
-		UnlocksMenuGUI self = this;
-		
 		// When the user's finger is released, we want to enable touch scrolling
 		if(0 == UnityEngine.Input.touches.Length)
 			enableTouchScrolling = true;
@@ -121,17 +119,15 @@ public class UnlocksMenuGUI : UnityEngine.MonoBehaviour {
 		// GUI Render
 		//
 		if(UnlockMenuDisplay.AllUnlocks == currentDisplay)
-			self.RenderAllUnlocks(sx, sy, screenRect);
+			RenderAllUnlocks(sx, sy, screenRect);
 		else if(UnlockMenuDisplay.FeatureCodes == currentDisplay)
-			self.RenderFeatureCodes(screenRect);
+			RenderFeatureCodes(screenRect);
 		else if(UnlockMenuDisplay.FeatureCodeSubmission == currentDisplay)
-			self.RenderFeatureCodeSubmission(screenRect);
+			RenderFeatureCodeSubmission(screenRect);
 	}
 	
 	private void RenderAllUnlocks(float sx, float sy, UnityEngine.Rect screenRect) {
-		UnlocksMenuGUI self = this;
-		
-		int AchievementCount			= AchievementDirector.GetConfigurableAchievementCount(inGame);
+		int achievementCount			= AchievementDirector.GetConfigurableAchievementCount(inGame);
 		
 		// Scroll Items
 		float verticalScrollMargin					= screenRect.height / visibleItemCount;
@@ -147,7 +143,7 @@ public class UnlocksMenuGUI : UnityEngine.MonoBehaviour {
 		
 		if(scrollPosition.y > 0) 
 			UnityEngine.GUI.DrawTexture(upRect,upTex);
-		if(scrollPosition.y + screenRect.height < (verticalScrollMargin * AchievementCount)) 
+		if(scrollPosition.y + screenRect.height < (verticalScrollMargin * achievementCount)) 
 			UnityEngine.GUI.DrawTexture(downRect,downTex);
 		
 		UnityEngine.GUI.color = new UnityEngine.Color(1, 1, 1, 1);
@@ -161,7 +157,7 @@ public class UnlocksMenuGUI : UnityEngine.MonoBehaviour {
 		//
 		// Configurable Achievement Unlocks
 		//
-		if(0 == AchievementCount && !FeatureUnlockDirector.AllFeaturesUnlocked()) {
+		if(0 == achievementCount && !FeatureUnlockDirector.AllFeaturesUnlocked()) {
 			if(ConfigurationDirector.IsMobile())
 				UnityEngine.GUILayout.Label("To unlock features, you must earn achievements by playing the game. You may also enter feature codes.", guiSmall_CenterAlign, new UnityEngine.GUILayoutOption[] {
 					UnityEngine.GUILayout.Width(scrollItemRect.width),
@@ -172,12 +168,12 @@ public class UnlocksMenuGUI : UnityEngine.MonoBehaviour {
 				});			
 			UnityEngine.GUILayout.Space(30);
 		} else
-			self.RenderConfigurableAchievementUnlocks(scrollItemRect);
+			RenderConfigurableAchievementUnlocks(scrollItemRect);
 	
 		//
 		// Hacks
 		//
-		self.RenderEnabledCheats(scrollItemRect);
+		RenderEnabledCheats(scrollItemRect);
 
 		//
 		// Enter Code Button
@@ -199,8 +195,6 @@ public class UnlocksMenuGUI : UnityEngine.MonoBehaviour {
 	}
 	
 	private void RenderConfigurableAchievementUnlocks(UnityEngine.Rect scrollItemRect) {
-		UnlocksMenuGUI self = this;
-		
 		int count = AchievementDirector.GetAchievementCount();
 		for(int i=0; i<count; ++i) {
 			AchievementType at = AchievementDirector.GetAchievementType(i);
@@ -219,7 +213,7 @@ public class UnlocksMenuGUI : UnityEngine.MonoBehaviour {
 			
 			UnityEngine.GUILayout.BeginVertical(new UnityEngine.GUILayoutOption[] { UnityEngine.GUILayout.Width(scrollItemRect.width*0.75f) });
 			UnityEngine.GUILayout.Label(AchievementDirector.GetUnlockName(i), guiSmall_LeftAlign);
-			self.DrawControl(scrollItemRect.width*0.75f, i);
+			DrawControl(scrollItemRect.width*0.75f, i);
 			UnityEngine.GUILayout.Space(20);
 			UnityEngine.GUILayout.EndVertical();
 			
@@ -250,11 +244,9 @@ public class UnlocksMenuGUI : UnityEngine.MonoBehaviour {
 	}
 
 	private bool DrawControl(float w, int i) {
-		UnlocksMenuGUI self = this;
-		
 		// Draw the corresponding control
 		AchievementType at = AchievementDirector.GetAchievementType(i);
-		string pp = AchievementDirector.GetUnlockPlayerPrefName(i);
+		string playerPref = AchievementDirector.GetUnlockPlayerPrefName(i);
 
 		// As a precaution, render a Label indicating the control for this setting is sorely lacking
 		if(AchievementType.None == at)
@@ -262,9 +254,9 @@ public class UnlocksMenuGUI : UnityEngine.MonoBehaviour {
 
 		// Otherwise, just draw the control
 		else if(AchievementType.Slider == at)
-			self.DrawSlider(w, pp, AchievementDirector.GetUnlockSliderMinLabel(i), AchievementDirector.GetUnlockSliderMaxLabel(i));
+			DrawSlider(w, playerPref, AchievementDirector.GetUnlockSliderMinLabel(i), AchievementDirector.GetUnlockSliderMaxLabel(i));
 		else if(AchievementType.Toggle == at)
-			self.DrawToggle(w, pp);
+			DrawToggle(w, playerPref);
 
 		return false;
 	}

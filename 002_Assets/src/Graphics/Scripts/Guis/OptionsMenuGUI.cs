@@ -92,7 +92,7 @@ public class OptionsMenuGUI : MonoBehaviour
 		
 		int totalSize = 7 + (socialEnabled ? 2 : 0) + (gameCenterEnabled ? 1 : 0);
 		
-		float size = screenRect.height / (float)numOptions;
+		float size = screenRect.height / numOptions;
 		Rect r = new Rect(0, 0, (screenRect.width - 40), size);
 		
 		float scrollUpDownHeight = screenRect.height * 0.1f;

@@ -16,20 +16,19 @@ public class ScoresMenuGUI : MonoBehaviour
 	{
 		string highScore = null;
 		
-		GameCenterHighScore gameCenterHighScore = displayMode;
-		if((GameCenterHighScore.Standard) == gameCenterHighScore)
+		if(GameCenterHighScore.Standard == displayMode)
 		{
 			highScore = PlayerPrefs.GetInt("HighScore").ToString();
 		}
-		else if((GameCenterHighScore.Endurance) == gameCenterHighScore)
+		else if(GameCenterHighScore.Endurance == displayMode)
 		{
 			highScore = PlayerPrefs.GetInt("EnduranceHighScore").ToString();
 		}
-		else if((GameCenterHighScore.EnduranceKills) == gameCenterHighScore)
+		else if(GameCenterHighScore.EnduranceKills == displayMode)
 		{
 			highScore = PlayerPrefs.GetInt("EnduranceKillRecord").ToString();
 		}
-		else if((GameCenterHighScore.BossRun) == gameCenterHighScore)
+		else if(GameCenterHighScore.BossRun == displayMode)
 		{
 			int bestTime = PlayerPrefs.GetInt("BossRunBestTime");
 			
@@ -39,7 +38,7 @@ public class ScoresMenuGUI : MonoBehaviour
 				
 			highScore = String.Format("{0}:{1:D2}.{2:D2}",minutes, seconds, ms);
 		}
-		else if((GameCenterHighScore.BossRunNormal) == gameCenterHighScore)
+		else if(GameCenterHighScore.BossRunNormal == displayMode)
 		{
 			int bestTime = PlayerPrefs.GetInt("BossRunBravoBestTime");
 			
@@ -159,8 +158,7 @@ public class ScoresMenuGUI : MonoBehaviour
 		}
 		else if((GameCenterStatus.Succeeded) != GlobalScoreDirector.DownloadStatus)
 		{
-			GameCenterStatus gameCenterStatus = GlobalScoreDirector.DownloadStatus;
-			if((GameCenterStatus.Failed) == gameCenterStatus)
+			if(GameCenterStatus.Failed == GlobalScoreDirector.DownloadStatus)
 			{
 				GUI.Label(new Rect(screenRect.x, screenRect.y, screenRect.width, screenRect.height), RuntimeServices.op_Addition("Failed to download high scores: ", GlobalScoreDirector.DownloadStatusFailureReason), fullTextStyle);
 			}
@@ -226,7 +224,7 @@ public class ScoresMenuGUI : MonoBehaviour
 			tmpColor.a = fadeProgress;
 			GUI.color = tmpColor;
 			
-			int noScores = GlobalScoreDirector.GetScoreCount(displayMode);
+			int scoreCount = GlobalScoreDirector.GetScoreCount(displayMode);
 			
 			int numScoresToShow = 8;
 			
@@ -246,16 +244,16 @@ public class ScoresMenuGUI : MonoBehaviour
 			if(scrollPosition.y > 0)
 				GUI.DrawTexture(scrollUpButtonRect, upTex);
 			
-			if(scrollPosition.y + screenRect.height < tickHeight * noScores)
+			if(scrollPosition.y + screenRect.height < tickHeight * scoreCount)
 				GUI.DrawTexture(scrollDownButtonRect, downTex);
 			
 			GUI.color = tmpColor;
 			
 			GUI.Label(new Rect(screenRect.xMin, screenRect.yMax + scrollUpDownHeight, screenRect.width*1.1f, sy*0.06f), RuntimeServices.op_Addition("Your best: ", GetSelfHighScore()), fullTextStyle);
 			
-			scrollPosition = scrollViewMobileTouchDirector.BeginScrollView(screenRect, new Rect(0, 0, screenRect.width * 0.9f, tickHeight * noScores));
+			scrollPosition = scrollViewMobileTouchDirector.BeginScrollView(screenRect, new Rect(0, 0, screenRect.width * 0.9f, tickHeight * scoreCount));
 			
-			for(int i=0; i < noScores; i++)
+			for(int i=0; i < scoreCount; i++)
 			{
 				if(tickRect.y + playerScoreHeight + tickHeight - scrollPosition.y > 0 && tickRect.y + playerScoreHeight - scrollPosition.y < screenRect.height)
 				{

@@ -23,7 +23,7 @@ public class Slider : MonoBehaviour
 		sliderKnob.position = Vector3.Lerp(minCoords, maxCoords, value);
 		if(null != percentText)
 		{
-			int percent = new int();
+			int percent;
 			if(value < 0.05f)
 			{
 				percent = 0;
