@@ -22,12 +22,12 @@ public class EnemyTrickFinalCentipedeFlail : MonoBehaviour
                 if ((this.hitpoints == 0))
                 {
                     {
-                        IEnumerator type = UnityRuntimeServices.GetEnumerator(this.transform);
-                        while (type.MoveNext())
+                        IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(this.transform);
+                        while (childEnumerator.MoveNext())
                         {
-                            Transform t = (Transform) type.Current;
+                            Transform t = (Transform) childEnumerator.Current;
                             EnemyBase baseScript = (EnemyBase) t.GetComponent("EnemyBase");
-                            UnityRuntimeServices.Update(type, t);
+                            UnityRuntimeServices.Update(childEnumerator, t);
                             if ((null != baseScript))
                             {
                                 baseScript.DestroyEnemy();
@@ -35,7 +35,7 @@ public class EnemyTrickFinalCentipedeFlail : MonoBehaviour
                              else
                             {
                                 UnityEngine.Object.Destroy(t.gameObject);
-                                UnityRuntimeServices.Update(type, t);
+                                UnityRuntimeServices.Update(childEnumerator, t);
                             }
                         }
                     }
@@ -45,12 +45,12 @@ public class EnemyTrickFinalCentipedeFlail : MonoBehaviour
                 if ((this.hitpoints > 0))
                 {
                     {
-                        IEnumerator type = UnityRuntimeServices.GetEnumerator(this.transform);
-                        while (type.MoveNext())
+                        IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(this.transform);
+                        while (childEnumerator.MoveNext())
                         {
-                            Transform t = (Transform) type.Current;
+                            Transform t = (Transform) childEnumerator.Current;
                             EnemyTrickFinalCentipedeBallCollider ballScript = (EnemyTrickFinalCentipedeBallCollider) t.GetComponent("EnemyTrickFinalCentipedeBallCollider");
-                            UnityRuntimeServices.Update(type, t);
+                            UnityRuntimeServices.Update(childEnumerator, t);
                             ballScript.Flash();
                         }
                     }
@@ -93,12 +93,12 @@ public class EnemyTrickFinalCentipedeFlail : MonoBehaviour
     private EnemyTrickFinalCentipedeFlail FindHeadRecursive(Transform p)
     {
         {
-            IEnumerator type = UnityRuntimeServices.GetEnumerator(p);
-            while (type.MoveNext())
+            IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(p);
+            while (childEnumerator.MoveNext())
             {
-                Transform t = (Transform) type.Current;
+                Transform t = (Transform) childEnumerator.Current;
                 EnemyTrickFinalCentipedeFlail s = (EnemyTrickFinalCentipedeFlail) t.GetComponent("EnemyTrickFinalCentipedeFlail");
-                UnityRuntimeServices.Update(type, t);
+                UnityRuntimeServices.Update(childEnumerator, t);
                 if ((null == s))
                 {
                     return null;

@@ -55,10 +55,10 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
         }
         else
         {
-            IEnumerator type = UnityRuntimeServices.GetEnumerator(t);
-            while (type.MoveNext())
+            IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(t);
+            while (childEnumerator.MoveNext())
             {
-                object child = (object) type.Current;
+                object child = (object) childEnumerator.Current;
                 if (this.HasChildRecurse((Transform) child, name))
                 {
                     return true;
@@ -98,12 +98,12 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
             }
         }
         {
-            IEnumerator type = UnityRuntimeServices.GetEnumerator(t);
-            while (type.MoveNext())
+            IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(t);
+            while (childEnumerator.MoveNext())
             {
-                object kid = (object) type.Current;
+                object kid = (object) childEnumerator.Current;
                 this.MakeVisible((Transform) kid, miny, maxy);
-                UnityRuntimeServices.Update(type, kid);
+                UnityRuntimeServices.Update(childEnumerator, kid);
             }
         }
     }
@@ -123,12 +123,12 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
             this.Flash(t);
         }
         {
-            IEnumerator type = UnityRuntimeServices.GetEnumerator(t);
-            while (type.MoveNext())
+            IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(t);
+            while (childEnumerator.MoveNext())
             {
-                object kid = (object) type.Current;
+                object kid = (object) childEnumerator.Current;
                 this.FlashChildrenRecurse((Transform) kid);
-                UnityRuntimeServices.Update(type, kid);
+                UnityRuntimeServices.Update(childEnumerator, kid);
             }
         }
     }

@@ -85,12 +85,12 @@ public class EnemyTrickIsland : MonoBehaviour
     private void  InternalDestroy()
     {
         {
-            IEnumerator type = UnityRuntimeServices.GetEnumerator(this.transform);
-            while (type.MoveNext())
+            IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(this.transform);
+            while (childEnumerator.MoveNext())
             {
-                Transform t = (Transform) type.Current;
+                Transform t = (Transform) childEnumerator.Current;
                 EnemyBase baseScript = (EnemyBase) t.GetComponent("EnemyBase");
-                UnityRuntimeServices.Update(type, t);
+                UnityRuntimeServices.Update(childEnumerator, t);
                 if (null != baseScript)
                 {
                     baseScript.DestroyEnemy();
