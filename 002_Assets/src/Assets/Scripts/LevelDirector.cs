@@ -605,7 +605,7 @@ public class LevelDirector : MonoBehaviour
     void PrepareBossRelated()
     {
         // Prep a few things
-        bool mode = (LevelMode.Boss == levelContentDirector.levelMode ||
+        bool isBossLevel = (LevelMode.Boss == levelContentDirector.levelMode ||
             LevelMode.PostBossMiniBossRun ==
             levelContentDirector.levelMode);
         AudioClip newSong;
@@ -613,7 +613,7 @@ public class LevelDirector : MonoBehaviour
         // "Boss" levels are any level that requires clearing the level
         // to win. This could include bonus rounds and such
         GameObject backgroundObject = null;
-        if (mode)
+        if (isBossLevel)
         {
             newSong = (GameType.Normal != gameType) ?
                 musicDirector.bossRunSong : musicDirector.bossFightSong;
@@ -630,7 +630,7 @@ public class LevelDirector : MonoBehaviour
         }
 
         // Apply the requested background color
-        if (mode)
+        if (isBossLevel)
         {
             // Boss fight = Cool boss coloration!
             backgroundObject = GameObject.Find("Background");
@@ -654,7 +654,7 @@ public class LevelDirector : MonoBehaviour
         }
 
         // Colorize the playfield object
-        if (mode)
+        if (isBossLevel)
         {
             topFrame.collider.material = bouncyMaterial;
             GameObject bossPlayfield = GameObject.Find("Playfield2D");
@@ -690,7 +690,7 @@ public class LevelDirector : MonoBehaviour
 
         // Reset the kills progress bar if not in boss mode. If in boss mode,
         // this is being effectively ignored.
-        if (SaveGameDirector.IsSavedGameValid() && !mode)
+        if (SaveGameDirector.IsSavedGameValid() && !isBossLevel)
         {
             levelContentDirector.EnemiesDestroyed =
                 SaveGameDirector.GetEnemiesDestroyed();

@@ -120,10 +120,10 @@ public class Player : MonoBehaviour
 
 	public static Player Get()
 	{
-		GameObject gameObject = GameObject.Find("Player");
-		if (null != gameObject)
+		GameObject playerObject = GameObject.Find("Player");
+		if (null != playerObject)
 		{
-			return (Player)gameObject.GetComponent("Player");
+			return (Player)playerObject.GetComponent("Player");
 		}
 		return null;
 	}
@@ -443,8 +443,8 @@ public class Player : MonoBehaviour
 	{
 		pointValue = AddScore(ballInContact, pointValue);
 		EarnedPointsTextDirector.DisplayEarnedPoints(pos, new Vector3(1.5f, 1.5f, 1f), pointValue, Color.Lerp(c, Color.white, 0.5f), true);
-		GameObject gameObject = GameObject.Find("Background");
-		Background background = (Background)gameObject.GetComponent("Background");
+		GameObject backgroundObject = GameObject.Find("Background");
+		Background background = (Background)backgroundObject.GetComponent("Background");
 		background.Flash(backIntensity);
 	}
 
@@ -497,21 +497,21 @@ public class Player : MonoBehaviour
 				availableBallCount--;
 			}
 			ballCountMesh.text = availableBallCount.ToString();
-			GameObject gameObject = null;
+			GameObject ballObject = null;
 			if (ConfigurationDirector.GetMultiLightAllowed())
 			{
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(ballPrefab, new Vector3(62.70164f, -45.26075f, 0f), Quaternion.identity);
-				gameObject.transform.localScale = ballPrefab.transform.localScale;
+				ballObject = (GameObject)UnityEngine.Object.Instantiate(ballPrefab, new Vector3(62.70164f, -45.26075f, 0f), Quaternion.identity);
+				ballObject.transform.localScale = ballPrefab.transform.localScale;
 			}
 			else
 			{
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(ballNoLightPrefab, new Vector3(62.70164f, -45.26075f, 0f), Quaternion.identity);
-				gameObject.transform.localScale = ballNoLightPrefab.transform.localScale;
+				ballObject = (GameObject)UnityEngine.Object.Instantiate(ballNoLightPrefab, new Vector3(62.70164f, -45.26075f, 0f), Quaternion.identity);
+				ballObject.transform.localScale = ballNoLightPrefab.transform.localScale;
 			}
-			gameObject.name = "Ball";
-			Physics.IgnoreCollision(ballReleaseGate, gameObject.collider, true);
-			Physics.IgnoreCollision(ballReleaseGate2, gameObject.collider, true);
-			Physics.IgnoreCollision(bottomRightCollider, gameObject.collider, true);
+			ballObject.name = "Ball";
+			Physics.IgnoreCollision(ballReleaseGate, ballObject.collider, true);
+			Physics.IgnoreCollision(ballReleaseGate2, ballObject.collider, true);
+			Physics.IgnoreCollision(bottomRightCollider, ballObject.collider, true);
 			ballsInPlay = ballManager.UpdateBallArray();
 			int i = 0;
 			int length = flipperPads.Length;
@@ -536,7 +536,7 @@ public class Player : MonoBehaviour
 			{
 				ballLaunchInstructions.enabled = false;
 			}
-			result = (Ball)gameObject.GetComponent("Ball");
+			result = (Ball)ballObject.GetComponent("Ball");
 		}
 		return result;
 	}
@@ -563,8 +563,7 @@ public class Player : MonoBehaviour
 		DisableReplay();
 		ball.transform.position = new Vector3(replayGraphicObject.transform.position.x, replayGraphicObject.transform.position.y, 0f);
 		ball.rigidbody.AddForce(sidewaysForce, PinballPhysics.ReplayReleaseStrength, 0f);
-		Ball ball2 = (Ball)ball.GetComponent("Ball");
-		ball2.SpawnRampTrail(ballRampTrailPrefab);
+		ball.SpawnRampTrail(ballRampTrailPrefab);
 	}
 
 	public virtual bool DestroyBall(Ball ball)
@@ -661,19 +660,19 @@ public class Player : MonoBehaviour
 		}
 		for (int i = 0; i < 5; i++)
 		{
-			PlayfieldOverlayColorManager playfieldOverlayColorManager = (PlayfieldOverlayColorManager)bonusLetters[i].GetComponent(typeof(PlayfieldOverlayColorManager));
-			PlayfieldOverlayColorManager playfieldOverlayColorManager2 = (PlayfieldOverlayColorManager)bonusLetters[i + 5].GetComponent(typeof(PlayfieldOverlayColorManager));
-			PlayfieldOverlayColorManager playfieldOverlayColorManager3 = (PlayfieldOverlayColorManager)bonusLetters[i + 10].GetComponent(typeof(PlayfieldOverlayColorManager));
+			PlayfieldOverlayColorManager letterColorManager = (PlayfieldOverlayColorManager)bonusLetters[i].GetComponent(typeof(PlayfieldOverlayColorManager));
+			PlayfieldOverlayColorManager slotColorManager = (PlayfieldOverlayColorManager)bonusLetters[i + 5].GetComponent(typeof(PlayfieldOverlayColorManager));
+			PlayfieldOverlayColorManager letter2DColorManager = (PlayfieldOverlayColorManager)bonusLetters[i + 10].GetComponent(typeof(PlayfieldOverlayColorManager));
 			if ((bonusMask & (1 << (i & 0x1F))) != 0)
 			{
-				playfieldOverlayColorManager.SetUseActivatedColor(true);
-				playfieldOverlayColorManager3.SetUseActivatedColor(true);
-				playfieldOverlayColorManager2.SetUseActivatedColor(true);
+				letterColorManager.SetUseActivatedColor(true);
+				letter2DColorManager.SetUseActivatedColor(true);
+				slotColorManager.SetUseActivatedColor(true);
 				continue;
 			}
-			playfieldOverlayColorManager.SetUseActivatedColor(false);
-			playfieldOverlayColorManager3.SetUseActivatedColor(false);
-			playfieldOverlayColorManager2.SetUseActivatedColor(false);
+			letterColorManager.SetUseActivatedColor(false);
+			letter2DColorManager.SetUseActivatedColor(false);
+			slotColorManager.SetUseActivatedColor(false);
 		}
 	}
 
@@ -809,25 +808,25 @@ public class Player : MonoBehaviour
 		UpdateHighScoreText();
 		UpdateMultiplierText();
 		defaultGlobalLightRange = globalLight.range;
-		GameObject gameObject = GameObject.Find("BonusLetters");
+		GameObject letterGroup = GameObject.Find("BonusLetters");
 		bonusLetters = new Transform[15];
-		bonusLetters[0] = gameObject.transform.Find("B");
-		bonusLetters[1] = gameObject.transform.Find("O");
-		bonusLetters[2] = gameObject.transform.Find("N");
-		bonusLetters[3] = gameObject.transform.Find("U");
-		bonusLetters[4] = gameObject.transform.Find("S");
-		gameObject = GameObject.Find("BonusSlots");
-		bonusLetters[5] = gameObject.transform.Find("B");
-		bonusLetters[6] = gameObject.transform.Find("O");
-		bonusLetters[7] = gameObject.transform.Find("N");
-		bonusLetters[8] = gameObject.transform.Find("U");
-		bonusLetters[9] = gameObject.transform.Find("S");
-		gameObject = GameObject.Find("BonusLetters2D");
-		bonusLetters[10] = gameObject.transform.Find("B");
-		bonusLetters[11] = gameObject.transform.Find("O");
-		bonusLetters[12] = gameObject.transform.Find("N");
-		bonusLetters[13] = gameObject.transform.Find("U");
-		bonusLetters[14] = gameObject.transform.Find("S");
+		bonusLetters[0] = letterGroup.transform.Find("B");
+		bonusLetters[1] = letterGroup.transform.Find("O");
+		bonusLetters[2] = letterGroup.transform.Find("N");
+		bonusLetters[3] = letterGroup.transform.Find("U");
+		bonusLetters[4] = letterGroup.transform.Find("S");
+		letterGroup = GameObject.Find("BonusSlots");
+		bonusLetters[5] = letterGroup.transform.Find("B");
+		bonusLetters[6] = letterGroup.transform.Find("O");
+		bonusLetters[7] = letterGroup.transform.Find("N");
+		bonusLetters[8] = letterGroup.transform.Find("U");
+		bonusLetters[9] = letterGroup.transform.Find("S");
+		letterGroup = GameObject.Find("BonusLetters2D");
+		bonusLetters[10] = letterGroup.transform.Find("B");
+		bonusLetters[11] = letterGroup.transform.Find("O");
+		bonusLetters[12] = letterGroup.transform.Find("N");
+		bonusLetters[13] = letterGroup.transform.Find("U");
+		bonusLetters[14] = letterGroup.transform.Find("S");
 		UpdateScoreText();
 		UpdateHighScoreText();
 		GlobalScoreDirector.ResetAllGlobalRanks();
@@ -1071,18 +1070,18 @@ public class Player : MonoBehaviour
 	public virtual void NudgePlayfield()
 	{
 		bool nudgedAnyBall = false;
-		GameObject[] ballsInPlay = ballManager.BallsInPlay;
-		foreach (GameObject gameObject in ballsInPlay)
+		GameObject[] balls = ballManager.BallsInPlay;
+		foreach (GameObject ballObject in balls)
 		{
-			Ball ball = (Ball)gameObject.GetComponent("Ball");
-			if (!ball.IsReadyToLaunch() && !(gameObject.transform.position.x >= 54f))
+			Ball ball = (Ball)ballObject.GetComponent("Ball");
+			if (!ball.IsReadyToLaunch() && !(ballObject.transform.position.x >= 54f))
 			{
 				float sidewaysForce = 40f + UnityEngine.Random.value * 80f;
 				if (UnityEngine.Random.value > 0.5f)
 				{
 					sidewaysForce = -sidewaysForce;
 				}
-				gameObject.rigidbody.AddForceAtPosition(new Vector3(sidewaysForce, 0f, 0f), gameObject.transform.position);
+				ballObject.rigidbody.AddForceAtPosition(new Vector3(sidewaysForce, 0f, 0f), ballObject.transform.position);
 				nudgedAnyBall = true;
 			}
 		}
@@ -1121,9 +1120,9 @@ public class Player : MonoBehaviour
 		DisableReplay();
 		while (ballManager.BallCount > 0)
 		{
-			GameObject gameObject = ballManager.BallsInPlay[0];
-			ExplosionDirector.Create(ExplosionType.ReplayStuckBallExplosion, gameObject.transform.position, new Color(1f, 1f, 1f, 1f));
-			DestroyBall((Ball)gameObject.GetComponent("Ball"));
+			GameObject ballObject = ballManager.BallsInPlay[0];
+			ExplosionDirector.Create(ExplosionType.ReplayStuckBallExplosion, ballObject.transform.position, new Color(1f, 1f, 1f, 1f));
+			DestroyBall((Ball)ballObject.GetComponent("Ball"));
 		}
 		levelDirector.BeginGameOverSequence();
 	}
