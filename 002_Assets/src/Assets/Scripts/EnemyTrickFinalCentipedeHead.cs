@@ -58,7 +58,7 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
             IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(t);
             while (childEnumerator.MoveNext())
             {
-                object child = (object) childEnumerator.Current;
+                object child = childEnumerator.Current;
                 if (this.HasChildRecurse((Transform) child, name))
                 {
                     return true;
@@ -101,7 +101,7 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
             IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(t);
             while (childEnumerator.MoveNext())
             {
-                object kid = (object) childEnumerator.Current;
+                object kid = childEnumerator.Current;
                 this.MakeVisible((Transform) kid, miny, maxy);
                 UnityRuntimeServices.Update(childEnumerator, kid);
             }
@@ -126,7 +126,7 @@ public class EnemyTrickFinalCentipedeHead : MonoBehaviour
             IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(t);
             while (childEnumerator.MoveNext())
             {
-                object kid = (object) childEnumerator.Current;
+                object kid = childEnumerator.Current;
                 this.FlashChildrenRecurse((Transform) kid);
                 UnityRuntimeServices.Update(childEnumerator, kid);
             }
